@@ -24,29 +24,6 @@ namespace Ixtelin.Mouse.UI
     {
         #region Variables
 
-        // Models
-        IBaseModel getSetObjIBaseModel = null;
-        /// <summary>
-        /// Snapshot of the action model from before the current edit; cleared with
-        /// getSetObjIBaseModel whenever the Hypershift layer is toggled.
-        /// </summary>
-        IBaseModel oldButtonActionBaseModel = null;
-
-        // MouseVM
-        MouseVM objMouseVM = null;
-
-        
-        // Mouse main control
-        MouseTopViewControl objMouseTopViewControl = null;
-
-        //Image
-        const string topViewImage = "pack://application:,,,/Ixtelin.Synapse3.CommonResources;component/Images/Mouse_normal_top_view.png";
-        
-        /// <summary>
-        /// Reset to null on every layer toggle so no selection carries over from the other layer's
-        /// buttons.
-        /// </summary>
-        ButtonModel lastSelectedButtonModel;
 
         #endregion
 

@@ -82,7 +82,7 @@ namespace Ixtelin.Mouse.UI
         private OnBoardMemClient objOnBoardMemClient;
         private SwapMouseButtonsClient _swapMouseButtonsClient;
         private KeyboardKeysClient _keyLib;
-        private readonly List<Contract.Common.Profile> objProfileList = new List<Contract.Common.Profile>();
+        private List<Contract.Common.Profile> objProfileList = new List<Contract.Common.Profile>();
         private readonly System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker { WorkerSupportsCancellation = true };
         private readonly System.ComponentModel.BackgroundWorker workerPerformance = new System.ComponentModel.BackgroundWorker { WorkerSupportsCancellation = true };
         private readonly System.ComponentModel.BackgroundWorker workerCalibration = new System.ComponentModel.BackgroundWorker { WorkerSupportsCancellation = true };

@@ -1,0 +1,6 @@
+// Stand-in for the background service's Contract.MacroLib library (macros).
+namespace Contract.MacroLib
+{
+    public class Macro { }
+    public enum MacroType { }
+}
