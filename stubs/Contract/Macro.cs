@@ -4,3 +4,7 @@ namespace Contract.MacroLib
     public class Macro { }
     public enum MacroType { }
 }
+namespace Ixtelin.Synapse3.Common
+{
+    public class MacroClient { }
+}

@@ -13,8 +13,6 @@ namespace Ixtelin.Synapse3.Common
     public enum CallBackType { }
     public class UserNavigationHistory { }
     public class UserNavigationModel { }
-    public class ContainerLoader { }
-    public class MacroClient { }
     public enum SynapseUiTheme { Dark, Light }
     public enum InterDevice_ProfileNavigationAssignment { }
     public enum AssignmentType { }
@@ -30,10 +28,6 @@ namespace Ixtelin.Synapse3.Common
     public enum PlayBackOptionsEnum { }
     public enum OBMErrorIndex { }
     public enum CanSwitchProfilesMessage { }
-}
-namespace Ixtelin.Synapse3.Common.Unity
-{
-    public class UnityRegistration { }
 }
 namespace Ixtelin.Synapse3.Logging
 {

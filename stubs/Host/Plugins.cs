@@ -15,3 +15,11 @@ namespace Ixtelin.Synapse3.Configurator.Plugins
         public virtual void RegisterContainer() { }
     }
 }
+namespace Ixtelin.Synapse3.Common
+{
+    public class ContainerLoader { }
+}
+namespace Ixtelin.Synapse3.Common.Unity
+{
+    public class UnityRegistration { }
+}
