@@ -1011,5 +1011,16 @@ namespace Ixtelin.Mouse.UI
                 objMouseVM.GetMouse.SelectedProfile.GetSetButtonGroup[0].GroupImage = topViewImage;
             }
         }
+
+        /// <summary>
+        /// Shows the top view of the mouse with the current assignments, as picking the top-view
+        /// group in the button list does.
+        /// </summary>
+        private void LoadTopView()
+        {
+            PluginViewContent.Content = objMouseTopViewControl;
+            objMouseTopViewControl.AssignmentBinding();
+            objMouseVM.GetMouse.SelectedProfile.IsTopViewActive = true;
+        }
     }
 }
