@@ -36,10 +36,11 @@ namespace Ixtelin.Mouse.UI
             // non-Mouse mapping reaches. Every other button keeps the state this call and earlier
             // loads left on it.
             RefresButtonGroup(isHyperShift);
-            // Mappings whose group is Mouse are left out entirely. Where is evaluated lazily as
-            // each item is taken. The rewrite at 303 happens after the current item has passed the
-            // filter, so it does not drop that item part-way through the inner loop.
-            foreach (Mapping mapping in objKeyMappingList.MappingList.Where(item => item.MappingGroup != MappingGroup.Mouse))
+            // Mappings whose group is Mouse are left out entirely, and so are those of the other
+            // layer. Where is evaluated lazily as each item is taken. The rewrite at 303 happens
+            // after the current item has passed the filter, so it does not drop that item
+            // part-way through the inner loop.
+            foreach (Mapping mapping in objKeyMappingList.MappingList.Where(item => item.MappingGroup != MappingGroup.Mouse && item.IsHyperShift == isHyperShift))
             {
                 // The button key is worked out again for every button group. Every group holding a
                 // button with that key gets the same assignment, so one mapping updates each

@@ -478,7 +478,7 @@ namespace Ixtelin.Mouse.UI
         {
             // The panel is hidden only after the width reaches 0, so it stays visible while
             // sliding out.
-            onBoardMemPanel.Visibility = Visibility.Hidden;
+            onBoardMemPanel.Visibility = Visibility.Collapsed;
             IsAnimationOnGoing = false;
         }
 

@@ -166,7 +166,7 @@ namespace Ixtelin.Mouse.UI
             popButtonAssignmentDirtyChanges.IsOpen = false;
             // Closing the popup comes first, then the model is set back from the snapshot taken
             // before editing.
-            getSetObjIBaseModel = ObjectExtensions.Copy<IBaseModel>(oldButtonActionBaseModel);
+            GetSetObjIBaseModel = ObjectExtensions.Copy<IBaseModel>(oldButtonActionBaseModel);
             DisableCancelSaveButton();
         }
 
