@@ -1,12 +1,351 @@
 // Stand-in for the background service's Contract.Common library (device, profile and service clients).
+// The service is replaced by one plain in-memory store (Store) shared by every client instance.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using System.Windows.Input;
+
 namespace Contract.Common
 {
-    public class Device { }
-    public class DeviceInfo { }
-    public class ConnectedDevice { }
-    public class Profile { }
-    public class ProfileControllerClient { }
-    public class DeviceEventsClient { }
-    public class OnBoardMemClient { }
-    public class KeyboardKeysClient { }
+    using Contract.MappingsLib;
+    using Contract.SwapMouseButtonsLib;
+
+    /// <summary>
+    /// A device known to the service.
+    /// </summary>
+    public class Device
+    {
+        public long Handle { get; set; }
+
+        public string Name { get; set; }
+
+        public ushort Product_ID { get; set; }
+
+        public ushort Edition_ID { get; set; }
+    }
+
+    /// <summary>
+    /// A device with its keyboard layout.
+    /// </summary>
+    public class DeviceInfo : Device
+    {
+        public string Layout { get; set; }
+    }
+
+    /// <summary>
+    /// A device offered as an inter-device target; sorts by name.
+    /// </summary>
+    public class ConnectedDevice : IComparable<ConnectedDevice>
+    {
+        public Device Device { get; set; }
+
+        public bool Enabled { get; set; }
+
+        public int CompareTo(ConnectedDevice other)
+        {
+            return string.Compare(Device?.Name, other?.Device?.Name, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+
+    /// <summary>
+    /// A device profile. Two profiles are equal when their ProfileId is.
+    /// </summary>
+    public class Profile
+    {
+        public Guid ProfileId { get; set; }
+
+        public string Name { get; set; }
+
+        public Device Device { get; set; }
+
+        /// <summary>
+        /// A copy of this profile (it shares the Device).
+        /// </summary>
+        public Profile Clone()
+        {
+            return (Profile)MemberwiseClone();
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Profile other && other.ProfileId == ProfileId;
+        }
+
+        public override int GetHashCode()
+        {
+            return ProfileId.GetHashCode();
+        }
+    }
+
+    /// <summary>
+    /// Profiles of a device: lists them, tells the active one and activates one.
+    /// </summary>
+    public class ProfileControllerClient : IDisposable
+    {
+        /// <summary>
+        /// Copies of the device's profiles.
+        /// </summary>
+        public List<Profile> GetProfilesByDeviceHandle(long handle)
+        {
+            lock (Store.Sync)
+            {
+                return Store.For(handle).Profiles.Select(p => p.Clone()).ToList();
+            }
+        }
+
+        /// <summary>
+        /// A copy of the device's active profile.
+        /// </summary>
+        public Profile GetActiveProfileByDeviceHandle(long handle)
+        {
+            lock (Store.Sync)
+            {
+                return Store.For(handle).ActiveProfile.Clone();
+            }
+        }
+
+        /// <summary>
+        /// Makes the profile the active one of its device and reports OnEventSetProfileChanged.
+        /// False when the profile is not one of its device's profiles.
+        /// </summary>
+        public bool Set(Profile profile)
+        {
+            Device objDevice;
+            lock (Store.Sync)
+            {
+                if (profile?.Device == null)
+                {
+                    return false;
+                }
+                DeviceRecord record = Store.For(profile.Device);
+                if (!record.Profiles.Contains(profile))
+                {
+                    return false;
+                }
+                record.ActiveProfileId = profile.ProfileId;
+                objDevice = record.Device;
+            }
+            DeviceEventsClient.getInstance().RaiseSetProfileChanged(objDevice, profile.ProfileId);
+            return true;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>
+    /// The service's device events (one instance). Events are raised on a worker thread, as a
+    /// service callback would be.
+    /// </summary>
+    public class DeviceEventsClient
+    {
+        /// <summary>
+        /// Index reported with a mapping write (the button-mapping entry of the plug-in's error list).
+        /// </summary>
+        private const int MappingsIndex = 2;
+
+        private static readonly DeviceEventsClient instance = new DeviceEventsClient();
+
+        private DeviceEventsClient()
+        {
+        }
+
+        /// <summary>
+        /// The device switched profile by itself (device, new active profile id).
+        /// </summary>
+        public event Action<Device, Guid> OnProfileChanged;
+
+        /// <summary>
+        /// A profile was activated (device, profile id, success).
+        /// </summary>
+        public event Action<Device, Guid, bool> OnEventSetProfileChanged;
+
+        /// <summary>
+        /// A profile was renamed (device, profile id, success).
+        /// </summary>
+        public event Action<Device, Guid, bool> OnEventRenameProfileChanged;
+
+        /// <summary>
+        /// A profile was added to an on-board memory slot (device, slot index, profile id, success).
+        /// </summary>
+        public event Action<Device, int, Guid, bool> OnEventAddProfileChanged;
+
+        /// <summary>
+        /// A profile was deleted from an on-board memory slot (device, slot index, profile id, success).
+        /// </summary>
+        public event Action<Device, int, Guid, bool> OnEventDeleteProfileChanged;
+
+        /// <summary>
+        /// The DPI was written (device, index, profile id, success).
+        /// </summary>
+        public event Action<Device, int, Guid, bool> OnEventSetDpiChanged;
+
+        /// <summary>
+        /// The DPI stages were written (device, index, profile id, success).
+        /// </summary>
+        public event Action<Device, int, Guid, bool> OnEventSetDpiStagesChanged;
+
+        /// <summary>
+        /// Mappings were written (device, index, profile id, the mappings written, success).
+        /// </summary>
+        public event Action<Device, int, Guid, Mappings, bool> OnEventSetMappingsChanged;
+
+        /// <summary>
+        /// The on-board memory was reset (device, success).
+        /// </summary>
+        public event Action<Device, bool> OnEventResetOnboardMemChanged;
+
+        /// <summary>
+        /// The on-board memory finished loading (device).
+        /// </summary>
+        public event Action<Device> OnEventLoadingOnboardMemCompleted;
+
+        /// <summary>
+        /// A profile was imported from on-board memory (device, profile id).
+        /// </summary>
+        public event Action<Device, Guid> OnEventOBMImportProfileCompleted;
+
+        public static DeviceEventsClient getInstance()
+        {
+            return instance;
+        }
+
+        internal void RaiseSetProfileChanged(Device device, Guid profileId)
+        {
+            Action<Device, Guid, bool> handler = OnEventSetProfileChanged;
+            Task.Run(() => handler?.Invoke(device, profileId, true));
+        }
+
+        internal void RaiseSetMappingsChanged(Device device, Guid profileId, Mappings mappings)
+        {
+            Action<Device, int, Guid, Mappings, bool> handler = OnEventSetMappingsChanged;
+            Task.Run(() => handler?.Invoke(device, MappingsIndex, profileId, mappings, true));
+        }
+    }
+
+    /// <summary>
+    /// On-board memory of a device.
+    /// </summary>
+    public class OnBoardMemClient : IDisposable
+    {
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Names keyboard keys.
+    /// </summary>
+    public class KeyboardKeysClient : IDisposable
+    {
+        /// <summary>
+        /// MAPVK_VSC_TO_VK_EX: scan code to virtual key, telling left and right keys apart.
+        /// </summary>
+        private const uint ScanCodeToVirtualKey = 3;
+
+        /// <summary>
+        /// The name of the key with this scan code (empty when there is none), in the keyboard
+        /// layout of the calling thread; layout is not used.
+        /// </summary>
+        public string GetKeyName(ushort scanCode, bool isExtended, string layout)
+        {
+            // An extended key's scan code carries the 0xE0 prefix in its high byte.
+            uint virtualKey = MapVirtualKey(isExtended ? 0xE000u | scanCode : scanCode, ScanCodeToVirtualKey);
+            return virtualKey == 0 ? string.Empty : KeyInterop.KeyFromVirtualKey((int)virtualKey).ToString();
+        }
+
+        public void Dispose()
+        {
+        }
+
+        [DllImport("user32.dll")]
+        private static extern uint MapVirtualKey(uint code, uint mapType);
+    }
+
+    /// <summary>
+    /// What the service keeps for one device.
+    /// </summary>
+    internal class DeviceRecord
+    {
+        internal Device Device;
+
+        internal List<Profile> Profiles = new List<Profile>();
+
+        internal Guid ActiveProfileId;
+
+        /// <summary>
+        /// Mappings by profile id.
+        /// </summary>
+        internal Dictionary<Guid, List<Mapping>> Mappings = new Dictionary<Guid, List<Mapping>>();
+
+        internal List<Mapping> DefaultMappings = new List<Mapping>();
+
+        internal SwapMouseButtons SwapMouseButtons;
+
+        internal Profile ActiveProfile
+        {
+            get
+            {
+                return Profiles.FirstOrDefault(p => p.ProfileId == ActiveProfileId);
+            }
+        }
+
+        /// <summary>
+        /// The stored mappings of a profile (empty at first).
+        /// </summary>
+        internal List<Mapping> MappingsOf(Guid profileId)
+        {
+            if (!Mappings.TryGetValue(profileId, out List<Mapping> objList))
+            {
+                objList = new List<Mapping>();
+                Mappings[profileId] = objList;
+            }
+            return objList;
+        }
+    }
+
+    /// <summary>
+    /// The service's in-memory state, keyed by device handle. Callers lock Sync.
+    /// </summary>
+    internal static class Store
+    {
+        internal static readonly object Sync = new object();
+
+        private static readonly Dictionary<long, DeviceRecord> devices = new Dictionary<long, DeviceRecord>();
+
+        /// <summary>
+        /// The record of a device. A device not seen before gets one default profile, which is
+        /// its active profile.
+        /// </summary>
+        internal static DeviceRecord For(long handle)
+        {
+            if (!devices.TryGetValue(handle, out DeviceRecord record))
+            {
+                record = new DeviceRecord { Device = new Device { Handle = handle } };
+                Profile objProfile = new Profile { ProfileId = Guid.NewGuid(), Name = "Default", Device = record.Device };
+                record.Profiles.Add(objProfile);
+                record.ActiveProfileId = objProfile.ProfileId;
+                devices[handle] = record;
+            }
+            return record;
+        }
+
+        /// <summary>
+        /// The record of a device; the record takes the device's name and ids when given.
+        /// </summary>
+        internal static DeviceRecord For(Device device)
+        {
+            DeviceRecord record = For(device.Handle);
+            if (device.Product_ID != 0 || !string.IsNullOrEmpty(device.Name))
+            {
+                record.Device.Name = device.Name;
+                record.Device.Product_ID = device.Product_ID;
+                record.Device.Edition_ID = device.Edition_ID;
+            }
+            return record;
+        }
+    }
 }
