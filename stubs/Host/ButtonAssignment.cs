@@ -1,36 +1,439 @@
-// Stand-in for the host's button-assignment editors and helpers (Ixtelin.Synapse3.ButtonAssignment).
+// Stand-in for the host's button-assignment editors and helpers (Ixtelin.Synapse3.ButtonAssignment):
+// plain editors bound to the assignment model in their DataContext, no look.
+namespace Ixtelin.Synapse3.Common
+{
+    /// <summary>
+    /// An assignment editor made by ButtonAssignmentFactory.
+    /// </summary>
+    public interface BtnAssignmentScreenInterface
+    {
+    }
+}
 namespace Ixtelin.Synapse3.ButtonAssignment
 {
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Data;
+    using System.Windows.Input;
+    using Contract.KeymappingsLib;
+    using Contract.MappingsLib;
+    using Ixtelin.Synapse3.Common;
 
-    public class KeyHelper { }
-    public class KeyboardFunctionCommon { }
-    public static class ButtonAssignmentFactory { }
-    public class DefaultButtonAssignment : UserControl { }
-    public class KeyboardFunction : UserControl { }
-    public class MouseFunction : UserControl { }
-    public class SensitivityType : UserControl { }
-    public class InterDevice : UserControl { }
-    public class SwitchProfile : UserControl { }
-    public class SwitchLighting : UserControl { }
-    public class TextFunction : UserControl { }
-    public class LaunchProgram : UserControl { }
-    public class MultiMedia : UserControl { }
-    public class Windows8Charms : UserControl { }
-    public class WindowsShortCuts : UserControl { }
-    public class DisableControl : UserControl { }
-    public class HypershiftControl : UserControl { }
-    public class AssignMacro : UserControl { }
+    /// <summary>
+    /// Makes the editor for a function name (compared, upper-cased, with the Function_* texts).
+    /// </summary>
+    public static class ButtonAssignmentFactory
+    {
+        private static readonly string[] FunctionKeys =
+        {
+            "Function_DEFAULT", "Function_MOUSE_FUNCTION", "Function_KEYBOARD_FUNCTION", "Function_Text",
+            "Function_SENSITIVITY", "Function_INTERDEVICE", "Function_MACRO", "Function_SWITCH_PROFILE",
+            "Function_Switch", "Function_LAUNCH_PROGRAM", "Function_MULTIMEDIA", "Function_WINDOWS_8_CHARMS",
+            "Function_WINDOWS_SHORTCUTS", "Function_DISABLE", "Function_IXTELIN_HYPERSHIFT"
+        };
+
+        /// <summary>
+        /// Returns a new editor for the function, or null for an unknown name.
+        /// </summary>
+        public static BtnAssignmentScreenInterface CreateandReturnObj(string type)
+        {
+            string key = FunctionKeys.FirstOrDefault(k => Application.Current.TryFindResource(k)?.ToString().ToUpper() == type?.ToUpper());
+            switch (key)
+            {
+                case "Function_DEFAULT": return new DefaultButtonAssignment();
+                case "Function_MOUSE_FUNCTION": return new MouseFunction();
+                case "Function_KEYBOARD_FUNCTION": return new KeyboardFunction();
+                case "Function_Text": return new TextFunction();
+                case "Function_SENSITIVITY": return new SensitivityType();
+                case "Function_INTERDEVICE": return new InterDevice();
+                case "Function_MACRO": return new AssignMacro();
+                case "Function_SWITCH_PROFILE": return new SwitchProfile();
+                case "Function_Switch": return new SwitchLighting();
+                case "Function_LAUNCH_PROGRAM": return new LaunchProgram();
+                case "Function_MULTIMEDIA": return new MultiMedia();
+                case "Function_WINDOWS_8_CHARMS": return new Windows8Charms();
+                case "Function_WINDOWS_SHORTCUTS": return new WindowsShortCuts();
+                case "Function_DISABLE": return new DisableControl();
+                case "Function_IXTELIN_HYPERSHIFT": return new HypershiftControl();
+                default: return null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// An editor listing the model's choices (listPath) with the pick bound to selectedPath. Only
+    /// a pick is written back, never a selection the list cleared while its items changed.
+    /// </summary>
+    public abstract class ListAssignmentEditor : UserControl, BtnAssignmentScreenInterface
+    {
+        protected ListAssignmentEditor(string listPath, string selectedPath, string displayPath)
+        {
+            ListBox objList = new ListBox { DisplayMemberPath = displayPath };
+            objList.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(listPath));
+            objList.SetBinding(Selector.SelectedItemProperty, new Binding(selectedPath) { Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.Explicit });
+            objList.SelectionChanged += (sender, e) =>
+            {
+                if (e.AddedItems.Count > 0)
+                {
+                    objList.GetBindingExpression(Selector.SelectedItemProperty)?.UpdateSource();
+                }
+            };
+            Content = objList;
+        }
+    }
+
+    public class DefaultButtonAssignment : UserControl, BtnAssignmentScreenInterface { }
+    public class DisableControl : UserControl, BtnAssignmentScreenInterface { }
+    public class HypershiftControl : UserControl, BtnAssignmentScreenInterface { }
+
+    public class MouseFunction : ListAssignmentEditor
+    {
+        public MouseFunction() : base("Functions", "SelectedFunction", "Function") { }
+    }
+
+    public class MultiMedia : ListAssignmentEditor
+    {
+        public MultiMedia() : base("MultimediaFunctions", "SelectedFunction", "Function") { }
+    }
+
+    public class Windows8Charms : ListAssignmentEditor
+    {
+        public Windows8Charms() : base("CharmsList", "SelectedCharm", "Name") { }
+    }
+
+    public class WindowsShortCuts : ListAssignmentEditor
+    {
+        public WindowsShortCuts() : base("ShortcutsList", "SelectedShortcut", "Shourtcut") { }
+    }
+
+    public class AssignMacro : ListAssignmentEditor
+    {
+        public AssignMacro() : base("AvailableMacros", "SelectedMacro", "Name") { }
+    }
+
+    public class SwitchProfile : ListAssignmentEditor
+    {
+        public SwitchProfile() : base("AllProfiles", "SelectedProfile", "Name") { }
+    }
+
+    public class SwitchLighting : ListAssignmentEditor
+    {
+        public SwitchLighting() : base("AllLightpacs", "SelectedLightpac", "Name") { }
+    }
+
+    public class SensitivityType : ListAssignmentEditor
+    {
+        public SensitivityType() : base("SensitivityTypes", "SelectedType", "Type") { }
+
+        /// <summary>
+        /// The custom DPI being edited.
+        /// </summary>
+        public MouseDPIModel GetMouseDPIModel { get; } = new MouseDPIModel();
+    }
+
+    public class InterDevice : ListAssignmentEditor
+    {
+        public InterDevice() : base("ConnectedDevices", "SelectedDevice", "Device.Name") { }
+
+        /// <summary>
+        /// The custom DPI being edited for the other device.
+        /// </summary>
+        public MouseDPIModel GetMouseDPIModel { get; } = new MouseDPIModel();
+    }
+
+    /// <summary>
+    /// A custom DPI: X, Y, whether they are set separately, and the slider's text.
+    /// </summary>
+    public class MouseDPIModel : INotifyPropertyChanged
+    {
+        private int x;
+        private int y;
+        private bool isXYSensitivity;
+        private string thumbText;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public int X { get { return x; } set { Set(ref x, value); } }
+        public int Y { get { return y; } set { Set(ref y, value); } }
+        public bool IsXYSensitivity { get { return isXYSensitivity; } set { Set(ref isXYSensitivity, value); } }
+        public string ThumbText { get { return thumbText; } set { Set(ref thumbText, value); } }
+
+        private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+    /// <summary>
+    /// Keyboard function editor: a StackPanel holding the recorded key (TextBlock txtKeyCode,
+    /// bound two-way to the model's RebindKeyTo).
+    /// </summary>
+    public class KeyboardFunction : UserControl, BtnAssignmentScreenInterface
+    {
+        private readonly TextBlock txtKeyCode = new TextBlock { Focusable = true };
+
+        public KeyboardFunction()
+        {
+            txtKeyCode.SetBinding(TextBlock.TextProperty, new Binding("RebindKeyTo") { Mode = BindingMode.TwoWay });
+            StackPanel objPanel = new StackPanel();
+            NameScope.SetNameScope(objPanel, new NameScope());
+            objPanel.Children.Add(txtKeyCode);
+            objPanel.RegisterName("txtKeyCode", txtKeyCode);
+            Content = objPanel;
+        }
+
+        /// <summary>
+        /// Gives the key field the keyboard focus.
+        /// </summary>
+        public void SetFocus()
+        {
+            Keyboard.Focus(txtKeyCode);
+        }
+    }
+
+    /// <summary>
+    /// Text function editor: a text box bound to the model's TextValue.
+    /// </summary>
+    public class TextFunction : UserControl, BtnAssignmentScreenInterface
+    {
+        private readonly TextBox txtText = new TextBox();
+
+        public TextFunction()
+        {
+            txtText.SetBinding(TextBox.TextProperty, new Binding("TextValue") { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            Content = txtText;
+        }
+
+        public bool IsTextBoxFocused()
+        {
+            return txtText.IsKeyboardFocused;
+        }
+    }
+
+    /// <summary>
+    /// Launch program editor: a website box bound to the model's SiteAddress.
+    /// </summary>
+    public class LaunchProgram : UserControl, BtnAssignmentScreenInterface
+    {
+        private readonly TextBox txtWebsite = new TextBox();
+
+        public LaunchProgram()
+        {
+            txtWebsite.SetBinding(TextBox.TextProperty, new Binding("SiteAddress") { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            Content = txtWebsite;
+        }
+
+        public bool IsWebsiteBoxFocused()
+        {
+            return txtWebsite.IsKeyboardFocused;
+        }
+    }
+
+    /// <summary>
+    /// Keeps the key text assigned to each button and layer, and the key being recorded.
+    /// </summary>
+    public class KeyboardFunctionCommon
+    {
+        private readonly Action enableCancelSave;
+        private readonly Action disableCancelSave;
+        private readonly Dictionary<string, string> keyTexts = new Dictionary<string, string>();
+        private string currentButton;
+        private string recordedKey;
+
+        public KeyboardFunctionCommon(Action enableCancelSave, Action disableCancelSave)
+        {
+            this.enableCancelSave = enableCancelSave;
+            this.disableCancelSave = disableCancelSave;
+        }
+
+        /// <summary>
+        /// Key text stored for the button and layer ("" if none); starts editing that button.
+        /// </summary>
+        public string GetKeyboardFunctionAssignmentValue(ButtonKeyAssignment assignment)
+        {
+            currentButton = GetKey(assignment.ButtonKey, assignment.IsHyperShift);
+            recordedKey = null;
+            string keyText;
+            return keyTexts.TryGetValue(currentButton, out keyText) ? keyText : string.Empty;
+        }
+
+        /// <summary>
+        /// Stores the key text of a loaded keyboard mapping for the button on the mapping's layer.
+        /// </summary>
+        public void SetKeyboardFunctionAssignmentValue(Mapping mapping, string keyText, string buttonKey)
+        {
+            keyTexts[GetKey(buttonKey, mapping.IsHyperShift)] = keyText;
+        }
+
+        /// <summary>
+        /// Takes the recorded key text; save and cancel follow whether there is one.
+        /// </summary>
+        public void SetTextBoxKey(string keyText)
+        {
+            recordedKey = keyText;
+            if (string.IsNullOrEmpty(keyText))
+            {
+                disableCancelSave();
+            }
+            else
+            {
+                enableCancelSave();
+            }
+        }
+
+        /// <summary>
+        /// Called when the mapping is saved: the recorded key text becomes the edited button's.
+        /// </summary>
+        public void UpdateKeyboardFunctionMapping(Mapping mapping)
+        {
+            if (currentButton != null && !string.IsNullOrEmpty(recordedKey))
+            {
+                keyTexts[currentButton] = recordedKey;
+            }
+        }
+
+        /// <summary>
+        /// Recording is the stand-in editor's only input, so it is selected once a button is edited.
+        /// </summary>
+        public bool IsKeyRecordingSelected()
+        {
+            return currentButton != null;
+        }
+
+        private static string GetKey(string buttonKey, bool isHyperShift)
+        {
+            return buttonKey + (isHyperShift ? "|HyperShift" : string.Empty);
+        }
+    }
+
+    /// <summary>
+    /// Key texts of mappings.
+    /// </summary>
+    public class KeyHelper : IDisposable
+    {
+        /// <summary>
+        /// The mapping's input key as text; mappings of the same key give the same text.
+        /// </summary>
+        public string GetKeyText(Mapping mapping)
+        {
+            return mapping == null ? string.Empty : Convert.ToString(mapping.MouseInput) + "|" + Convert.ToString(mapping.DKMInput);
+        }
+
+        public void Dispose()
+        {
+        }
+    }
 }
 namespace Ixtelin.Synapse3.ButtonAssignmentFunctionHelper
 {
-    public static class ButtonAssignmentFunctionHelper { }
+    using System.Collections.ObjectModel;
+    using System.Linq;
+    using Ixtelin.Synapse3.Common;
+    using Ixtelin.Synapse3.Model;
+
+    public static class ButtonAssignmentFunctionHelper
+    {
+        /// <summary>
+        /// True when both models exist and differ.
+        /// </summary>
+        public static bool IsButtonAssignmentValueChanged(IBaseModel current, IBaseModel old)
+        {
+            return current != null && old != null && !current.Compare(old);
+        }
+
+        /// <summary>
+        /// True when there is a button and an assignment to save on it.
+        /// </summary>
+        public static bool ValidateChangeInAssignment(ButtonModel button, IBaseModel assignment)
+        {
+            return button != null && assignment != null;
+        }
+
+        /// <summary>
+        /// Removes the macro and lighting functions when their host module (plug-in type 21 and
+        /// RGB in UtilityFunctions.pluginListDictionary) is not installed.
+        /// </summary>
+        public static void HideFunctionBasedOnModulesInstalled(ObservableCollection<ButtonGroup> groups)
+        {
+            bool isMacroInstalled = UtilityFunctions.pluginListDictionary.Any(p => p.Value == 21);
+            bool isLightingInstalled = UtilityFunctions.pluginListDictionary.Any(p => p.Value == (int)PluginEngine.Enums.PluginType.RGB);
+            foreach (ButtonModel objButton in groups.SelectMany(g => g.ButtonList))
+            {
+                foreach (AssignmentFunctions objFunction in objButton.FunctionList.Where(f => (!isMacroInstalled && f.FunctionKey == "MACRO") || (!isLightingInstalled && f.FunctionKey == "SWITCH LIGHTING")).ToList())
+                {
+                    objButton.FunctionList.Remove(objFunction);
+                }
+            }
+        }
+    }
 }
 namespace Ixtelin.Synapse3.SwitchProfile
 {
-    public static class SwitchProfileHelper { }
+    using System;
+    using Ixtelin.Synapse3.Common;
+    using Ixtelin.Synapse3.Model;
+
+    public static class SwitchProfileHelper
+    {
+        /// <summary>
+        /// The switch-profile assignment of a button as the editor reads it: the action's text for a
+        /// navigation, "name|profile id[|lightpac guid]" for a switch to a profile, "" for none.
+        /// </summary>
+        public static string GetAssignmentFromSwitchProfileButtonModel(ButtonModel button)
+        {
+            SwitchProfileModel objModel = button?.ButtonAssignmentModel as SwitchProfileModel;
+            if (objModel == null || (int)objModel.SelectedProfileAction == -1)
+            {
+                return string.Empty;
+            }
+            InterDevice_ProfileNavigationAssignment action = objModel.SelectedProfileAction;
+            if (action != InterDevice_ProfileNavigationAssignment.SwitchProfile && action != InterDevice_ProfileNavigationAssignment.SwitchBaseProfile && action != InterDevice_ProfileNavigationAssignment.Profile_SwitchProfile)
+            {
+                return UtilityFunctions.GetLocalizedValue(action);
+            }
+            if (objModel.SelectedProfile == null)
+            {
+                return string.Empty;
+            }
+            string value = objModel.SelectedProfile.Name + "|" + objModel.SelectedProfile.ProfileId;
+            if (objModel.SwitchLightpacsProfile && objModel.SelectedLightPac != null)
+            {
+                value += "|" + objModel.SelectedLightPac.Guid;
+            }
+            return value;
+        }
+    }
 }
 namespace Ixtelin.Synapse3.InterdeviceControl
 {
-    public static class InterdeviceHelper { }
+    using System.Collections.ObjectModel;
+    using Contract.Common;
+    using Ixtelin.Synapse3.Common;
+
+    public static class InterdeviceHelper
+    {
+        /// <summary>
+        /// The plugged devices as inter-device targets, without the current device unless asked.
+        /// </summary>
+        public static ObservableCollection<ConnectedDevice> GetConnectedDevices(bool includeCurrentDevice)
+        {
+            ApplicationSetting objSetting = ApplicationSetting.GetApplicationSettingInstance();
+            ObservableCollection<ConnectedDevice> devices = new ObservableCollection<ConnectedDevice>();
+            foreach (DeviceInfo objDevice in objSetting.PlugedDevices)
+            {
+                if (includeCurrentDevice || objSetting.CurrentDevice == null || objDevice.Handle != objSetting.CurrentDevice.Handle)
+                {
+                    devices.Add(new ConnectedDevice { Device = UtilityFunctions.ConvertDevice(objDevice), Enabled = true });
+                }
+            }
+            return devices;
+        }
+    }
 }

@@ -3,8 +3,6 @@ namespace Ixtelin.Synapse3.Common
 {
     public interface CommonNavigationalPropertiesInterface { }
     public interface IMacro { }
-    public interface ICustomizeView { }
-    public interface BtnAssignmentScreenInterface { }
     public static class UtilityFunctions { }
     public class ApplicationSetting { }
     public static class Constants { }

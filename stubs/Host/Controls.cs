@@ -1,39 +1,295 @@
 // Stand-in for the host's controls: plain controls with the members the plug-in calls, no look.
+namespace Ixtelin.Synapse3.Common
+{
+    /// <summary>
+    /// The customize view a plug-in hands to the host.
+    /// </summary>
+    public interface ICustomizeView
+    {
+    }
+}
 namespace Ixtelin.Synapse3.Mouse
 {
-    public class MouseTopViewControl : System.Windows.Controls.UserControl { }
+    using System;
+    using System.Windows.Controls;
+    using Ixtelin.Synapse3.Common;
+    using Ixtelin.Synapse3.Model;
+
+    /// <summary>
+    /// The mouse top view. The stand-in draws no buttons; it is disabled while mappings are written.
+    /// </summary>
+    public class MouseTopViewControl : UserControl, ICustomizeView
+    {
+        /// <summary>
+        /// Asked whether the open assignment has unsaved changes (true if it has).
+        /// </summary>
+        public event Func<bool> CheckDirtyChanges;
+
+        /// <summary>
+        /// Rebinds the buttons to their current assignments, which ends the disabled state.
+        /// </summary>
+        public void AssignmentBinding()
+        {
+            IsEnabled = true;
+        }
+
+        /// <summary>
+        /// Brings the focused button to the front; the stand-in draws no buttons to reorder.
+        /// </summary>
+        public void UpdateZIndex(ButtonModel focusedButton = null)
+        {
+        }
+
+        /// <summary>
+        /// Disables the view until the next AssignmentBinding.
+        /// </summary>
+        public void SetDisabledState()
+        {
+            IsEnabled = false;
+        }
+    }
 }
 namespace Ixtelin.Synapse3.ProfileControl
 {
-    public class ProfileDropDown : System.Windows.Controls.UserControl { }
+    using System;
+    using System.Linq;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Data;
+    using Ixtelin.Synapse3.Advanced.ViewModel;
+    using Ixtelin.Synapse3.Model;
+
+    /// <summary>
+    /// Profile picker: a list of the DataContext's (MouseVM) profiles. A pick is offered to
+    /// InvokeProfileActions first (true cancels it), then becomes the selected profile.
+    /// </summary>
+    public class ProfileDropDown : UserControl
+    {
+        private readonly ComboBox cmbProfiles = new ComboBox { DisplayMemberPath = "ProfileNameLocal" };
+
+        public ProfileDropDown()
+        {
+            cmbProfiles.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("GetProfileList"));
+            cmbProfiles.SetBinding(Selector.SelectedItemProperty, new Binding("SelectedProfile") { Mode = BindingMode.OneWay });
+            cmbProfiles.SelectionChanged += CmbProfiles_SelectionChanged;
+            Content = cmbProfiles;
+        }
+
+        public event Action ReloadProfiles;
+        public event Action<bool> ResetProfile;
+        public event Func<bool> InvokeProfileActions;
+
+        /// <summary>
+        /// Selects the profile with this name.
+        /// </summary>
+        public void SetProfile(string profileName)
+        {
+            MouseVM objMouseVM = DataContext as MouseVM;
+            MouseProfile objProfile = objMouseVM?.GetProfileList?.FirstOrDefault(p => p.ProfileNameLocal == profileName);
+            if (objProfile != null)
+            {
+                objMouseVM.SelectedProfile = objProfile;
+            }
+        }
+
+        /// <summary>
+        /// True while the profile list has the focus or is open.
+        /// </summary>
+        public bool IsProfileWindowFocused()
+        {
+            return cmbProfiles.IsKeyboardFocusWithin || cmbProfiles.IsDropDownOpen;
+        }
+
+        /// <summary>
+        /// The stand-in has no name editor, so it is never in focus.
+        /// </summary>
+        public bool IsEditProfileInFocus()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Ends a name edit; the stand-in has no name editor.
+        /// </summary>
+        public void LostProfileEditFocus()
+        {
+        }
+
+        private void CmbProfiles_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            MouseVM objMouseVM = DataContext as MouseVM;
+            if (objMouseVM == null || cmbProfiles.SelectedItem == null || cmbProfiles.SelectedItem == objMouseVM.SelectedProfile)
+            {
+                return;
+            }
+            if (InvokeProfileActions?.Invoke() == true)
+            {
+                cmbProfiles.SetCurrentValue(Selector.SelectedItemProperty, objMouseVM.SelectedProfile);
+                return;
+            }
+            objMouseVM.SelectedProfile = (MouseProfile)cmbProfiles.SelectedItem;
+        }
+    }
 }
 namespace Ixtelin.Synapse3.SensitivityPollingControl
 {
-    public class PollingRateControl : System.Windows.Controls.UserControl { }
+    using System;
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Polling rate picker; its DataContext is the profile's polling-rate model.
+    /// </summary>
+    public class PollingRateControl : UserControl
+    {
+        private readonly ComboBox cmbPollingRate = new ComboBox();
+
+        public PollingRateControl()
+        {
+            Content = cmbPollingRate;
+        }
+
+        /// <summary>
+        /// Loads the rates (Hz) the mouse offers, on the control's thread (callers may be workers).
+        /// </summary>
+        public void LoadPollingRateList()
+        {
+            Dispatcher.Invoke(new Action(() => cmbPollingRate.ItemsSource = new[] { 125, 500, 1000 }));
+        }
+    }
 }
 namespace Ixtelin.Synapse3.TurboMode
 {
-    public class TurboModeView : System.Windows.Controls.UserControl { }
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Data;
+
+    /// <summary>
+    /// Turbo settings of a TurboModeModel DataContext (IsEnabled, TurboSpeed), with the named
+    /// children chkEnableTurbo, txtTurboSpeed and singleTickSlider.
+    /// </summary>
+    public class TurboModeView : UserControl
+    {
+        private readonly TextBox txtTurboSpeed = new TextBox();
+
+        public TurboModeView()
+        {
+            CheckBox chkEnableTurbo = new CheckBox();
+            Slider singleTickSlider = new Slider { Maximum = 100, TickFrequency = 1, IsSnapToTickEnabled = true };
+            chkEnableTurbo.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsEnabled"));
+            txtTurboSpeed.SetBinding(TextBox.TextProperty, new Binding("TurboSpeed") { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            singleTickSlider.SetBinding(RangeBase.ValueProperty, new Binding("TurboSpeed"));
+
+            StackPanel objPanel = new StackPanel();
+            objPanel.Children.Add(chkEnableTurbo);
+            objPanel.Children.Add(txtTurboSpeed);
+            objPanel.Children.Add(singleTickSlider);
+            Content = objPanel;
+
+            NameScope.SetNameScope(this, new NameScope());
+            RegisterName("chkEnableTurbo", chkEnableTurbo);
+            RegisterName("txtTurboSpeed", txtTurboSpeed);
+            RegisterName("singleTickSlider", singleTickSlider);
+        }
+
+        /// <summary>
+        /// True while the speed box has the keyboard focus.
+        /// </summary>
+        public bool IsTextBoxFocused()
+        {
+            return txtTurboSpeed.IsKeyboardFocused;
+        }
+    }
 }
 namespace Ixtelin.Synapse3.DynamicTabMenuControl
 {
-    public class SubMenuTabControl : System.Windows.Controls.TabControl { }
-    public class TabMenu : System.Windows.Controls.UserControl { }
-    public class TabMenuVM { }
+    using System.ComponentModel;
+    using System.Windows.Controls;
+    using Ixtelin.Synapse3.Model;
+
+    /// <summary>
+    /// The plug-in's sub-menu tabs.
+    /// </summary>
+    public class SubMenuTabControl : TabControl
+    {
+        /// <summary>
+        /// 1 back, 2 forward, -1 neither: how the host reached the tab being selected.
+        /// </summary>
+        public int IsBackForward { get; set; } = -1;
+
+        /// <summary>
+        /// Selects the tab picked in the host's sub-menu drop-down.
+        /// </summary>
+        public void IsSelectedTabFromDropDown(int index)
+        {
+            SelectedIndex = index;
+        }
+    }
+
+    /// <summary>
+    /// The host's module menu; its DataContext is a TabMenuVM.
+    /// </summary>
+    public class TabMenu : UserControl
+    {
+    }
+
+    /// <summary>
+    /// The host's module menu model: setting CurentPlugin switches the host to that module.
+    /// </summary>
+    public class TabMenuVM : INotifyPropertyChanged
+    {
+        private PluginModel curentPlugin;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public PluginModel CurentPlugin
+        {
+            get { return curentPlugin; }
+            set { curentPlugin = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CurentPlugin))); }
+        }
+    }
 }
 namespace Ixtelin.Synapse3.DynamicTabMenu
 {
-    public class RzTabItem : System.Windows.Controls.TabItem { }
+    public class RzTabItem : System.Windows.Controls.TabItem
+    {
+    }
 }
 namespace Ixtelin.Synapse3.CalibrationControl.Orca5
 {
-    public class Orca5CalibrationView : System.Windows.Controls.UserControl { }
+    /// <summary>
+    /// Calibration view; its DataContext is the calibration view model.
+    /// </summary>
+    public class Orca5CalibrationView : System.Windows.Controls.UserControl
+    {
+    }
 }
 namespace Ixtelin.Synapse3.CalibrationControlVM
 {
-    public class BaseCalibrationViewModel { }
+    public class BaseCalibrationViewModel
+    {
+        /// <summary>
+        /// Called once the view shows the view model.
+        /// </summary>
+        public virtual void OnLoad()
+        {
+        }
+    }
 }
 namespace Ixtelin.Synapse3.CalibrationControlVM.Orca5
 {
-    public class Orca5CalibrationViewModel : Ixtelin.Synapse3.CalibrationControlVM.BaseCalibrationViewModel { }
+    using Contract.Common;
+
+    /// <summary>
+    /// Calibration view model of one device.
+    /// </summary>
+    public class Orca5CalibrationViewModel : BaseCalibrationViewModel
+    {
+        private readonly DeviceInfo deviceInfo;
+
+        public Orca5CalibrationViewModel(DeviceInfo deviceInfo)
+        {
+            this.deviceInfo = deviceInfo;
+        }
+    }
 }
