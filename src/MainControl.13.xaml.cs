@@ -83,6 +83,8 @@ namespace Ixtelin.Mouse.UI
             Container.Resolve<UnityRegistration>().RegisterContainer();
             //Register the views for the container
             Container.RegisterType<MainControl>("ConfiguratorForDevice", new InjectionConstructor(Container));
+            //Register the view for the macro studio, which passes forMacro as a resolver override
+            Container.RegisterType<MainControl>(new InjectionConstructor(Container, typeof(string)));
         }
         #endregion
     }
