@@ -1,0 +1,855 @@
+// Stand-in for the host library Ixtelin.Synapse3.Model: the button assignment models, one per
+// function a button can take. Their choice lists read their texts from the string resources.
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+
+namespace Ixtelin.Synapse3.Model
+{
+    // Inside the namespace, so that Macro means the contract type and not the namespace
+    // Ixtelin.Synapse3.Macro.
+    using Contract.Common;
+    using Contract.KeymappingsLib;
+    using Contract.LightingEffectsLib;
+    using Contract.MacroLib;
+    using Ixtelin.Synapse3.Common;
+
+    /// <summary>The button keeps its factory action.</summary>
+    public class DefaultModel : ModelBase
+    {
+        private string defaultKey = string.Empty;
+
+        /// <summary>The text of the button's factory action.</summary>
+        public string DefaultKey
+        {
+            get { return defaultKey; }
+            set { Set(ref defaultKey, value); }
+        }
+
+        /// <summary>
+        /// Reads the factory action text of the named button again from the string resources (key:
+        /// the button key); the text is kept when there is no such resource.
+        /// </summary>
+        public void UpdateTranslations(string buttonAssignmentName)
+        {
+            DefaultKey = TryLocalize(buttonAssignmentName) ?? DefaultKey;
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            return DefaultKey == ((DefaultModel)other).DefaultKey;
+        }
+    }
+
+    /// <summary>The button is disabled.</summary>
+    public class DisableModel : ModelBase
+    {
+    }
+
+    /// <summary>The button switches to the HyperShift layer while held.</summary>
+    public class HypershiftModel : ModelBase
+    {
+    }
+
+    /// <summary>The button types a text.</summary>
+    public class TextFunctionModel : ModelBase
+    {
+        private string textValue = string.Empty;
+
+        public string TextValue
+        {
+            get { return textValue; }
+            set { Set(ref textValue, value); }
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            return TextValue == ((TextFunctionModel)other).TextValue;
+        }
+    }
+
+    /// <summary>The button starts a program or opens a website.</summary>
+    public class LaunchProgramsModel : ModelBase
+    {
+        private string programPath = string.Empty;
+        private string siteAddress = string.Empty;
+        private bool selectedProgram = true;
+        private bool selectedWebsite;
+        private string fileName;
+
+        public string ProgramPath
+        {
+            get { return programPath; }
+            set { Set(ref programPath, value); }
+        }
+
+        public string SiteAddress
+        {
+            get { return siteAddress; }
+            set { Set(ref siteAddress, value); }
+        }
+
+        /// <summary>True when the program path is the choice.</summary>
+        public bool SelectedProgram
+        {
+            get { return selectedProgram; }
+            set { Set(ref selectedProgram, value); }
+        }
+
+        /// <summary>True when the site address is the choice.</summary>
+        public bool SelectedWebsite
+        {
+            get { return selectedWebsite; }
+            set { Set(ref selectedWebsite, value); }
+        }
+
+        /// <summary>The full path of the program file.</summary>
+        public string FileName
+        {
+            get { return fileName; }
+            set { Set(ref fileName, value); }
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            LaunchProgramsModel objOther = (LaunchProgramsModel)other;
+            return ProgramPath == objOther.ProgramPath && SiteAddress == objOther.SiteAddress && SelectedProgram == objOther.SelectedProgram && SelectedWebsite == objOther.SelectedWebsite;
+        }
+    }
+
+    /// <summary>The button sends a key.</summary>
+    public class KeyboardFunctionModel : ModelBase
+    {
+        private string rebindKeyTo = string.Empty;
+        private TurboModeModel turboMode = new TurboModeModel();
+
+        /// <summary>The text of the key the button sends.</summary>
+        public string RebindKeyTo
+        {
+            get { return rebindKeyTo; }
+            set { Set(ref rebindKeyTo, value); }
+        }
+
+        public TurboModeModel TurboMode
+        {
+            get { return turboMode; }
+            set { Set(ref turboMode, value); }
+        }
+
+        protected override void CopyParts()
+        {
+            turboMode = TurboModeModel.CopyOf(turboMode);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            KeyboardFunctionModel objOther = (KeyboardFunctionModel)other;
+            return RebindKeyTo == objOther.RebindKeyTo && TurboModeModel.SameValues(TurboMode, objOther.TurboMode);
+        }
+    }
+
+    /// <summary>The button does a mouse action. Ids 0 to 9: left, right, double and middle click,
+    /// back, forward, scroll up, down, left and right.</summary>
+    public class MouseFunctionModel : ModelBase
+    {
+        private List<FunctionItem> functions = LocalizedItem.Create<FunctionItem>(
+            (0, "MouseAssignmentType_LeftClick"), (1, "MouseAssignmentType_RightClick"), (2, "MouseAssignmentType_DoubleClick"),
+            (3, "MouseAssignmentType_MiddleClick"), (4, "MouseAssignmentType_BackButton"), (5, "MouseAssignmentType_ForwardButton"),
+            (6, "MouseAssignmentType_ScrollUp"), (7, "MouseAssignmentType_ScrollDown"), (8, "MouseAssignmentType_ScrollLeft"),
+            (9, "MouseAssignmentType_ScrollRight"));
+
+        private FunctionItem selectedFunction;
+        private TurboModeModel turboMode = new TurboModeModel();
+
+        public MouseFunctionModel()
+        {
+            selectedFunction = functions[0];
+        }
+
+        public List<FunctionItem> Functions
+        {
+            get { return functions; }
+            set { Set(ref functions, value); }
+        }
+
+        public FunctionItem SelectedFunction
+        {
+            get { return selectedFunction; }
+            set { Set(ref selectedFunction, value); }
+        }
+
+        public TurboModeModel TurboMode
+        {
+            get { return turboMode; }
+            set { Set(ref turboMode, value); }
+        }
+
+        public override void UpdateTranslations()
+        {
+            UpdateItems(Functions, SelectedFunction);
+        }
+
+        protected override void CopyParts()
+        {
+            functions = CopyItems(functions, ref selectedFunction);
+            turboMode = TurboModeModel.CopyOf(turboMode);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            MouseFunctionModel objOther = (MouseFunctionModel)other;
+            return SameText(SelectedFunction, objOther.SelectedFunction) && TurboModeModel.SameValues(TurboMode, objOther.TurboMode);
+        }
+    }
+
+    /// <summary>The button sends a media key. Ids 0 to 9: play/pause, rewind, next track, stop,
+    /// mute, volume up, volume down, play media, e-mail, web browser.</summary>
+    public class MultimediaModel : ModelBase
+    {
+        private List<FunctionItem> multimediaFunctions = LocalizedItem.Create<FunctionItem>(
+            (0, "MultimediaAssignmentType_PlayPause"), (1, "MultimediaAssignmentType_PreviousTrack"), (2, "MultimediaAssignmentType_NextTrack"),
+            (3, "MultimediaAssignmentType_Stop"), (4, "MultimediaAssignmentType_MUTE"), (5, "MultimediaAssignmentType_VolumeUp"),
+            (6, "MultimediaAssignmentType_VolumeDown"), (7, "MultimediaAssignmentType_Open"), (8, "MultimediaAssignmentType_EMAIL"),
+            (9, "MultimediaAssignmentType_WebBrowser"));
+
+        private FunctionItem selectedFunction;
+
+        public MultimediaModel()
+        {
+            selectedFunction = multimediaFunctions[0];
+        }
+
+        public List<FunctionItem> MultimediaFunctions
+        {
+            get { return multimediaFunctions; }
+            set { Set(ref multimediaFunctions, value); }
+        }
+
+        public FunctionItem SelectedFunction
+        {
+            get { return selectedFunction; }
+            set { Set(ref selectedFunction, value); }
+        }
+
+        public override void UpdateTranslations()
+        {
+            UpdateItems(MultimediaFunctions, SelectedFunction);
+        }
+
+        protected override void CopyParts()
+        {
+            multimediaFunctions = CopyItems(multimediaFunctions, ref selectedFunction);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            return SameText(SelectedFunction, ((MultimediaModel)other).SelectedFunction);
+        }
+    }
+
+    /// <summary>The button opens a Windows 8 charm (ids 0 to 10, 12 and 13).</summary>
+    public class Windows8CharmsModel : ModelBase
+    {
+        private List<CharmItem> charmsList = LocalizedItem.Create<CharmItem>(
+            (0, "Windows8CharmsAssignmentType_Search"), (1, "Windows8CharmsAssignmentType_Share"), (2, "Windows8CharmsAssignmentType_Send"),
+            (3, "Windows8CharmsAssignmentType_Start"), (4, "Windows8CharmsAssignmentType_Devices"), (5, "Windows8CharmsAssignmentType_Connect"),
+            (6, "Windows8CharmsAssignmentType_ProjectSetting"), (7, "Windows8CharmsAssignmentType_MetroHome"), (8, "Windows8CharmsAssignmentType_SwitchApps"),
+            (9, "Windows8CharmsAssignmentType_SystemMenu"), (10, "Windows8CharmsAssignmentType_CloseApp"), (12, "Windows8CharmsAssignmentType_CurrentAppNext"),
+            (13, "Windows8CharmsAssignmentType_CurrentAppPrevious"));
+
+        private CharmItem selectedCharm;
+
+        public Windows8CharmsModel()
+        {
+            selectedCharm = charmsList[0];
+        }
+
+        public List<CharmItem> CharmsList
+        {
+            get { return charmsList; }
+            set { Set(ref charmsList, value); }
+        }
+
+        public CharmItem SelectedCharm
+        {
+            get { return selectedCharm; }
+            set { Set(ref selectedCharm, value); }
+        }
+
+        public override void UpdateTranslations()
+        {
+            UpdateItems(CharmsList, SelectedCharm);
+        }
+
+        protected override void CopyParts()
+        {
+            charmsList = CopyItems(charmsList, ref selectedCharm);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            return SameText(SelectedCharm, ((Windows8CharmsModel)other).SelectedCharm);
+        }
+    }
+
+    /// <summary>The button sends a Windows shortcut (ids 1 to 14 and 19 to 25).</summary>
+    public class WindowsShortcutsModel : ModelBase
+    {
+        private List<ShortcutItem> shortcutsList = LocalizedItem.Create<ShortcutItem>(
+            (1, "WindowsShortcutAssignmentType_ALT_F4"), (2, "WindowsShortcutAssignmentType_ALT_TAB"), (3, "WindowsShortcutAssignmentType_ALT_TAB_BACKWARD"),
+            (4, "WindowsShortcutAssignmentType_ALT_TAB_FORWARD"), (5, "WindowsShortcutAssignmentType_ALT_TAB_MENU"), (6, "WindowsShortcutAssignmentType_Alt_Shift_Tab"),
+            (7, "WindowsShortcutAssignmentType_CURSOR_SIZE"), (8, "WindowsShortcutAssignmentType_Collaborative_Translation"),
+            (9, "WindowsShortcutAssignmentType_Change_Keyboard_Lanaguage"), (10, "WindowsShortcutAssignmentType_Change_Text_Writing_Direction"),
+            (11, "WindowsShortcutAssignmentType_CONTRAST_CHANGE"), (12, "WindowsShortcutAssignmentType_Copy"), (13, "WindowsShortcutAssignmentType_Cut"),
+            (14, "WindowsShortcutAssignmentType_Previous_Input_Language"), (19, "WindowsShortcutAssignmentType_Paste"),
+            (20, "WindowsShortcutAssignmentType_Paste_As_Plain_Text"), (21, "WindowsShortcutAssignmentType_Paste_Special"), (22, "WindowsShortcutAssignmentType_Redo"),
+            (23, "WindowsShortcutAssignmentType_Undo"), (24, "WindowsShortcutAssignmentType_Enter"), (25, "WindowsShortcutAssignmentType_Space"));
+
+        private ShortcutItem selectedShortcut;
+
+        public WindowsShortcutsModel()
+        {
+            selectedShortcut = shortcutsList[0];
+        }
+
+        public List<ShortcutItem> ShortcutsList
+        {
+            get { return shortcutsList; }
+            set { Set(ref shortcutsList, value); }
+        }
+
+        public ShortcutItem SelectedShortcut
+        {
+            get { return selectedShortcut; }
+            set { Set(ref selectedShortcut, value); }
+        }
+
+        public override void UpdateTranslations()
+        {
+            UpdateItems(ShortcutsList, SelectedShortcut);
+        }
+
+        protected override void CopyParts()
+        {
+            shortcutsList = CopyItems(shortcutsList, ref selectedShortcut);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            return SameText(SelectedShortcut, ((WindowsShortcutsModel)other).SelectedShortcut);
+        }
+    }
+
+    /// <summary>X and Y sensitivity of a stage.</summary>
+    public class SensitivityStage : NotifyBase
+    {
+        private bool isXYSensitivityEnabled;
+        private int xValue;
+        private int yValue;
+
+        /// <summary>True when X and Y are set separately.</summary>
+        public bool IsXYSensitivityEnabled
+        {
+            get { return isXYSensitivityEnabled; }
+            set { Set(ref isXYSensitivityEnabled, value); }
+        }
+
+        public int XValue
+        {
+            get { return xValue; }
+            set { Set(ref xValue, value); }
+        }
+
+        public int YValue
+        {
+            get { return yValue; }
+            set { Set(ref yValue, value); }
+        }
+    }
+
+    /// <summary>
+    /// The button changes the sensitivity. Type ids 0 to 5: default, increase, decrease, on the
+    /// fly, clutch, cycle.
+    /// </summary>
+    public class SensitivityModel : ModelBase
+    {
+        private List<SensitivityTypeItem> sensitivityTypes;
+        private SensitivityTypeItem selectedType;
+        private SensitivityStage stage = new SensitivityStage();
+        private ObservableCollection<SensitivityStage> sensitivityStages = new ObservableCollection<SensitivityStage>();
+
+        /// <param name="isDualMode">True leaves out the on-the-fly type (id 3), which the HyperShift layer does not offer.</param>
+        public SensitivityModel(bool isDualMode)
+        {
+            sensitivityTypes = LocalizedItem.Create<SensitivityTypeItem>(
+                (0, "SensitivityAssignmentType_Default"), (1, "SensitivityAssignmentType_SensitivityIncrease"),
+                (2, "SensitivityAssignmentType_SensitivityDecrease"), (3, "On_The_Fly_Sensitivity"), (4, "Sensitivity_Clutch"),
+                (5, "SensitivityAssignmentType_SensitivityCycleUp"));
+            sensitivityTypes.RemoveAll(t => isDualMode && t.TypeId == 3);
+            selectedType = sensitivityTypes[0];
+        }
+
+        public List<SensitivityTypeItem> SensitivityTypes
+        {
+            get { return sensitivityTypes; }
+            set { Set(ref sensitivityTypes, value); }
+        }
+
+        public SensitivityTypeItem SelectedType
+        {
+            get { return selectedType; }
+            set { Set(ref selectedType, value); }
+        }
+
+        /// <summary>The X and Y sensitivity the assignment sets.</summary>
+        public SensitivityStage Stage
+        {
+            get { return stage; }
+            set { Set(ref stage, value); }
+        }
+
+        /// <summary>The device's sensitivity stages.</summary>
+        public ObservableCollection<SensitivityStage> SensitivityStages
+        {
+            get { return sensitivityStages; }
+            set { Set(ref sensitivityStages, value); }
+        }
+
+        /// <summary>
+        /// Keeps only the types a scroll button offers (increase and decrease) and, for a saved
+        /// assignment ("type|..."), selects its type (null when it is not among them).
+        /// </summary>
+        public void SetSensitivityTypesForScroll(string assignment)
+        {
+            SensitivityTypes = SensitivityTypes.Where(t => t.TypeId == 1 || t.TypeId == 2).ToList();
+            if (!string.IsNullOrEmpty(assignment))
+            {
+                string type = assignment.Split('|')[0];
+                SelectedType = SensitivityTypes.Find(t => t.Type.ToUpper() == type.ToUpper());
+            }
+        }
+
+        public override void UpdateTranslations()
+        {
+            UpdateItems(SensitivityTypes, SelectedType);
+        }
+
+        protected override void CopyParts()
+        {
+            sensitivityTypes = CopyItems(sensitivityTypes, ref selectedType);
+            stage = stage == null ? null : new SensitivityStage { IsXYSensitivityEnabled = stage.IsXYSensitivityEnabled, XValue = stage.XValue, YValue = stage.YValue };
+            sensitivityStages = CopyList(sensitivityStages);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            SensitivityModel objOther = (SensitivityModel)other;
+            return SameText(SelectedType, objOther.SelectedType)
+                && Stage?.IsXYSensitivityEnabled == objOther.Stage?.IsXYSensitivityEnabled
+                && Stage?.XValue == objOther.Stage?.XValue
+                && Stage?.YValue == objOther.Stage?.YValue;
+        }
+    }
+
+    /// <summary>The button plays a macro.</summary>
+    public class MacrosConfigrationModel : ModelBase
+    {
+        private List<Macro> availableMacros = new List<Macro>();
+        private ObservableCollection<PlaybackOption> playbackOptions;
+        private PlaybackOption selectedPlybackOption;
+        private Macro selectedMacro;
+        private Macro newMacro;
+        private int repeatCount = 1;
+
+        /// <summary>Playback options ids 0 to 3; the macro panel adds id 4 (play sequence) for extended macros.</summary>
+        public MacrosConfigrationModel()
+        {
+            playbackOptions = new ObservableCollection<PlaybackOption>(LocalizedItem.Create<PlaybackOption>(
+                (0, "PlayBackOptionsEnum_NormalPlayback"), (1, "PlayBackOptionsEnum_RepeatWhileHold"),
+                (2, "PlayBackOptionsEnum_ToggleRepeat"), (3, "PlayBackOptionsEnum_RepeatUntilStop")));
+            selectedPlybackOption = playbackOptions[0];
+        }
+
+        /// <summary>The macros to choose from (names and ids).</summary>
+        public List<Macro> AvailableMacros
+        {
+            get { return availableMacros; }
+            set { Set(ref availableMacros, value); }
+        }
+
+        public ObservableCollection<PlaybackOption> PlaybackOptions
+        {
+            get { return playbackOptions; }
+            set { Set(ref playbackOptions, value); }
+        }
+
+        public PlaybackOption SelectedPlybackOption
+        {
+            get { return selectedPlybackOption; }
+            set { Set(ref selectedPlybackOption, value); }
+        }
+
+        public Macro SelectedMacro
+        {
+            get { return selectedMacro; }
+            set { Set(ref selectedMacro, value); }
+        }
+
+        /// <summary>A macro just recorded in the panel, to be assigned to the focused button.</summary>
+        public Macro NewMacro
+        {
+            get { return newMacro; }
+            set { Set(ref newMacro, value); }
+        }
+
+        public int RepeatCount
+        {
+            get { return repeatCount; }
+            set { Set(ref repeatCount, value); }
+        }
+
+        public override void UpdateTranslations()
+        {
+            UpdateItems(PlaybackOptions, SelectedPlybackOption);
+        }
+
+        protected override void CopyParts()
+        {
+            availableMacros = CopyList(availableMacros);
+            List<PlaybackOption> objOptions = CopyItems(playbackOptions, ref selectedPlybackOption);
+            playbackOptions = objOptions == null ? null : new ObservableCollection<PlaybackOption>(objOptions);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            MacrosConfigrationModel objOther = (MacrosConfigrationModel)other;
+            return Equals(SelectedMacro, objOther.SelectedMacro) && SameText(SelectedPlybackOption, objOther.SelectedPlybackOption) && RepeatCount == objOther.RepeatCount;
+        }
+    }
+
+    /// <summary>The button switches the lighting to a lightpac.</summary>
+    public class SwitchLightingModel : ModelBase
+    {
+        private List<LightingEffects> allLightpacs = new List<LightingEffects>();
+        private LightingEffects selectedLightpac;
+
+        public List<LightingEffects> AllLightpacs
+        {
+            get { return allLightpacs; }
+            set { Set(ref allLightpacs, value); }
+        }
+
+        public LightingEffects SelectedLightpac
+        {
+            get { return selectedLightpac; }
+            set { Set(ref selectedLightpac, value); }
+        }
+
+        protected override void CopyParts()
+        {
+            allLightpacs = CopyList(allLightpacs);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            return Equals(SelectedLightpac, ((SwitchLightingModel)other).SelectedLightpac);
+        }
+    }
+
+    /// <summary>The button switches to another profile of this device or navigates the profiles.</summary>
+    public class SwitchProfileModel : ModelBase
+    {
+        private List<Profile> allProfiles = new List<Profile>();
+        private Profile selectedProfile;
+        private InterDevice_ProfileNavigationAssignment selectedProfileAction = (InterDevice_ProfileNavigationAssignment)InterdeviceModel.NoAction;
+        private List<LightingEffects> lightPacs = new List<LightingEffects>();
+        private LightingEffects selectedLightPac;
+        private bool switchLightpacsProfile;
+        private bool isCallBackFromEdit;
+
+        /// <summary>The other profiles of the device.</summary>
+        public List<Profile> AllProfiles
+        {
+            get { return allProfiles; }
+            set { Set(ref allProfiles, value); }
+        }
+
+        public Profile SelectedProfile
+        {
+            get { return selectedProfile; }
+            set { Set(ref selectedProfile, value); }
+        }
+
+        /// <summary>The chosen action; -1 (Minimum_Invalid_Value) until one is chosen.</summary>
+        public InterDevice_ProfileNavigationAssignment SelectedProfileAction
+        {
+            get { return selectedProfileAction; }
+            set { Set(ref selectedProfileAction, value); }
+        }
+
+        /// <summary>The lightpacs to switch along with the profile.</summary>
+        public List<LightingEffects> LightPacs
+        {
+            get { return lightPacs; }
+            set { Set(ref lightPacs, value); }
+        }
+
+        public LightingEffects SelectedLightPac
+        {
+            get { return selectedLightPac; }
+            set { Set(ref selectedLightPac, value); }
+        }
+
+        /// <summary>True when the lighting switches along with the profile.</summary>
+        public bool SwitchLightpacsProfile
+        {
+            get { return switchLightpacsProfile; }
+            set { Set(ref switchLightpacsProfile, value); }
+        }
+
+        /// <summary>True while the panel itself sets the lightpac, which is not a user edit.</summary>
+        public bool IsCallBackFromEdit
+        {
+            get { return isCallBackFromEdit; }
+            set { Set(ref isCallBackFromEdit, value); }
+        }
+
+        protected override void CopyParts()
+        {
+            allProfiles = CopyList(allProfiles);
+            lightPacs = CopyList(lightPacs);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            SwitchProfileModel objOther = (SwitchProfileModel)other;
+            return Equals(SelectedProfile, objOther.SelectedProfile) && SelectedProfileAction == objOther.SelectedProfileAction
+                && Equals(SelectedLightPac, objOther.SelectedLightPac) && SwitchLightpacsProfile == objOther.SwitchLightpacsProfile;
+        }
+    }
+
+    /// <summary>
+    /// The button acts on another connected device: its sensitivity, its profile or its keymap.
+    /// Raises "IsSensitivityChanged" when its sensitivity model changes and
+    /// "IsDevicesCollectionChanged" when the connected devices change.
+    /// </summary>
+    public class InterdeviceModel : ModelBase
+    {
+        /// <summary>The value of SelectedProfileAction while no action is chosen.</summary>
+        internal const int NoAction = -1;
+
+        private ObservableCollection<ConnectedDevice> connectedDevices;
+        private ConnectedDevice selectedDevice = new ConnectedDevice();
+        private bool isSelectedDeviceMapped;
+        private ObservableCollection<InterdeviceOptions> options = new ObservableCollection<InterdeviceOptions>(LocalizedItem.Create<InterdeviceOptions>(
+            (0, "INTERDEVICE_OPTION_SENSITIVITY"), (1, "INTERDEVICE_OPTION_SWITCHPROFILE"), (2, "INTERDEVICE_OPTION_SWITCHKEYMAP")));
+
+        private InterdeviceOptions selectedOption;
+        private SensitivityModel objSensitivityModel;
+        private List<Profile> deviceProfiles = new List<Profile>();
+        private Profile selectedProfile;
+        private List<Keymapping> keyMappingProfiles = new List<Keymapping>();
+        private Keymapping selectedKeyMappingProfile;
+        private InterDevice_ProfileNavigationAssignment selectedProfileAction = (InterDevice_ProfileNavigationAssignment)NoAction;
+        private LightingEffects selectedLightPac;
+        private bool switchLightpacsProfile;
+        private bool switchLightpacsKeymap;
+        private bool showKeymaps;
+        private bool valuesToBeLoaded;
+        private bool isCallBackFromEdit;
+
+        /// <param name="isDualMode">Passed to the sensitivity model: true leaves out the on-the-fly type.</param>
+        public InterdeviceModel(bool isDualMode)
+        {
+            ObjSensitivityModel = new SensitivityModel(isDualMode);
+            ConnectedDevices = new ObservableCollection<ConnectedDevice>();
+        }
+
+        public ObservableCollection<ConnectedDevice> ConnectedDevices
+        {
+            get
+            {
+                return connectedDevices;
+            }
+
+            set
+            {
+                if (connectedDevices != null)
+                {
+                    connectedDevices.CollectionChanged -= ConnectedDevices_CollectionChanged;
+                }
+                Set(ref connectedDevices, value);
+                if (connectedDevices != null)
+                {
+                    connectedDevices.CollectionChanged += ConnectedDevices_CollectionChanged;
+                }
+            }
+        }
+
+        public ConnectedDevice SelectedDevice
+        {
+            get { return selectedDevice; }
+            set { Set(ref selectedDevice, value); }
+        }
+
+        /// <summary>True when the device comes from a saved assignment.</summary>
+        public bool IsSelectedDeviceMapped
+        {
+            get { return isSelectedDeviceMapped; }
+            set { Set(ref isSelectedDeviceMapped, value); }
+        }
+
+        public ObservableCollection<InterdeviceOptions> Options
+        {
+            get { return options; }
+            set { Set(ref options, value); }
+        }
+
+        public InterdeviceOptions SelectedOption
+        {
+            get { return selectedOption; }
+            set { Set(ref selectedOption, value); }
+        }
+
+        /// <summary>The sensitivity set on the other device.</summary>
+        public SensitivityModel ObjSensitivityModel
+        {
+            get
+            {
+                return objSensitivityModel;
+            }
+
+            set
+            {
+                if (objSensitivityModel != null)
+                {
+                    objSensitivityModel.PropertyChanged -= ObjSensitivityModel_PropertyChanged;
+                }
+                Set(ref objSensitivityModel, value);
+                if (objSensitivityModel != null)
+                {
+                    objSensitivityModel.PropertyChanged += ObjSensitivityModel_PropertyChanged;
+                }
+            }
+        }
+
+        /// <summary>The profiles of the other device.</summary>
+        public List<Profile> DeviceProfiles
+        {
+            get { return deviceProfiles; }
+            set { Set(ref deviceProfiles, value); }
+        }
+
+        public Profile SelectedProfile
+        {
+            get { return selectedProfile; }
+            set { Set(ref selectedProfile, value); }
+        }
+
+        /// <summary>The keymaps of the other device.</summary>
+        public List<Keymapping> KeyMappingProfiles
+        {
+            get { return keyMappingProfiles; }
+            set { Set(ref keyMappingProfiles, value); }
+        }
+
+        public Keymapping SelectedKeyMappingProfile
+        {
+            get { return selectedKeyMappingProfile; }
+            set { Set(ref selectedKeyMappingProfile, value); }
+        }
+
+        /// <summary>The chosen action; -1 (Minimum_Invalid_Value) until one is chosen.</summary>
+        public InterDevice_ProfileNavigationAssignment SelectedProfileAction
+        {
+            get { return selectedProfileAction; }
+            set { Set(ref selectedProfileAction, value); }
+        }
+
+        public LightingEffects SelectedLightPac
+        {
+            get { return selectedLightPac; }
+            set { Set(ref selectedLightPac, value); }
+        }
+
+        /// <summary>True when the lighting switches along with the profile.</summary>
+        public bool SwitchLightpacsProfile
+        {
+            get { return switchLightpacsProfile; }
+            set { Set(ref switchLightpacsProfile, value); }
+        }
+
+        /// <summary>True when the lighting switches along with the keymap.</summary>
+        public bool SwitchLightpacsKeymap
+        {
+            get { return switchLightpacsKeymap; }
+            set { Set(ref switchLightpacsKeymap, value); }
+        }
+
+        public bool ShowKeymaps
+        {
+            get { return showKeymaps; }
+            set { Set(ref showKeymaps, value); }
+        }
+
+        /// <summary>True when the panel loads the values of a saved assignment.</summary>
+        public bool ValuesToBeLoaded
+        {
+            get { return valuesToBeLoaded; }
+            set { Set(ref valuesToBeLoaded, value); }
+        }
+
+        /// <summary>True while the panel itself sets the lightpac, which is not a user edit.</summary>
+        public bool IsCallBackFromEdit
+        {
+            get { return isCallBackFromEdit; }
+            set { Set(ref isCallBackFromEdit, value); }
+        }
+
+        public override void UpdateTranslations()
+        {
+            // The selected option may be made outside the list; it takes the new text of the
+            // list entry that had the same text.
+            InterdeviceOptions objMatch = Options?.FirstOrDefault(o => SameText(o, SelectedOption));
+            UpdateItems(Options, SelectedOption);
+            if (objMatch != null && SelectedOption != null)
+            {
+                SelectedOption.Option = objMatch.Option;
+            }
+            ObjSensitivityModel?.UpdateTranslations();
+        }
+
+        protected override void CopyParts()
+        {
+            List<InterdeviceOptions> objOptions = CopyItems(options, ref selectedOption);
+            options = objOptions == null ? null : new ObservableCollection<InterdeviceOptions>(objOptions);
+            deviceProfiles = CopyList(deviceProfiles);
+            keyMappingProfiles = CopyList(keyMappingProfiles);
+            // The setters move the listeners to the copied parts.
+            ObjSensitivityModel = (SensitivityModel)objSensitivityModel?.Copy();
+            ConnectedDevices = CopyList(connectedDevices);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            InterdeviceModel objOther = (InterdeviceModel)other;
+            return Equals(SelectedDevice, objOther.SelectedDevice) && SameText(SelectedOption, objOther.SelectedOption)
+                && SelectedProfileAction == objOther.SelectedProfileAction && Equals(SelectedProfile, objOther.SelectedProfile)
+                && Equals(SelectedKeyMappingProfile, objOther.SelectedKeyMappingProfile) && Equals(SelectedLightPac, objOther.SelectedLightPac)
+                && SwitchLightpacsProfile == objOther.SwitchLightpacsProfile && SwitchLightpacsKeymap == objOther.SwitchLightpacsKeymap
+                && (ObjSensitivityModel == null ? objOther.ObjSensitivityModel == null : ObjSensitivityModel.Compare(objOther.ObjSensitivityModel));
+        }
+
+        private void ObjSensitivityModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            OnPropertyChanged("IsSensitivityChanged");
+        }
+
+        private void ConnectedDevices_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            OnPropertyChanged("IsDevicesCollectionChanged");
+        }
+    }
+}
