@@ -1,34 +1,17 @@
 namespace Ixtelin.Mouse.UI
 {
     using Contract.Common;
-    using Contract.LightingEffects;
     using Contract.MacroLib;
     using Contract.MappingsLib;
     using Newtonsoft.Json;
     using PluginEngine.Enums;
-    using Ixtelin.Mouse.ProfileControl;
-    using Ixtelin.Synapse3.Advanced.Model;
-    using Ixtelin.Synapse3.Advanced.Model.OnBoardMemory;
     using Ixtelin.Synapse3.Advanced.ViewModel;
-    using Ixtelin.Synapse3.Advanced.ViewModel.OnBoardMemory;
     using Ixtelin.Synapse3.ButtonAssignmentFunctionHelper;
-    using Ixtelin.Synapse3.ButtonGroupModel;
-    using Ixtelin.Synapse3.ButtonModel;
     using Ixtelin.Synapse3.Common;
-    using Ixtelin.Synapse3.CommonResources;
     using Ixtelin.Synapse3.DynamicTabMenuControl;
-    using Ixtelin.Synapse3.ExclusiveModeModel;
-    using Ixtelin.Synapse3.InterdeviceModel;
-    using Ixtelin.Synapse3.InterDeviceScanControl;
     using Ixtelin.Synapse3.Mouse;
     using Ixtelin.Synapse3.Model;
-    using Ixtelin.Synapse3.MouseFunction;
-    using Ixtelin.Synapse3.Sensitivity;
-    using Ixtelin.Synapse3.SensitivityModel;
-    using Ixtelin.Synapse3.Synapse3ServiceEngine;
     using Ixtelin.Synapse3.TurboMode;
-    using Ixtelin.Synapse3.TurboModeModel;
-    using Ixtelin.Synapse3.ViewModel;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

@@ -1,33 +1,15 @@
-using C3.ViewModel;
 using Contract.Common;
 using Contract.DefaultMappingsLib;
-using Contract.LightingEffectsClient;
-using Contract.LightingEffectsClient.Lighting.Mapping;
 using Contract.LightingEffectsLib;
 using Contract.MacroLib;
 using Contract.MappingsLib;
 using Contract.SwapMouseButtonsLib;
-using CommonResources.Resources;
-using Dynamic.TabMenu;
-using Ixtelin.Mouse.UI.Template;
-using Ixtelin.Mouse.UI.Template.EffectTemplateControl;
 using Ixtelin.Synapse3.Advanced.ViewModel;
-using Ixtelin.Synapse3.Calibration;
-using Ixtelin.Synapse3.ButtonAssignment.Helper;
-using Ixtelin.Synapse3.ButtonAssignment.Model;
-using Ixtelin.Synapse3.ButtonModules.ViewModel;
-using Ixtelin.Synapse3.ButtonModules.ViewModel.Common;
 using Ixtelin.Synapse3.Common;
-using Ixtelin.Synapse3.Cortex.CortexInteractionHandler;
 using Ixtelin.Synapse3.Logging;
-using Ixtelin.Synapse3.LitaT2.Model.OBMErrorCodes;
-using Ixtelin.Synapse3.LitaT2.ViewModel.Common;
 using Ixtelin.Synapse3.Model;
 using Ixtelin.Synapse3.Mouse;
-using Ixtelin.Synapse3.NewMouseSensitivityControl;
 using Ixtelin.Synapse3.ProfileControl;
-using Ixtelin.Synapse3.PerformanceControl;
-using Ixtelin.Synapse3.Sensitivity;
 using Ixtelin.Synapse3.SensitivityPollingControl;
 using System;
 using System.Collections.Generic;
@@ -46,8 +28,6 @@ using System.Xaml;
 using DeviceInfo = Contract.Common.DeviceInfo;
 using Point = System.Drawing.Point;
 using System.Security.Cryptography;
-using LedFrameContract;
-using Ixtelin.Synapse3.Hypershift;
 
 
 namespace Ixtelin.Mouse.UI

@@ -5,11 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
-using Ixtelin.Synapse3.DTM;
 using Ixtelin.Synapse3.Common;
-using Ixtelin.Synapse3.Log;
 using Ixtelin.Synapse3.Model;
-using Ixtelin.Synapse3.Macros.Common;
 using Ixtelin.Synapse3.ButtonAssignment;
 using Ixtelin.Synapse3.Advanced.ViewModel;
 using Ixtelin.Synapse3.Mouse;

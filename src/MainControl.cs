@@ -13,8 +13,6 @@ namespace Ixtelin.Mouse.UI
     using Ixtelin.Synapse3.Common;
     using Ixtelin.Synapse3.ProfileControl;
     using Ixtelin.Synapse3.Logging;
-    using Ixtelin.Synapse3.CommonResources.Common;
-    using MouseFunction = Ixtelin.Synapse3.MouseFunction;
     using Ixtelin.Synapse3.Advanced.ViewModel;
     using Ixtelin.Synapse3.Model;
 

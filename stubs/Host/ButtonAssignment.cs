@@ -362,7 +362,7 @@ namespace Ixtelin.Synapse3.ButtonAssignmentFunctionHelper
         /// </summary>
         public static void HideFunctionBasedOnModulesInstalled(ObservableCollection<ButtonGroup> groups)
         {
-            bool isMacroInstalled = UtilityFunctions.pluginListDictionary.Any(p => p.Value == 21);
+            bool isMacroInstalled = UtilityFunctions.pluginListDictionary.Any(p => p.Value == (int)PluginEngine.Enums.PluginType.Macro);
             bool isLightingInstalled = UtilityFunctions.pluginListDictionary.Any(p => p.Value == (int)PluginEngine.Enums.PluginType.RGB);
             foreach (ButtonModel objButton in groups.SelectMany(g => g.ButtonList))
             {

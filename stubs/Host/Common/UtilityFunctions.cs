@@ -53,8 +53,7 @@ namespace Ixtelin.Synapse3.Common
         public static List<int> OBMErrorsInfoList { get; } = new List<int>();
 
         /// <summary>Module kinds of the host: name to PluginType value.</summary>
-        public static Dictionary<string, int> pluginListDictionary { get; } =
-            Enum.GetValues(typeof(PluginType)).Cast<PluginType>().ToDictionary(p => p.ToString(), p => (int)p);
+        public static Dictionary<string, int> pluginListDictionary { get; } = new Dictionary<string, int>();
 
         public static event Action LanguageChange;
 
