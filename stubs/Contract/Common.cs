@@ -328,9 +328,42 @@ namespace Contract.Common
                 Profile objProfile = new Profile { ProfileId = Guid.NewGuid(), Name = "Default", Device = record.Device };
                 record.Profiles.Add(objProfile);
                 record.ActiveProfileId = objProfile.ProfileId;
+                foreach (bool isHyperShift in new[] { false, true })
+                {
+                    foreach (Mapping objDefault in DefaultInputs())
+                    {
+                        objDefault.IsHyperShift = isHyperShift;
+                        record.DefaultMappings.Add(objDefault);
+                        record.MappingsOf(objProfile.ProfileId).Add(new Mapping(objDefault));
+                    }
+                }
                 devices[handle] = record;
             }
             return record;
+        }
+
+        /// <summary>
+        /// One default mapping for each input of a mouse: the buttons click as they are labelled,
+        /// the DPI button cycles the sensitivity stages and the clutch button holds a custom DPI.
+        /// </summary>
+        private static IEnumerable<Mapping> DefaultInputs()
+        {
+            yield return MouseDefault("LeftClick", string.Empty, MouseAssignment.LeftClick);
+            yield return MouseDefault("RightClick", string.Empty, MouseAssignment.RightClick);
+            yield return MouseDefault("Middle", string.Empty, MouseAssignment.MiddleClick);
+            yield return MouseDefault("Right", string.Empty, MouseAssignment.ForwardClick);
+            yield return MouseDefault("Left", string.Empty, MouseAssignment.BackClick);
+            yield return MouseDefault("DPI_UP", string.Empty, MouseAssignment.ScrollUp);
+            yield return MouseDefault("DPI_Down", string.Empty, MouseAssignment.ScrollDown);
+            yield return MouseDefault(string.Empty, "Btn_4", MouseAssignment.ForwardClick);
+            yield return MouseDefault(string.Empty, "Btn_5", MouseAssignment.BackClick);
+            yield return new Mapping { DKMInput = "Btn_9", IsDefault = true, MappingGroup = MappingGroup.Sensitivity, SensitivityGroup = new SensitivityGroup { SensitivityAssignment = SensitivityAssignment.CycleUp } };
+            yield return new Mapping { DKMInput = "Btn_10", IsDefault = true, MappingGroup = MappingGroup.Sensitivity, SensitivityGroup = new SensitivityGroup { SensitivityAssignment = SensitivityAssignment.Custom } };
+        }
+
+        private static Mapping MouseDefault(string mouseInput, string dkmInput, MouseAssignment assignment)
+        {
+            return new Mapping { MouseInput = mouseInput, DKMInput = dkmInput, IsDefault = true, MappingGroup = MappingGroup.Mouse, MouseGroup = new MouseGroup { MouseAssignment = assignment } };
         }
 
         /// <summary>
