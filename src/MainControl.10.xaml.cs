@@ -33,14 +33,12 @@ namespace Ixtelin.Mouse.UI
         public void LoadKeysStatus(bool isHyperShift)
         {
             // This runs before the mapping loop. The loop only writes to buttons that some
-            // non-Mouse mapping reaches. Every other button keeps the state this call and earlier
-            // loads left on it.
+            // mapping of this layer reaches. Every other button keeps the state this call and
+            // earlier loads left on it.
             RefresButtonGroup(isHyperShift);
-            // Mappings whose group is Mouse are left out entirely, and so are those of the other
-            // layer. Where is evaluated lazily as each item is taken. The rewrite at 303 happens
-            // after the current item has passed the filter, so it does not drop that item
-            // part-way through the inner loop.
-            foreach (Mapping mapping in objKeyMappingList.MappingList.Where(item => item.MappingGroup != MappingGroup.Mouse && item.IsHyperShift == isHyperShift))
+            // Only the mappings of the other layer are left out; default and saved Mouse mappings
+            // reach the mouse branches below.
+            foreach (Mapping mapping in objKeyMappingList.MappingList.Where(item => item.IsHyperShift == isHyperShift))
             {
                 // The button key is worked out again for every button group. Every group holding a
                 // button with that key gets the same assignment, so one mapping updates each
@@ -384,6 +382,8 @@ namespace Ixtelin.Mouse.UI
                                         buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MouseAssignmentType.LeftClick);
                                     if (mapping.MouseGroup.MouseAssignment == MouseAssignment.MiddleClickHold_LFED)
                                         buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MouseAssignmentType.MiddleClick);
+                                    if (mapping.MouseGroup.MouseAssignment == MouseAssignment.RightClick)
+                                        buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MouseAssignmentType.RightClick);
 
                                     if (mapping.MouseGroup.MouseAssignment == MouseAssignment.Wheel_Rotate_Back)
                                     {

@@ -173,10 +173,10 @@ namespace Ixtelin.Mouse.UI
                     // For clutch it is "<type>|True|800|800", giving XY enabled with X 800 and Y
                     // 800. Convert.ToBoolean accepts only true or false in any case, and
                     // Convert.ToInt32 throws on non-numeric text. Types other than clutch use only
-                    // field 0.
+                    // field 0, and so does a default clutch (its button holds a DefaultModel).
                     string[] assignmentValue = assignment.Split('|');
                     objSensitivityModel.SelectedType = objSensitivityModel.SensitivityTypes.Find(a => a.Type.ToUpper() == assignmentValue[0].ToUpper());
-                    if (assignmentValue[0].ToUpper() == Application.Current.TryFindResource("Sensitivity_Clutch").ToString().ToUpper())
+                    if (assignmentValue.Length > 3 && assignmentValue[0].ToUpper() == Application.Current.TryFindResource("Sensitivity_Clutch").ToString().ToUpper())
                     {
                         objSensitivityModel.Stage.IsXYSensitivityEnabled = Convert.ToBoolean(assignmentValue[1]);
                         objSensitivityModel.Stage.XValue = Convert.ToInt32(assignmentValue[2]);

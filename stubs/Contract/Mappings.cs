@@ -406,14 +406,15 @@ namespace Contract.MappingsLib
         ScrollClick = 10,
         DoublClick = 11,
         PrecisionAimToggleHotkey = 12,
-        LFED = 13,
-        LFED_RFED = 14,
-        RFED_LFED = 15,
-        MiddleClickHold_LFED = 16,
-        Wheel_Rotate_Forward = 17,
-        Wheel_Rotate_Back = 18,
-        Wheel_Rotate_No_Value = 19,
-        Wheel_Press_Back_Forward = 20,
+        // The reload names of the values the save path writes: each shows the label of its click.
+        LFED = LeftClick,
+        LFED_RFED = ForwardClick,
+        RFED_LFED = BackClick,
+        MiddleClickHold_LFED = MiddleClick,
+        Wheel_Rotate_Forward = ScrollLeft,
+        Wheel_Rotate_Back = ScrollRight,
+        Wheel_Rotate_No_Value = ScrollUp,
+        Wheel_Press_Back_Forward = ScrollDown,
         Wheel_Tilt_Left = 21,
         Wheel_Tilt_Right = 22
     }

@@ -127,9 +127,54 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         public SwitchLighting() : base("AllLightpacs", "SelectedLightpac", "Name") { }
     }
 
+    /// <summary>
+    /// Sensitivity editor: the types, then the clutch's custom DPI (separate X/Y, X, Y) in
+    /// GetMouseDPIModel, which shows and edits the Stage of the SensitivityModel in DataContext.
+    /// </summary>
     public class SensitivityType : ListAssignmentEditor
     {
-        public SensitivityType() : base("SensitivityTypes", "SelectedType", "Type") { }
+        public SensitivityType() : base("SensitivityTypes", "SelectedType", "Type")
+        {
+            CheckBox chkXY = new CheckBox();
+            TextBox txtX = new TextBox();
+            TextBox txtY = new TextBox();
+            chkXY.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsXYSensitivity") { Source = GetMouseDPIModel });
+            txtX.SetBinding(TextBox.TextProperty, new Binding("X") { Source = GetMouseDPIModel, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            txtY.SetBinding(TextBox.TextProperty, new Binding("Y") { Source = GetMouseDPIModel, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            StackPanel objPanel = new StackPanel();
+            UIElement objList = (UIElement)Content;
+            Content = objPanel;
+            objPanel.Children.Add(objList);
+            objPanel.Children.Add(chkXY);
+            objPanel.Children.Add(txtX);
+            objPanel.Children.Add(txtY);
+
+            DataContextChanged += (sender, e) =>
+            {
+                Ixtelin.Synapse3.Model.SensitivityStage objStage = (e.NewValue as Ixtelin.Synapse3.Model.SensitivityModel)?.Stage;
+                if (objStage != null)
+                {
+                    GetMouseDPIModel.IsXYSensitivity = objStage.IsXYSensitivityEnabled;
+                    GetMouseDPIModel.X = objStage.XValue;
+                    GetMouseDPIModel.Y = objStage.YValue;
+                }
+            };
+            // Each edit goes back to the model's stage, so the model tells an edited DPI apart.
+            GetMouseDPIModel.PropertyChanged += (sender, e) =>
+            {
+                Ixtelin.Synapse3.Model.SensitivityStage objStage = (DataContext as Ixtelin.Synapse3.Model.SensitivityModel)?.Stage;
+                if (objStage == null)
+                {
+                    return;
+                }
+                switch (e.PropertyName)
+                {
+                    case nameof(MouseDPIModel.IsXYSensitivity): objStage.IsXYSensitivityEnabled = GetMouseDPIModel.IsXYSensitivity; break;
+                    case nameof(MouseDPIModel.X): objStage.XValue = GetMouseDPIModel.X; break;
+                    case nameof(MouseDPIModel.Y): objStage.YValue = GetMouseDPIModel.Y; break;
+                }
+            };
+        }
 
         /// <summary>
         /// The custom DPI being edited.

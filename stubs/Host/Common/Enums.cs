@@ -193,6 +193,7 @@ namespace Ixtelin.Synapse3.Common
         SensitivityCycleDown = 5,
         Y_AXIS_DOWN = SensitivityCycleDown,
         Unlock = 6,
+        /// <summary>The DpiDown button's default label: the text of its default, cycle up.</summary>
         DpiDown = 7
     }
 

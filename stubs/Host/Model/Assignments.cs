@@ -150,15 +150,15 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button does a mouse action. Ids 0 to 9: left, right, double and middle click,
-    /// back, forward, scroll up, down, left and right.</summary>
+    /// <summary>The button does a mouse action. Ids 0 to 9 as the plug-in numbers them: left, right,
+    /// (2, double click, is not offered: the save path stores no such action), middle click, back,
+    /// forward, scroll up, down, left and right. The texts are those the save path compares.</summary>
     public class MouseFunctionModel : ModelBase
     {
         private List<FunctionItem> functions = LocalizedItem.Create<FunctionItem>(
-            (0, "MouseAssignmentType_LeftClick"), (1, "MouseAssignmentType_RightClick"), (2, "MouseAssignmentType_DoubleClick"),
-            (3, "MouseAssignmentType_MiddleClick"), (4, "MouseAssignmentType_BackButton"), (5, "MouseAssignmentType_ForwardButton"),
-            (6, "MouseAssignmentType_ScrollUp"), (7, "MouseAssignmentType_ScrollDown"), (8, "MouseAssignmentType_ScrollLeft"),
-            (9, "MouseAssignmentType_ScrollRight"));
+            Entry(0, MouseAssignmentType.LEFT_CLICK), Entry(1, MouseAssignmentType.RIGHT_CLICK), Entry(3, MouseAssignmentType.MIDDLE_CLICK),
+            Entry(4, MouseAssignmentType.BACK_CLICK), Entry(5, MouseAssignmentType.FORWARD_CLICK), Entry(6, MouseAssignmentType.UP_SCROLL),
+            Entry(7, MouseAssignmentType.DOWN_SCROLL), Entry(8, MouseAssignmentType.SCROLL_LEFT), Entry(9, MouseAssignmentType.SCROLL_RIGHT));
 
         private FunctionItem selectedFunction;
         private TurboModeModel turboMode = new TurboModeModel();
@@ -201,6 +201,12 @@ namespace Ixtelin.Synapse3.Model
         {
             MouseFunctionModel objOther = (MouseFunctionModel)other;
             return SameText(SelectedFunction, objOther.SelectedFunction) && TurboModeModel.SameValues(TurboMode, objOther.TurboMode);
+        }
+
+        /// <summary>An entry whose text is the value's UtilityFunctions.GetLocalizedValue text.</summary>
+        private static (int, string) Entry(int id, MouseAssignmentType value)
+        {
+            return (id, nameof(MouseAssignmentType) + "_" + (int)value);
         }
     }
 
@@ -370,8 +376,9 @@ namespace Ixtelin.Synapse3.Model
     }
 
     /// <summary>
-    /// The button changes the sensitivity. Type ids 0 to 5: default, increase, decrease, on the
-    /// fly, clutch, cycle.
+    /// The button changes the sensitivity. Type ids: 1 stage up, 2 stage down, 3 on the fly, 4 clutch
+    /// (custom X/Y), 5 cycle up, 6 cycle down (the plug-in's id 0, default, is a type the save path
+    /// cannot store). The texts are those the save path compares.
     /// </summary>
     public class SensitivityModel : ModelBase
     {
@@ -384,9 +391,9 @@ namespace Ixtelin.Synapse3.Model
         public SensitivityModel(bool isDualMode)
         {
             sensitivityTypes = LocalizedItem.Create<SensitivityTypeItem>(
-                (0, "SensitivityAssignmentType_Default"), (1, "SensitivityAssignmentType_SensitivityIncrease"),
-                (2, "SensitivityAssignmentType_SensitivityDecrease"), (3, "On_The_Fly_Sensitivity"), (4, "Sensitivity_Clutch"),
-                (5, "SensitivityAssignmentType_SensitivityCycleUp"));
+                Entry(1, SensitivityAssignmentType.SENSITIVITY_UP), Entry(2, SensitivityAssignmentType.SENSITIVITY_DOWN),
+                Entry(3, SensitivityAssignmentType.TOGGLE_SENSITIVITY), Entry(4, SensitivityAssignmentType.CUSTOM_DPI),
+                Entry(5, SensitivityAssignmentType.X_AXIS_DOWN), Entry(6, SensitivityAssignmentType.Y_AXIS_DOWN));
             sensitivityTypes.RemoveAll(t => isDualMode && t.TypeId == 3);
             selectedType = sensitivityTypes[0];
         }
@@ -450,6 +457,12 @@ namespace Ixtelin.Synapse3.Model
                 && Stage?.IsXYSensitivityEnabled == objOther.Stage?.IsXYSensitivityEnabled
                 && Stage?.XValue == objOther.Stage?.XValue
                 && Stage?.YValue == objOther.Stage?.YValue;
+        }
+
+        /// <summary>An entry whose text is the value's UtilityFunctions.GetLocalizedValue text.</summary>
+        private static (int, string) Entry(int id, SensitivityAssignmentType value)
+        {
+            return (id, nameof(SensitivityAssignmentType) + "_" + (int)value);
         }
     }
 
