@@ -462,6 +462,24 @@ namespace Ixtelin.Mouse.UI
                                         case WindowsShortcutAssignment.F10: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.F10); break;
                                         case WindowsShortcutAssignment.F11: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.F11); break;
                                         case WindowsShortcutAssignment.F12: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.F12); break;
+                                        case WindowsShortcutAssignment.Alt_F4: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ALT_F4); break;
+                                        case WindowsShortcutAssignment.Alt_Tab: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ALT_TAB); break;
+                                        case WindowsShortcutAssignment.Alt_Tab_Backward: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ALT_TAB_BACKWARD); break;
+                                        case WindowsShortcutAssignment.Alt_Tab_Forward: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ALT_TAB_FORWARD); break;
+                                        case WindowsShortcutAssignment.Alt_Tab_Menu: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.ALT_TAB_MENU); break;
+                                        case WindowsShortcutAssignment.Alt_Shift_Tab: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Alt_Shift_Tab); break;
+                                        case WindowsShortcutAssignment.Cursor_Size: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.CURSOR_SIZE); break;
+                                        case WindowsShortcutAssignment.Collaborative_Translation: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Collaborative_Translation); break;
+                                        case WindowsShortcutAssignment.Change_Keyboard_Language: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Change_Keyboard_Lanaguage); break;
+                                        case WindowsShortcutAssignment.Change_Text_Writing_Direction: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Change_Text_Writing_Direction); break;
+                                        case WindowsShortcutAssignment.Contrast_Change: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.CONTRAST_CHANGE); break;
+                                        case WindowsShortcutAssignment.Previous_Input_Language: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Previous_Input_Language); break;
+                                        case WindowsShortcutAssignment.Paste_As_Plain_Text: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Paste_As_Plain_Text); break;
+                                        case WindowsShortcutAssignment.Paste_Special: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Paste_Special); break;
+                                        case WindowsShortcutAssignment.Redo: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Redo); break;
+                                        case WindowsShortcutAssignment.Undo: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Undo); break;
+                                        case WindowsShortcutAssignment.VK_Enter: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Enter); break;
+                                        case WindowsShortcutAssignment.VK_Space: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(WindowsShortcutAssignmentType.Space); break;
                                     }
                                     foreach (AssignmentFunctions fun in buttonModel.FunctionList)
                                     {
@@ -470,6 +488,31 @@ namespace Ixtelin.Mouse.UI
                                     buttonModel.ButtonAssignmentModel = new WindowsShortcutsModel();
                                     buttonModel.Assignment = UtilityFunctions.GetStringValue(AssignmentType.WindowsShortcut);
                                     buttonModel.AssignmentValue = Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(buttonModel.AssignmentValue);
+                                }
+                                else if (mapping.MappingGroup == MappingGroup.Windows8Charms)
+                                {
+                                    switch (mapping.Windows8CharmsGroup.Windows8CharmsAssignment)
+                                    {
+                                        case Windows8CharmsAssignment.Search: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Search); break;
+                                        case Windows8CharmsAssignment.Share: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Share); break;
+                                        case Windows8CharmsAssignment.Send: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Send); break;
+                                        case Windows8CharmsAssignment.Start: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Start); break;
+                                        case Windows8CharmsAssignment.Devices: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Devices); break;
+                                        case Windows8CharmsAssignment.Connect: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.Connect); break;
+                                        case Windows8CharmsAssignment.ProjectSetting: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.ProjectSetting); break;
+                                        case Windows8CharmsAssignment.MetroHome: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.MetroHome); break;
+                                        case Windows8CharmsAssignment.SwitchApps: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.SwitchApps); break;
+                                        case Windows8CharmsAssignment.SystemMenu: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.SystemMenu); break;
+                                        case Windows8CharmsAssignment.CloseApp: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.CloseApp); break;
+                                        case Windows8CharmsAssignment.CurrentAppNext: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.CurrentAppNext); break;
+                                        case Windows8CharmsAssignment.CurrentAppPrevious: buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(Windows8CharmsAssignmentType.CurrentAppPrevious); break;
+                                    }
+                                    foreach (AssignmentFunctions fun in buttonModel.FunctionList)
+                                    {
+                                        fun.IsSelected = fun.FunctionKey.Equals("WINDOWS 8 CHARMS");
+                                    }
+                                    buttonModel.ButtonAssignmentModel = new Windows8CharmsModel();
+                                    buttonModel.Assignment = UtilityFunctions.GetStringValue(AssignmentType.WindowsCharms);
                                 }
                                 else if (mapping.MappingGroup == MappingGroup.InterDevice)
                                 {
@@ -824,6 +867,21 @@ namespace Ixtelin.Mouse.UI
                                                                 break;
                                                             case MultimediaAssignment.NextTrack:
                                                                 buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.NextTrack);
+                                                                break;
+                                                            case MultimediaAssignment.Pause:
+                                                                buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.PAUSE);
+                                                                break;
+                                                            case MultimediaAssignment.Mute:
+                                                                buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.MUTE);
+                                                                break;
+                                                            case MultimediaAssignment.MyComputer:
+                                                                buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.MY_COMPUTER);
+                                                                break;
+                                                            case MultimediaAssignment.Email:
+                                                                buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.EMAIL);
+                                                                break;
+                                                            case MultimediaAssignment.Calculator:
+                                                                buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.CALCULATOR);
                                                                 break;
                                                         }
                                                         foreach (AssignmentFunctions fun in buttonModel.FunctionList)

@@ -128,8 +128,9 @@ namespace Ixtelin.Mouse.UI
                 Synapse3.Model.KeyboardFunctionModel objKeyboardFunctionModel = new Synapse3.Model.KeyboardFunctionModel();
 
                 // The keyboard rebind ignores assignment. It is read back from the focused
-                // button's action name and from whether the profile is in dual mode.
-                objKeyboardFunctionModel.RebindKeyTo = this._keyboardFunctionCommon.GetKeyboardFunctionAssignmentValue(new ButtonKeyAssignment { ButtonKey = this.objMouseVM.GetMouse.ButtonActionName, IsHyperShift = this.objMouseVM.GetMouse.SelectedProfile.IsDualMode });
+                // button's key (ButtonAction, set whether the button was picked in the list or on
+                // the device view) and from whether the profile is in dual mode.
+                objKeyboardFunctionModel.RebindKeyTo = this._keyboardFunctionCommon.GetKeyboardFunctionAssignmentValue(new ButtonKeyAssignment { ButtonKey = ApplicationSetting.GetApplicationSettingInstance().ButtonAction, IsHyperShift = this.objMouseVM.GetMouse.SelectedProfile.IsDualMode });
 
                 this.GetSetObjIBaseModel = objKeyboardFunctionModel;
                 this.oldButtonActionBaseModel = objKeyboardFunctionModel.Copy();

@@ -123,6 +123,7 @@ namespace Ixtelin.Mouse.UI
                 {
                     this.getSetObjIBaseModel = new KeyboardFunctionModel();
                     ((KeyboardFunctionModel)this.getSetObjIBaseModel).RebindKeyTo = ((KeyboardFunctionModel)value).RebindKeyTo;
+                    ((KeyboardFunctionModel)this.getSetObjIBaseModel).TurboMode = ((KeyboardFunctionModel)value).TurboMode;
                 }
                 else if (value.GetType() == typeof(TextFunctionModel))
                 {
@@ -160,6 +161,8 @@ namespace Ixtelin.Mouse.UI
                     this.getSetObjIBaseModel = new LaunchProgramsModel();
                     ((LaunchProgramsModel)this.getSetObjIBaseModel).ProgramPath = ((LaunchProgramsModel)value).ProgramPath;
                     ((LaunchProgramsModel)this.getSetObjIBaseModel).SiteAddress = ((LaunchProgramsModel)value).SiteAddress;
+                    ((LaunchProgramsModel)this.getSetObjIBaseModel).SelectedProgram = ((LaunchProgramsModel)value).SelectedProgram;
+                    ((LaunchProgramsModel)this.getSetObjIBaseModel).SelectedWebsite = ((LaunchProgramsModel)value).SelectedWebsite;
                 }
                 else if (value.GetType() == typeof(MultimediaModel))
                 {

@@ -686,6 +686,10 @@ namespace Ixtelin.Mouse.UI
                 {
                     objMapping.MultimediaGroup.MultimediaAssignment = MultimediaAssignment.VolumeUp;
                 }
+                else if (((Synapse3.Model.MultimediaModel)getSetObjIBaseModel).SelectedFunction.Function.Trim().ToUpper() == MultimediaAssignmentType.VolumeDown.GetLocalizedValue().ToUpper())
+                {
+                    objMapping.MultimediaGroup.MultimediaAssignment = MultimediaAssignment.VolumeDown;
+                }
                 else if (((Synapse3.Model.MultimediaModel)getSetObjIBaseModel).SelectedFunction.Function.Trim().ToUpper() == MultimediaAssignmentType.MY_COMPUTER.GetLocalizedValue().ToUpper())
                 {
 

@@ -324,13 +324,14 @@ namespace Contract.MappingsLib
     }
 
     /// <summary>
-    /// Modifier flags of a key; Extended marks an extended key (0xE0 scan code prefix).
+    /// Modifier flags of a key, the flags RzKeyConverter gives (the recorder casts them to this
+    /// type); Extended marks an extended key (0xE0 scan code prefix).
     /// </summary>
     [Flags]
     public enum Modifier
     {
         None = 0,
-        Extended = 0x100
+        Extended = 1
     }
 
     public enum MappingGroup
@@ -421,7 +422,10 @@ namespace Contract.MappingsLib
     public enum MultimediaAssignment
     {
         Default = 0,
-        Play = 1,
+        /// <summary>
+        /// Saved for the play/pause function, reloaded as PlayPause.
+        /// </summary>
+        Play = PlayPause,
         Multimedia_Play_Media = Play,
         Pause = 2,
         PlayPause = 3,

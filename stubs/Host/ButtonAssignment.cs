@@ -218,7 +218,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     }
 
     /// <summary>
-    /// Launch program editor: a website box bound to the model's SiteAddress.
+    /// Launch program editor: a program or a website (SelectedProgram / SelectedWebsite). The
+    /// program is picked with Browse (full path into ProgramPath and FileName); the website box is
+    /// bound to SiteAddress.
     /// </summary>
     public class LaunchProgram : UserControl, BtnAssignmentScreenInterface
     {
@@ -226,8 +228,36 @@ namespace Ixtelin.Synapse3.ButtonAssignment
 
         public LaunchProgram()
         {
+            RadioButton rdoProgram = new RadioButton { Content = "Program" };
+            rdoProgram.SetBinding(ToggleButton.IsCheckedProperty, new Binding("SelectedProgram"));
+            TextBlock txtProgram = new TextBlock();
+            txtProgram.SetBinding(TextBlock.TextProperty, new Binding("ProgramPath"));
+            Button btnBrowse = new Button { Content = "Browse" };
+            btnBrowse.Click += BtnBrowse_Click;
+            RadioButton rdoWebsite = new RadioButton { Content = "Website" };
+            rdoWebsite.SetBinding(ToggleButton.IsCheckedProperty, new Binding("SelectedWebsite"));
             txtWebsite.SetBinding(TextBox.TextProperty, new Binding("SiteAddress") { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
-            Content = txtWebsite;
+            StackPanel objPanel = new StackPanel();
+            foreach (UIElement objChild in new UIElement[] { rdoProgram, txtProgram, btnBrowse, rdoWebsite, txtWebsite })
+            {
+                objPanel.Children.Add(objChild);
+            }
+            Content = objPanel;
+        }
+
+        /// <summary>
+        /// Picks a program file; it becomes the model's program and the program is chosen.
+        /// </summary>
+        private void BtnBrowse_Click(object sender, RoutedEventArgs e)
+        {
+            Ixtelin.Synapse3.Model.LaunchProgramsModel objModel = DataContext as Ixtelin.Synapse3.Model.LaunchProgramsModel;
+            Microsoft.Win32.OpenFileDialog objDialog = new Microsoft.Win32.OpenFileDialog { Filter = "Programs (*.exe)|*.exe" };
+            if (objModel != null && objDialog.ShowDialog() == true)
+            {
+                objModel.FileName = objDialog.FileName;
+                objModel.ProgramPath = objDialog.FileName;
+                objModel.SelectedProgram = true;
+            }
         }
 
         public bool IsWebsiteBoxFocused()

@@ -204,15 +204,20 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button sends a media key. Ids 0 to 9: play/pause, rewind, next track, stop,
-    /// mute, volume up, volume down, play media, e-mail, web browser.</summary>
+    /// <summary>The button sends a media key. Ids 0 to 6 as the opening code maps them: play/pause,
+    /// previous track, next track, stop, mute, volume up, volume down; then the other keys the save
+    /// path stores: pause, e-mail, my computer, calculator.</summary>
     public class MultimediaModel : ModelBase
     {
-        private List<FunctionItem> multimediaFunctions = LocalizedItem.Create<FunctionItem>(
-            (0, "MultimediaAssignmentType_PlayPause"), (1, "MultimediaAssignmentType_PreviousTrack"), (2, "MultimediaAssignmentType_NextTrack"),
-            (3, "MultimediaAssignmentType_Stop"), (4, "MultimediaAssignmentType_MUTE"), (5, "MultimediaAssignmentType_VolumeUp"),
-            (6, "MultimediaAssignmentType_VolumeDown"), (7, "MultimediaAssignmentType_Open"), (8, "MultimediaAssignmentType_EMAIL"),
-            (9, "MultimediaAssignmentType_WebBrowser"));
+        private static readonly (int Id, System.Enum Value)[] Choices =
+        {
+            (0, MultimediaAssignmentType.PlayPause), (1, MultimediaAssignmentType.PreviousTrack), (2, MultimediaAssignmentType.NextTrack),
+            (3, MultimediaAssignmentType.Stop), (4, MultimediaAssignmentType.MUTE), (5, MultimediaAssignmentType.VolumeUp),
+            (6, MultimediaAssignmentType.VolumeDown), (7, MultimediaAssignmentType.PAUSE), (8, MultimediaAssignmentType.EMAIL),
+            (9, MultimediaAssignmentType.MY_COMPUTER), (10, MultimediaAssignmentType.CALCULATOR)
+        };
+
+        private List<FunctionItem> multimediaFunctions = EnumChoices.Create<FunctionItem>(Choices);
 
         private FunctionItem selectedFunction;
 
@@ -235,7 +240,7 @@ namespace Ixtelin.Synapse3.Model
 
         public override void UpdateTranslations()
         {
-            UpdateItems(MultimediaFunctions, SelectedFunction);
+            EnumChoices.Update(MultimediaFunctions, SelectedFunction, Choices);
         }
 
         protected override void CopyParts()
@@ -252,12 +257,16 @@ namespace Ixtelin.Synapse3.Model
     /// <summary>The button opens a Windows 8 charm (ids 0 to 10, 12 and 13).</summary>
     public class Windows8CharmsModel : ModelBase
     {
-        private List<CharmItem> charmsList = LocalizedItem.Create<CharmItem>(
-            (0, "Windows8CharmsAssignmentType_Search"), (1, "Windows8CharmsAssignmentType_Share"), (2, "Windows8CharmsAssignmentType_Send"),
-            (3, "Windows8CharmsAssignmentType_Start"), (4, "Windows8CharmsAssignmentType_Devices"), (5, "Windows8CharmsAssignmentType_Connect"),
-            (6, "Windows8CharmsAssignmentType_ProjectSetting"), (7, "Windows8CharmsAssignmentType_MetroHome"), (8, "Windows8CharmsAssignmentType_SwitchApps"),
-            (9, "Windows8CharmsAssignmentType_SystemMenu"), (10, "Windows8CharmsAssignmentType_CloseApp"), (12, "Windows8CharmsAssignmentType_CurrentAppNext"),
-            (13, "Windows8CharmsAssignmentType_CurrentAppPrevious"));
+        private static readonly (int Id, System.Enum Value)[] Choices =
+        {
+            (0, Windows8CharmsAssignmentType.Search), (1, Windows8CharmsAssignmentType.Share), (2, Windows8CharmsAssignmentType.Send),
+            (3, Windows8CharmsAssignmentType.Start), (4, Windows8CharmsAssignmentType.Devices), (5, Windows8CharmsAssignmentType.Connect),
+            (6, Windows8CharmsAssignmentType.ProjectSetting), (7, Windows8CharmsAssignmentType.MetroHome), (8, Windows8CharmsAssignmentType.SwitchApps),
+            (9, Windows8CharmsAssignmentType.SystemMenu), (10, Windows8CharmsAssignmentType.CloseApp), (12, Windows8CharmsAssignmentType.CurrentAppNext),
+            (13, Windows8CharmsAssignmentType.CurrentAppPrevious)
+        };
+
+        private List<CharmItem> charmsList = EnumChoices.Create<CharmItem>(Choices);
 
         private CharmItem selectedCharm;
 
@@ -280,7 +289,7 @@ namespace Ixtelin.Synapse3.Model
 
         public override void UpdateTranslations()
         {
-            UpdateItems(CharmsList, SelectedCharm);
+            EnumChoices.Update(CharmsList, SelectedCharm, Choices);
         }
 
         protected override void CopyParts()
@@ -297,15 +306,19 @@ namespace Ixtelin.Synapse3.Model
     /// <summary>The button sends a Windows shortcut (ids 1 to 14 and 19 to 25).</summary>
     public class WindowsShortcutsModel : ModelBase
     {
-        private List<ShortcutItem> shortcutsList = LocalizedItem.Create<ShortcutItem>(
-            (1, "WindowsShortcutAssignmentType_ALT_F4"), (2, "WindowsShortcutAssignmentType_ALT_TAB"), (3, "WindowsShortcutAssignmentType_ALT_TAB_BACKWARD"),
-            (4, "WindowsShortcutAssignmentType_ALT_TAB_FORWARD"), (5, "WindowsShortcutAssignmentType_ALT_TAB_MENU"), (6, "WindowsShortcutAssignmentType_Alt_Shift_Tab"),
-            (7, "WindowsShortcutAssignmentType_CURSOR_SIZE"), (8, "WindowsShortcutAssignmentType_Collaborative_Translation"),
-            (9, "WindowsShortcutAssignmentType_Change_Keyboard_Lanaguage"), (10, "WindowsShortcutAssignmentType_Change_Text_Writing_Direction"),
-            (11, "WindowsShortcutAssignmentType_CONTRAST_CHANGE"), (12, "WindowsShortcutAssignmentType_Copy"), (13, "WindowsShortcutAssignmentType_Cut"),
-            (14, "WindowsShortcutAssignmentType_Previous_Input_Language"), (19, "WindowsShortcutAssignmentType_Paste"),
-            (20, "WindowsShortcutAssignmentType_Paste_As_Plain_Text"), (21, "WindowsShortcutAssignmentType_Paste_Special"), (22, "WindowsShortcutAssignmentType_Redo"),
-            (23, "WindowsShortcutAssignmentType_Undo"), (24, "WindowsShortcutAssignmentType_Enter"), (25, "WindowsShortcutAssignmentType_Space"));
+        private static readonly (int Id, System.Enum Value)[] Choices =
+        {
+            (1, WindowsShortcutAssignmentType.ALT_F4), (2, WindowsShortcutAssignmentType.ALT_TAB), (3, WindowsShortcutAssignmentType.ALT_TAB_BACKWARD),
+            (4, WindowsShortcutAssignmentType.ALT_TAB_FORWARD), (5, WindowsShortcutAssignmentType.ALT_TAB_MENU), (6, WindowsShortcutAssignmentType.Alt_Shift_Tab),
+            (7, WindowsShortcutAssignmentType.CURSOR_SIZE), (8, WindowsShortcutAssignmentType.Collaborative_Translation),
+            (9, WindowsShortcutAssignmentType.Change_Keyboard_Lanaguage), (10, WindowsShortcutAssignmentType.Change_Text_Writing_Direction),
+            (11, WindowsShortcutAssignmentType.CONTRAST_CHANGE), (12, WindowsShortcutAssignmentType.Copy), (13, WindowsShortcutAssignmentType.Cut),
+            (14, WindowsShortcutAssignmentType.Previous_Input_Language), (19, WindowsShortcutAssignmentType.Paste),
+            (20, WindowsShortcutAssignmentType.Paste_As_Plain_Text), (21, WindowsShortcutAssignmentType.Paste_Special), (22, WindowsShortcutAssignmentType.Redo),
+            (23, WindowsShortcutAssignmentType.Undo), (24, WindowsShortcutAssignmentType.Enter), (25, WindowsShortcutAssignmentType.Space)
+        };
+
+        private List<ShortcutItem> shortcutsList = EnumChoices.Create<ShortcutItem>(Choices);
 
         private ShortcutItem selectedShortcut;
 
@@ -328,7 +341,7 @@ namespace Ixtelin.Synapse3.Model
 
         public override void UpdateTranslations()
         {
-            UpdateItems(ShortcutsList, SelectedShortcut);
+            EnumChoices.Update(ShortcutsList, SelectedShortcut, Choices);
         }
 
         protected override void CopyParts()
@@ -339,6 +352,32 @@ namespace Ixtelin.Synapse3.Model
         protected override bool HasSameValues(IBaseModel other)
         {
             return SameText(SelectedShortcut, ((WindowsShortcutsModel)other).SelectedShortcut);
+        }
+    }
+
+    /// <summary>
+    /// Choice lists whose texts are enum texts (GetLocalizedValue): the texts the save path compares
+    /// the chosen entry with.
+    /// </summary>
+    internal static class EnumChoices
+    {
+        /// <summary>A list of entries, one per id and enum value.</summary>
+        internal static List<T> Create<T>((int Id, System.Enum Value)[] entries) where T : LocalizedItem, new()
+        {
+            return entries.Select(e => new T { Id = e.Id, Text = e.Value.GetLocalizedValue() }).ToList();
+        }
+
+        /// <summary>Reads the texts of the entries and of the selected entry again, by id.</summary>
+        internal static void Update(IEnumerable<LocalizedItem> items, LocalizedItem selected, (int Id, System.Enum Value)[] entries)
+        {
+            foreach (LocalizedItem objItem in (items ?? Enumerable.Empty<LocalizedItem>()).Concat(new[] { selected }).Where(i => i != null))
+            {
+                System.Enum objValue = entries.FirstOrDefault(e => e.Id == objItem.Id).Value;
+                if (objValue != null)
+                {
+                    objItem.Text = objValue.GetLocalizedValue();
+                }
+            }
         }
     }
 
