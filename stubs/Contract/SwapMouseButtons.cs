@@ -19,14 +19,15 @@ namespace Contract.SwapMouseButtonsLib
     public class SwapMouseButtonsClient : IDisposable
     {
         /// <summary>
-        /// A copy of the device's stored handedness, or null when none is stored.
+        /// A copy of the device's stored handedness; with none stored, the system's primary
+        /// button setting (swapped buttons mean a left-handed mouse).
         /// </summary>
         public SwapMouseButtons GetByDeviceHandle(long handle)
         {
             lock (Store.Sync)
             {
                 SwapMouseButtons objStored = Store.For(handle).SwapMouseButtons;
-                return objStored == null ? null : new SwapMouseButtons { RightHandedMouse = objStored.RightHandedMouse };
+                return new SwapMouseButtons { RightHandedMouse = objStored?.RightHandedMouse ?? !System.Windows.Forms.SystemInformation.MouseButtonsSwapped };
             }
         }
 

@@ -11,22 +11,41 @@ namespace Ixtelin.Synapse3.Common
 namespace Ixtelin.Synapse3.Mouse
 {
     using System;
+    using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Data;
+    using Ixtelin.Synapse3.Advanced.ViewModel;
     using Ixtelin.Synapse3.Common;
     using Ixtelin.Synapse3.Model;
 
     /// <summary>
-    /// The mouse top view. The stand-in draws no buttons; it is disabled while mappings are written.
+    /// The mouse top view (DataContext MouseVM): the first group's image and its buttons with their
+    /// assignments; clicking a button picks it. It is disabled while mappings are written.
     /// </summary>
     public class MouseTopViewControl : UserControl, ICustomizeView
     {
+        public MouseTopViewControl()
+        {
+            Image objImage = new Image();
+            objImage.SetBinding(Image.SourceProperty, new Binding("SelectedProfile.GetSetButtonGroup[0].GroupImage"));
+            FrameworkElementFactory objText = new FrameworkElementFactory(typeof(TextBlock));
+            objText.SetBinding(TextBlock.TextProperty, new MultiBinding { StringFormat = "{0}: {1}", Bindings = { new Binding("ButtonKey"), new Binding("AssignmentValue") } });
+            ListBox objButtons = new ListBox { ItemTemplate = new DataTemplate { VisualTree = objText } };
+            objButtons.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("SelectedProfile.GetSetButtonGroup[0].ButtonList"));
+            objButtons.PreviewMouseLeftButtonUp += (sender, e) => PickButton((e.OriginalSource as FrameworkElement)?.DataContext as ButtonModel);
+            StackPanel objPanel = new StackPanel();
+            objPanel.Children.Add(objImage);
+            objPanel.Children.Add(objButtons);
+            Content = objPanel;
+        }
+
         /// <summary>
         /// Asked whether the open assignment has unsaved changes (true if it has).
         /// </summary>
         public event Func<bool> CheckDirtyChanges;
 
         /// <summary>
-        /// Rebinds the buttons to their current assignments, which ends the disabled state.
+        /// The buttons follow their assignments by binding; this ends the disabled state.
         /// </summary>
         public void AssignmentBinding()
         {
@@ -46,6 +65,20 @@ namespace Ixtelin.Synapse3.Mouse
         public void SetDisabledState()
         {
             IsEnabled = false;
+        }
+
+        /// <summary>
+        /// Names the picked button in ButtonActionName; "dummy" in between lets the same button be
+        /// picked again.
+        /// </summary>
+        private void PickButton(ButtonModel button)
+        {
+            MouseModel objMouse = (DataContext as MouseVM)?.GetMouse;
+            if (button != null && objMouse != null)
+            {
+                objMouse.ButtonActionName = "dummy";
+                objMouse.ButtonActionName = button.ButtonKey;
+            }
         }
     }
 }

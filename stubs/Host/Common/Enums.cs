@@ -37,7 +37,8 @@ namespace Ixtelin.Synapse3.Common
         DisableMode = Disable,
         HyperShift = 14,
         ActivateHyperShift = HyperShift,
-        TURBO = 15
+        /// <summary>Text SENSITIVITY: picked in the list, an unmapped sensitivity button shows as DEFAULT, as in the top view.</summary>
+        TURBO = Sensitivity
     }
 
     /// <summary>

@@ -176,18 +176,16 @@ namespace Ixtelin.Synapse3.Common
         }
 
         /// <summary>
-        /// Shows or hides a button panel beside the product. The placeholder stands in for the
-        /// button list while neither panel is open; the product name moves with the panels.
+        /// Opens (to the given width) or closes (to width 0) a button panel beside the product. A
+        /// closed panel stays laid out, so its lists keep their item containers. The placeholder
+        /// stands in for the button list while neither panel is open; the product name moves with
+        /// the panels.
         /// </summary>
         public static void ShowHideButtonMapping(FrameworkElement panel, bool show, bool isListVisible, bool isActionVisible, Rectangle placeholder = null, double width = PanelWidth)
         {
             if (panel != null)
             {
-                panel.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
-                if (show)
-                {
-                    panel.Width = width;
-                }
+                panel.Width = show ? width : 0;
             }
 
             if (placeholder != null)
