@@ -1,7 +1,9 @@
 using System;
 using System.Windows;
+using System.Windows.Controls;
 using Contract.Common;
 using Ixtelin.Synapse3.Common;
+using Ixtelin.Synapse3.DynamicTabMenuControl;
 using Ixtelin.Synapse3.Model;
 
 namespace Ixtelin.Mouse.UI.Example
@@ -21,6 +23,7 @@ namespace Ixtelin.Mouse.UI.Example
             DeviceInfo objDevice = new DeviceInfo { Handle = 1, Name = "Example Mouse", Product_ID = 0x0001, Edition_ID = 0x0001, Layout = "en-US" };
             ApplicationSetting.GetApplicationSettingInstance().CurrentDevice = objDevice;
             ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.Add(objDevice);
+            UtilityFunctions.pluginListDictionary["Device"] = (int)PluginEngine.Enums.PluginType.Device;
             UtilityFunctions.pluginListDictionary["Macro"] = (int)PluginEngine.Enums.PluginType.Macro;
             UtilityFunctions.pluginListDictionary["Lighting"] = (int)PluginEngine.Enums.PluginType.RGB;
 
@@ -29,11 +32,42 @@ namespace Ixtelin.Mouse.UI.Example
 
             RzMouseUI objPlugin = new RzMouseUI();
             objPlugin.GetSetPluginModel = new PluginModel { Name = "Mouse", PluginCode = "Mouse", Type = "Device" };
-            objPlugin.OnPluginStart();
-            objWindow.pluginContent.Content = objPlugin.GetUiContent();
             objWindow.Closed += (sender, e) => objPlugin.OnPluginStop();
 
-            objApplication.Run(objWindow);
+            // The module menu switches modules: the mouse plug-in, or another module (macros,
+            // lighting), which this example only names.
+            TabMenuVM objTabMenuVM = (TabMenuVM)objWindow.MainTabMenu.DataContext;
+            objTabMenuVM.PropertyChanged += (sender, e) => ShowModule(objWindow, objPlugin, objTabMenuVM.CurentPlugin);
+            objWindow.btnMouseModule.Click += (sender, e) => objTabMenuVM.CurentPlugin = objPlugin.GetSetPluginModel;
+
+            // Plug-ins start once the host's dispatcher runs: their workers report back through it.
+            objApplication.Startup += (sender, e) =>
+            {
+                objTabMenuVM.CurentPlugin = objPlugin.GetSetPluginModel;
+                objWindow.Show();
+            };
+            objApplication.Run();
+        }
+
+        /// <summary>
+        /// Shows a module. The mouse plug-in is started again each time it is shown (leaving it
+        /// unloads it) and opens on its first tab.
+        /// </summary>
+        private static void ShowModule(HostWindow objWindow, RzMouseUI objPlugin, PluginModel objModule)
+        {
+            if (objModule?.PluginCode != objPlugin.GetSetPluginModel.PluginCode)
+            {
+                objWindow.pluginContent.Content = new TextBlock { Text = objModule?.Name + " (a module of the host, not part of this example)", Margin = new Thickness(20) };
+                return;
+            }
+            if (objWindow.pluginContent.Content is MainControl)
+            {
+                return;
+            }
+            objPlugin.OnPluginStart();
+            UserControl objContent = objPlugin.GetUiContent();
+            objWindow.pluginContent.Content = objContent;
+            ((CommonNavigationalPropertiesInterface)objContent).SelectedTab = 0;
         }
     }
 }

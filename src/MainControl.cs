@@ -99,7 +99,7 @@ namespace Ixtelin.Mouse.UI
 
                                 //create new buttonActionBaseModel instance and let IBaseModel variable refer it
                                 //this is required because changing the profile cause objMouseVM.SelectedProfile to be null, thus CustomizeScreen is going to use obsoleted IBaseModel
-                                getSetObjIBaseModel = oldButtonActionBaseModel.Copy();
+                                getSetObjIBaseModel = oldButtonActionBaseModel?.Copy();
 
                                 // The tab that is open gets its flag set to false and is refreshed
                                 // here; the others get true. On calibration all three flags are

@@ -77,6 +77,16 @@ namespace Contract.Common
         {
             return ProfileId.GetHashCode();
         }
+
+        public static bool operator ==(Profile first, Profile second)
+        {
+            return first is null ? second is null : first.Equals(second);
+        }
+
+        public static bool operator !=(Profile first, Profile second)
+        {
+            return !(first == second);
+        }
     }
 
     /// <summary>
@@ -131,6 +141,98 @@ namespace Contract.Common
             return true;
         }
 
+        /// <summary>
+        /// Adds a new profile to its device, with the device's default mappings (and default
+        /// sensitivity settings). False when the device already has it.
+        /// </summary>
+        public bool Add(Profile profile)
+        {
+            lock (Store.Sync)
+            {
+                DeviceRecord record = Store.For(profile.Device);
+                if (record.Profiles.Contains(profile))
+                {
+                    return false;
+                }
+                record.Profiles.Add(new Profile { ProfileId = profile.ProfileId, Name = profile.Name, Device = record.Device });
+                record.Reset(profile.ProfileId);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Puts the profile's mappings back to the device's default mappings. False when the
+        /// profile is not one of its device's profiles.
+        /// </summary>
+        public bool Reset(Profile profile)
+        {
+            lock (Store.Sync)
+            {
+                DeviceRecord record = Store.For(profile.Device);
+                if (!record.Profiles.Contains(profile))
+                {
+                    return false;
+                }
+                record.Reset(profile.ProfileId);
+                return true;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Sensitivity settings of a device's profiles: the DPI stages and the polling rate.
+    /// </summary>
+    public class SensitivityClient : IDisposable
+    {
+        /// <summary>
+        /// The DPI of each sensitivity stage of the profile.
+        /// </summary>
+        public List<int> GetDpiStages(Profile profile)
+        {
+            lock (Store.Sync)
+            {
+                return new List<int>(Store.For(profile.Device).SettingsOf(profile.ProfileId).DpiStages);
+            }
+        }
+
+        /// <summary>
+        /// Stores the profile's DPI stages and reports OnEventSetDpiStagesChanged.
+        /// </summary>
+        public void SetDpiStages(Profile profile, List<int> dpiStages)
+        {
+            Device objDevice;
+            lock (Store.Sync)
+            {
+                DeviceRecord record = Store.For(profile.Device);
+                record.SettingsOf(profile.ProfileId).DpiStages = new List<int>(dpiStages);
+                objDevice = record.Device;
+            }
+            DeviceEventsClient.getInstance().RaiseSetDpiStagesChanged(objDevice, profile.ProfileId);
+        }
+
+        /// <summary>
+        /// The profile's polling rate (reports per second).
+        /// </summary>
+        public int GetPollingRate(Profile profile)
+        {
+            lock (Store.Sync)
+            {
+                return Store.For(profile.Device).SettingsOf(profile.ProfileId).PollingRate;
+            }
+        }
+
+        public void SetPollingRate(Profile profile, int pollingRate)
+        {
+            lock (Store.Sync)
+            {
+                Store.For(profile.Device).SettingsOf(profile.ProfileId).PollingRate = pollingRate;
+            }
+        }
+
         public void Dispose()
         {
         }
@@ -142,6 +244,11 @@ namespace Contract.Common
     /// </summary>
     public class DeviceEventsClient
     {
+        /// <summary>
+        /// Index reported with a DPI stages write (the DPI-stage entry of the plug-in's error list).
+        /// </summary>
+        private const int DpiStagesIndex = 1;
+
         /// <summary>
         /// Index reported with a mapping write (the button-mapping entry of the plug-in's error list).
         /// </summary>
@@ -219,6 +326,12 @@ namespace Contract.Common
             Task.Run(() => handler?.Invoke(device, profileId, true));
         }
 
+        internal void RaiseSetDpiStagesChanged(Device device, Guid profileId)
+        {
+            Action<Device, int, Guid, bool> handler = OnEventSetDpiStagesChanged;
+            Task.Run(() => handler?.Invoke(device, DpiStagesIndex, profileId, true));
+        }
+
         internal void RaiseSetMappingsChanged(Device device, Guid profileId, Mappings mappings)
         {
             Action<Device, int, Guid, Mappings, bool> handler = OnEventSetMappingsChanged;
@@ -285,6 +398,11 @@ namespace Contract.Common
 
         internal SwapMouseButtons SwapMouseButtons;
 
+        /// <summary>
+        /// Sensitivity settings by profile id.
+        /// </summary>
+        internal Dictionary<Guid, ProfileSettings> Settings = new Dictionary<Guid, ProfileSettings>();
+
         internal Profile ActiveProfile
         {
             get
@@ -305,6 +423,39 @@ namespace Contract.Common
             }
             return objList;
         }
+
+        /// <summary>
+        /// The sensitivity settings of a profile (the defaults at first).
+        /// </summary>
+        internal ProfileSettings SettingsOf(Guid profileId)
+        {
+            if (!Settings.TryGetValue(profileId, out ProfileSettings objSettings))
+            {
+                objSettings = new ProfileSettings();
+                Settings[profileId] = objSettings;
+            }
+            return objSettings;
+        }
+
+        /// <summary>
+        /// Gives a profile the device's default mappings.
+        /// </summary>
+        internal void Reset(Guid profileId)
+        {
+            List<Mapping> objMappings = MappingsOf(profileId);
+            objMappings.Clear();
+            objMappings.AddRange(DefaultMappings.Select(m => new Mapping(m)));
+        }
+    }
+
+    /// <summary>
+    /// Sensitivity settings of one profile; a new profile has the mouse's default ones.
+    /// </summary>
+    internal class ProfileSettings
+    {
+        internal List<int> DpiStages = new List<int> { 400, 800, 1600, 3200, 6400 };
+
+        internal int PollingRate = 1000;
     }
 
     /// <summary>

@@ -74,6 +74,14 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     {
         protected ListAssignmentEditor(string listPath, string selectedPath, string displayPath)
         {
+            Content = CreateList(listPath, selectedPath, displayPath);
+        }
+
+        /// <summary>
+        /// A list of the model's choices (listPath) with the pick bound to selectedPath.
+        /// </summary>
+        protected static ListBox CreateList(string listPath, string selectedPath, string displayPath)
+        {
             ListBox objList = new ListBox { DisplayMemberPath = displayPath };
             objList.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(listPath));
             objList.SetBinding(Selector.SelectedItemProperty, new Binding(selectedPath) { Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.Explicit });
@@ -84,7 +92,7 @@ namespace Ixtelin.Synapse3.ButtonAssignment
                     objList.GetBindingExpression(Selector.SelectedItemProperty)?.UpdateSource();
                 }
             };
-            Content = objList;
+            return objList;
         }
     }
 
@@ -112,9 +120,23 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         public WindowsShortCuts() : base("ShortcutsList", "SelectedShortcut", "Shourtcut") { }
     }
 
+    /// <summary>
+    /// The macros, then the playback options and the repeat count.
+    /// </summary>
     public class AssignMacro : ListAssignmentEditor
     {
-        public AssignMacro() : base("AvailableMacros", "SelectedMacro", "Name") { }
+        public AssignMacro() : base("AvailableMacros", "SelectedMacro", "Name")
+        {
+            UIElement objMacros = (UIElement)Content;
+            Content = null;
+            TextBox txtRepeatCount = new TextBox();
+            txtRepeatCount.SetBinding(TextBox.TextProperty, new Binding("RepeatCount"));
+            StackPanel objPanel = new StackPanel();
+            objPanel.Children.Add(objMacros);
+            objPanel.Children.Add(CreateList("PlaybackOptions", "SelectedPlybackOption", "Option"));
+            objPanel.Children.Add(txtRepeatCount);
+            Content = objPanel;
+        }
     }
 
     public class SwitchProfile : ListAssignmentEditor

@@ -56,12 +56,15 @@ namespace Ixtelin.Synapse3.ProfileControl
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using System.Windows.Data;
+    using Contract.Common;
     using Ixtelin.Synapse3.Advanced.ViewModel;
     using Ixtelin.Synapse3.Model;
 
     /// <summary>
     /// Profile picker: a list of the DataContext's (MouseVM) profiles. A pick is offered to
-    /// InvokeProfileActions first (true cancels it), then becomes the selected profile.
+    /// InvokeProfileActions first (true cancels it), then becomes the selected profile. "New"
+    /// adds a profile in the service and asks for ReloadProfiles; "Reset" resets the selected
+    /// profile in the service and raises ResetProfile.
     /// </summary>
     public class ProfileDropDown : UserControl
     {
@@ -72,7 +75,15 @@ namespace Ixtelin.Synapse3.ProfileControl
             cmbProfiles.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("GetProfileList"));
             cmbProfiles.SetBinding(Selector.SelectedItemProperty, new Binding("SelectedProfile") { Mode = BindingMode.OneWay });
             cmbProfiles.SelectionChanged += CmbProfiles_SelectionChanged;
-            Content = cmbProfiles;
+            Button btnNew = new Button { Content = "New" };
+            btnNew.Click += (sender, e) => AddProfile();
+            Button btnReset = new Button { Content = "Reset" };
+            btnReset.Click += (sender, e) => ResetSelectedProfile();
+            StackPanel objPanel = new StackPanel { Orientation = Orientation.Horizontal };
+            objPanel.Children.Add(cmbProfiles);
+            objPanel.Children.Add(btnNew);
+            objPanel.Children.Add(btnReset);
+            Content = objPanel;
         }
 
         public event Action ReloadProfiles;
@@ -115,6 +126,53 @@ namespace Ixtelin.Synapse3.ProfileControl
         {
         }
 
+        /// <summary>
+        /// Adds "Profile n" to the device, reloads the list and selects the new profile.
+        /// </summary>
+        private void AddProfile()
+        {
+            MouseVM objMouseVM = DataContext as MouseVM;
+            Profile objCurrent = objMouseVM?.SelectedProfile?.DeviceProfile;
+            if (objCurrent == null || InvokeProfileActions?.Invoke() == true)
+            {
+                return;
+            }
+            int number = objMouseVM.GetProfileList.Count + 1;
+            while (objMouseVM.GetProfileList.Any(p => p.ProfileNameLocal == "Profile " + number))
+            {
+                number++;
+            }
+            Profile objProfile = new Profile { ProfileId = Guid.NewGuid(), Name = "Profile " + number, Device = objCurrent.Device };
+            if (!new ProfileControllerClient().Add(objProfile))
+            {
+                return;
+            }
+            ReloadProfiles?.Invoke();
+            MouseProfile objAdded = objMouseVM.GetProfileList.FirstOrDefault(p => p.DeviceProfile == objProfile);
+            if (objAdded != null)
+            {
+                objMouseVM.IsProfileAdded = true;
+                objMouseVM.SelectedProfile = objAdded;
+            }
+        }
+
+        /// <summary>
+        /// Resets the selected profile in the service, then asks the owner to reload it.
+        /// </summary>
+        private void ResetSelectedProfile()
+        {
+            MouseVM objMouseVM = DataContext as MouseVM;
+            Profile objProfile = objMouseVM?.SelectedProfile?.DeviceProfile;
+            if (objProfile == null || InvokeProfileActions?.Invoke() == true)
+            {
+                return;
+            }
+            if (new ProfileControllerClient().Reset(objProfile))
+            {
+                ResetProfile?.Invoke(true);
+            }
+        }
+
         private void CmbProfiles_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             MouseVM objMouseVM = DataContext as MouseVM;
@@ -135,9 +193,11 @@ namespace Ixtelin.Synapse3.SensitivityPollingControl
 {
     using System;
     using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Data;
 
     /// <summary>
-    /// Polling rate picker; its DataContext is the profile's polling-rate model.
+    /// Polling rate picker; its DataContext is the mouse's polling-rate model (PollingRate).
     /// </summary>
     public class PollingRateControl : UserControl
     {
@@ -145,15 +205,55 @@ namespace Ixtelin.Synapse3.SensitivityPollingControl
 
         public PollingRateControl()
         {
+            cmbPollingRate.SetBinding(Selector.SelectedItemProperty, new Binding("PollingRate") { Mode = BindingMode.TwoWay });
             Content = cmbPollingRate;
         }
 
         /// <summary>
-        /// Loads the rates (Hz) the mouse offers, on the control's thread (callers may be workers).
+        /// Loads the rates (Hz) the mouse offers and shows the model's rate among them, on the
+        /// control's thread (callers may be workers).
         /// </summary>
         public void LoadPollingRateList()
         {
-            Dispatcher.Invoke(new Action(() => cmbPollingRate.ItemsSource = new[] { 125, 500, 1000 }));
+            Dispatcher.Invoke(new Action(() =>
+            {
+                cmbPollingRate.ItemsSource = new[] { 125, 500, 1000 };
+                cmbPollingRate.GetBindingExpression(Selector.SelectedItemProperty)?.UpdateTarget();
+            }));
+        }
+    }
+}
+namespace Ixtelin.Synapse3.NewMouseSensitivityControl
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Data;
+    using Ixtelin.Synapse3.Common;
+    using Ixtelin.Synapse3.Model;
+
+    /// <summary>
+    /// The sensitivity stages of a ProfilePollingRate DataContext, one DPI box each; "Save stages"
+    /// announces the write (UtilityFunctions.runAnimationForDpiStages) and writes them.
+    /// </summary>
+    public class SensitivityStagesControl : UserControl
+    {
+        public SensitivityStagesControl()
+        {
+            FrameworkElementFactory objBox = new FrameworkElementFactory(typeof(TextBox));
+            objBox.SetBinding(TextBox.TextProperty, new Binding("XValue"));
+            ItemsControl objStages = new ItemsControl { ItemTemplate = new DataTemplate { VisualTree = objBox } };
+            objStages.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Stages"));
+            Button btnSave = new Button { Content = "Save stages" };
+            btnSave.Click += (sender, e) =>
+            {
+                UtilityFunctions.RaiseRunAnimationForDpiStages(this);
+                (DataContext as ProfilePollingRate)?.SaveStages();
+            };
+            StackPanel objPanel = new StackPanel();
+            objPanel.Children.Add(new TextBlock { Text = "Sensitivity stages (DPI)" });
+            objPanel.Children.Add(objStages);
+            objPanel.Children.Add(btnSave);
+            Content = objPanel;
         }
     }
 }

@@ -82,12 +82,19 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
         }
 
         /// <summary>
-        /// Stages are read by the sensitivity views from the selected profile; loading them is
-        /// followed by the on-board memory slot info, on the UI thread (callers may be workers).
+        /// Loads the selected profile's sensitivity stages and polling rate from the service, then
+        /// the on-board memory slot info, on the UI thread (callers may be workers).
         /// </summary>
         public void LoadNewMouseSensitivityStage()
         {
-            Application.Current?.Dispatcher.Invoke(new Action(UpdateOnBoardMemorySlotsInfo));
+            Application.Current?.Dispatcher.Invoke(new Action(() =>
+            {
+                if (SelectedProfile?.DeviceProfile != null)
+                {
+                    SelectedProfile.GetSensitivityPollingRate.Load(SelectedProfile.DeviceProfile);
+                }
+                UpdateOnBoardMemorySlotsInfo();
+            }));
         }
 
         /// <summary>

@@ -463,12 +463,14 @@ namespace Ixtelin.Synapse3.Model
         private Macro newMacro;
         private int repeatCount = 1;
 
-        /// <summary>Playback options ids 0 to 3; the macro panel adds id 4 (play sequence) for extended macros.</summary>
+        /// <summary>
+        /// Playback options ids 0 to 3, with the texts of PlayBackOptionsEnum 0 to 3 (the plug-in
+        /// compares them); the macro panel adds id 4 (play sequence) for extended macros.
+        /// </summary>
         public MacrosConfigrationModel()
         {
             playbackOptions = new ObservableCollection<PlaybackOption>(LocalizedItem.Create<PlaybackOption>(
-                (0, "PlayBackOptionsEnum_NormalPlayback"), (1, "PlayBackOptionsEnum_RepeatWhileHold"),
-                (2, "PlayBackOptionsEnum_ToggleRepeat"), (3, "PlayBackOptionsEnum_RepeatUntilStop")));
+                (0, "PlayBackOptionsEnum_0"), (1, "PlayBackOptionsEnum_1"), (2, "PlayBackOptionsEnum_2"), (3, "PlayBackOptionsEnum_3")));
             selectedPlybackOption = playbackOptions[0];
         }
 

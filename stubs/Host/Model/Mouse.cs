@@ -1,6 +1,8 @@
 // Stand-in for the host library Ixtelin.Synapse3.Model: the mouse, its profiles, its on-board memory
 // slots and the plug-in description.
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Contract.Common;
 
 namespace Ixtelin.Synapse3.Model
@@ -133,7 +135,8 @@ namespace Ixtelin.Synapse3.Model
 
         public ProfileBrightness GetBrightness { get; } = new ProfileBrightness();
 
-        public ProfilePollingRate GetSensitivityPollingRate { get; } = new ProfilePollingRate();
+        /// <summary>The sensitivity and polling-rate model of the profile's device.</summary>
+        public ProfilePollingRate GetSensitivityPollingRate => ProfilePollingRate.Of(DeviceProfile);
 
         /// <summary>
         /// The profile's texts come from the service and the data file; this makes bound views read
@@ -158,16 +161,76 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>Polling rate of a profile, the DataContext of the polling rate control.</summary>
+    /// <summary>
+    /// Sensitivity stages and polling rate of a mouse, the DataContext of the performance controls.
+    /// One for all profiles of a device, holding the values of the profile last loaded (MouseVM
+    /// loads the selected one's). A new polling rate is written to that profile at once, the stages
+    /// by SaveStages.
+    /// </summary>
     public class ProfilePollingRate : NotifyBase
     {
+        private static readonly Dictionary<long, ProfilePollingRate> devices = new Dictionary<long, ProfilePollingRate>();
+        private Profile profile;
         private int pollingRate = 1000;
+        private ObservableCollection<SensitivityStage> stages = new ObservableCollection<SensitivityStage>();
 
         /// <summary>Reports per second.</summary>
         public int PollingRate
         {
-            get { return pollingRate; }
-            set { Set(ref pollingRate, value); }
+            get
+            {
+                return pollingRate;
+            }
+
+            set
+            {
+                if (value != pollingRate && profile != null)
+                {
+                    new SensitivityClient().SetPollingRate(profile, value);
+                }
+                Set(ref pollingRate, value);
+            }
+        }
+
+        /// <summary>The sensitivity stages; XValue is the stage's DPI.</summary>
+        public ObservableCollection<SensitivityStage> Stages
+        {
+            get { return stages; }
+            set { Set(ref stages, value); }
+        }
+
+        /// <summary>The model of the profile's device.</summary>
+        internal static ProfilePollingRate Of(Profile profile)
+        {
+            long handle = profile?.Device?.Handle ?? 0;
+            lock (devices)
+            {
+                if (!devices.TryGetValue(handle, out ProfilePollingRate objModel))
+                {
+                    objModel = new ProfilePollingRate();
+                    devices[handle] = objModel;
+                }
+                return objModel;
+            }
+        }
+
+        /// <summary>Reads the profile's stages and polling rate from the service.</summary>
+        public void Load(Profile profile)
+        {
+            this.profile = profile;
+            SensitivityClient objClient = new SensitivityClient();
+            Stages = new ObservableCollection<SensitivityStage>(objClient.GetDpiStages(profile).Select(d => new SensitivityStage { XValue = d, YValue = d }));
+            pollingRate = objClient.GetPollingRate(profile);
+            OnPropertyChanged(nameof(PollingRate));
+        }
+
+        /// <summary>Writes the stages to the loaded profile in the service.</summary>
+        public void SaveStages()
+        {
+            if (profile != null)
+            {
+                new SensitivityClient().SetDpiStages(profile, Stages.Select(s => s.XValue).ToList());
+            }
         }
     }
 
