@@ -37,7 +37,7 @@ namespace Ixtelin.Mouse.UI.Example
             // The module menu switches modules: the mouse plug-in, or another module (macros,
             // lighting), which this example only names.
             TabMenuVM objTabMenuVM = (TabMenuVM)objWindow.MainTabMenu.DataContext;
-            objTabMenuVM.PropertyChanged += (sender, e) => ShowModule(objWindow, objPlugin, objTabMenuVM.CurentPlugin);
+            objTabMenuVM.PropertyChanged += (sender, e) => ShowModule(objWindow, objPlugin, objTabMenuVM);
             objWindow.btnMouseModule.Click += (sender, e) => objTabMenuVM.CurentPlugin = objPlugin.GetSetPluginModel;
 
             // Plug-ins start once the host's dispatcher runs: their workers report back through it.
@@ -50,13 +50,19 @@ namespace Ixtelin.Mouse.UI.Example
         }
 
         /// <summary>
-        /// Shows a module. The mouse plug-in is started again each time it is shown (leaving it
-        /// unloads it) and opens on its first tab.
+        /// Shows the module picked in the menu. Leaving the plug-in first asks it (true: stay) and
+        /// unloads it; it is started again each time it is shown and opens on its first tab.
         /// </summary>
-        private static void ShowModule(HostWindow objWindow, RzMouseUI objPlugin, PluginModel objModule)
+        private static void ShowModule(HostWindow objWindow, RzMouseUI objPlugin, TabMenuVM objTabMenuVM)
         {
+            PluginModel objModule = objTabMenuVM.CurentPlugin;
             if (objModule?.PluginCode != objPlugin.GetSetPluginModel.PluginCode)
             {
+                if (objWindow.pluginContent.Content is MainControl && UtilityFunctions.CallCurrentPluginCallBack(CallBackType.DirtyChange))
+                {
+                    objTabMenuVM.CurentPlugin = objPlugin.GetSetPluginModel;
+                    return;
+                }
                 objWindow.pluginContent.Content = new TextBlock { Text = objModule?.Name + " (a module of the host, not part of this example)", Margin = new Thickness(20) };
                 return;
             }
