@@ -1,6 +1,8 @@
 using System;
 using System.Windows;
 using Contract.Common;
+using Contract.LightingEffectsLib;
+using Contract.MacroLib;
 using Ixtelin.Synapse3.Common;
 using Ixtelin.Synapse3.Model;
 
@@ -23,6 +25,11 @@ namespace Ixtelin.Mouse.UI.Example
             ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.Add(objDevice);
             UtilityFunctions.pluginListDictionary["Macro"] = (int)PluginEngine.Enums.PluginType.Macro;
             UtilityFunctions.pluginListDictionary["Lighting"] = (int)PluginEngine.Enums.PluginType.RGB;
+
+            // One macro and one lightpac, as those modules would have stored them, so a button can
+            // be given a macro or a lightpac.
+            new MacroClient().Add(new Macro { Guid = Guid.NewGuid(), Name = "Example Macro" });
+            new LightingEffectsClient().Add(new LightingEffects { Guid = Guid.NewGuid(), Name = "Example Lightpac" });
 
             HostWindow objWindow = new HostWindow();
             objApplication.MainWindow = objWindow;

@@ -506,12 +506,13 @@ namespace Ixtelin.Mouse.UI
                                             functionModel.SelectedOption = new InterdeviceOptions() { Option = Application.Current.TryFindResource("INTERDEVICE_OPTION_SENSITIVITY").ToString() };
                                             switch (mapping.InterDeviceGroup.SensitivityGroup.SensitivityAssignment)
                                             {
-                                                // Only Increase copies the X/Y stage into
+                                                // Only Custom, which save writes with X and Y,
+                                                // copies the X/Y stage into
                                                 // ObjSensitivityModel. The other five assignments
                                                 // set just the label, and any value not listed
                                                 // leaves the label unchanged.
-                                                case SensitivityAssignment.Increase:
-                                                    buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.SensitivityIncrease);
+                                                case SensitivityAssignment.Custom:
+                                                    buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.SensitivityCustom);
                                                     functionModel.ObjSensitivityModel.Stage.IsXYSensitivityEnabled = mapping.InterDeviceGroup.SensitivityGroup.Independent;
                                                     functionModel.ObjSensitivityModel.Stage.XValue = Convert.ToInt32(mapping.InterDeviceGroup.SensitivityGroup.X);
                                                     functionModel.ObjSensitivityModel.Stage.YValue = Convert.ToInt32(mapping.InterDeviceGroup.SensitivityGroup.Y);
@@ -519,8 +520,8 @@ namespace Ixtelin.Mouse.UI
                                                 case SensitivityAssignment.CycleDown:
                                                     buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.SensitivityCycleDown);
                                                     break;
-                                                case SensitivityAssignment.Custom:
-                                                    buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.SensitivityCustom);
+                                                case SensitivityAssignment.Increase:
+                                                    buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.SensitivityIncrease);
                                                     break;
                                                 case SensitivityAssignment.Toggle:
                                                     buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.SensitivityToggle);

@@ -286,6 +286,8 @@ namespace Ixtelin.Mouse.UI
                     objMapping.InterDeviceGroup.InterDeviceType = Contract.MappingsLib.InterDeviceType.SwitchProfile;
                     objMapping.InterDeviceGroup.Guid = ((Synapse3.Model.InterdeviceModel)getSetObjIBaseModel).SelectedProfile.ProfileId;
                     objMapping.InterDeviceGroup.ProfileGroup = ((Synapse3.Model.InterdeviceModel)getSetObjIBaseModel).SelectedProfile;
+                    // The lightpac of the mapping this one is copied from is not carried over.
+                    objMapping.InterDeviceGroup.LightpackGuid = Guid.Empty;
 
                     switch (((Synapse3.Model.InterdeviceModel)getSetObjIBaseModel).SelectedProfileAction)
                     {
@@ -341,6 +343,8 @@ namespace Ixtelin.Mouse.UI
                 // with lighting, replace it below.
                 objMapping.MappingGroup = MappingGroup.Profile;
                 objMapping.IsDefault = false;
+                // The lightpac of the mapping this one is copied from is not carried over.
+                objMapping.LightpacGroup = new Contract.LightingEffectsLib.LightingEffects();
                 switch (((Synapse3.Model.SwitchProfileModel)getSetObjIBaseModel).SelectedProfileAction)
                 {
                     case InterDevice_ProfileNavigationAssignment.SwitchProfile:

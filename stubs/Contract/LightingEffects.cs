@@ -5,13 +5,23 @@ using System.Collections.Generic;
 namespace Contract.LightingEffectsLib
 {
     /// <summary>
-    /// A lightpac.
+    /// A lightpac. Two lightpacs are equal when their Guid is.
     /// </summary>
     public class LightingEffects
     {
         public Guid Guid { get; set; }
 
         public string Name { get; set; }
+
+        public override bool Equals(object obj)
+        {
+            return obj is LightingEffects other && other.Guid == Guid;
+        }
+
+        public override int GetHashCode()
+        {
+            return Guid.GetHashCode();
+        }
     }
 
     /// <summary>
@@ -31,6 +41,19 @@ namespace Contract.LightingEffectsLib
             lock (lightPacs)
             {
                 return new List<LightingEffects>(lightPacs);
+            }
+        }
+
+        /// <summary>
+        /// Stores the lightpac (the lighting module makes lightpacs; here the host adds them). The
+        /// first one stored becomes the active one.
+        /// </summary>
+        public void Add(LightingEffects lightPac)
+        {
+            lock (lightPacs)
+            {
+                lightPacs.Add(lightPac);
+                activeLightPac = activeLightPac ?? lightPac;
             }
         }
 

@@ -57,6 +57,17 @@ namespace Ixtelin.Synapse3.Common
         }
 
         /// <summary>
+        /// Stores a copy of the macro (the macro module records macros; here the host adds them).
+        /// </summary>
+        public void Add(Macro macro)
+        {
+            lock (macros)
+            {
+                macros[macro.Guid] = macro.Copy();
+            }
+        }
+
+        /// <summary>
         /// Copies of all stored macros.
         /// </summary>
         public List<Macro> GetAllNameAndIdOnly()

@@ -112,14 +112,30 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         public WindowsShortCuts() : base("ShortcutsList", "SelectedShortcut", "Shourtcut") { }
     }
 
+    /// <summary>
+    /// Macro editor: the macro, its playback option and its repeat count (these two only once
+    /// there is a macro).
+    /// </summary>
     public class AssignMacro : ListAssignmentEditor
     {
-        public AssignMacro() : base("AvailableMacros", "SelectedMacro", "Name") { }
+        public AssignMacro() : base("AvailableMacros", "SelectedMacro", "Name")
+        {
+            StackPanel objParts = EditorParts.Stack(this, EditorParts.List("PlaybackOptions", "SelectedPlybackOption", "Option"), EditorParts.Box("RepeatCount"));
+            DataContextChanged += (sender, e) => objParts.IsEnabled = (e.NewValue as Ixtelin.Synapse3.Model.MacrosConfigrationModel)?.SelectedMacro != null;
+        }
     }
 
+    /// <summary>
+    /// Switch profile editor: the profile, the action (switch to that profile, or next, previous,
+    /// cycle up, cycle down) and the lightpac switched along with the profile.
+    /// </summary>
     public class SwitchProfile : ListAssignmentEditor
     {
-        public SwitchProfile() : base("AllProfiles", "SelectedProfile", "Name") { }
+        public SwitchProfile() : base("AllProfiles", "SelectedProfile", "Name")
+        {
+            EditorParts.Stack(this, EditorParts.Actions(EditorParts.ProfileActions), EditorParts.Check("Switch lightpac too", "SwitchLightpacsProfile"),
+                EditorParts.List("LightPacs", "SelectedLightPac", "Name"));
+        }
     }
 
     public class SwitchLighting : ListAssignmentEditor
@@ -137,14 +153,178 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         public MouseDPIModel GetMouseDPIModel { get; } = new MouseDPIModel();
     }
 
+    /// <summary>
+    /// Inter-device editor: the device, the option, then the option's values: the sensitivity type
+    /// with the clutch's custom DPI (GetMouseDPIModel shows and edits the Stage of the model's
+    /// sensitivity model), or the other device's profile, the action and the lightpac switched
+    /// along (these only when there is a device). The actions offered follow the option, and a
+    /// change to another option clears the action. No keymap is offered to switch to: the service
+    /// holds no keymaps here.
+    /// </summary>
     public class InterDevice : ListAssignmentEditor
     {
-        public InterDevice() : base("ConnectedDevices", "SelectedDevice", "Device.Name") { }
+        private readonly ListBox lstActions = EditorParts.Actions(EditorParts.ProfileActions);
+        private string shownOption;
+
+        public InterDevice() : base("ConnectedDevices", "SelectedDevice", "Device.Name")
+        {
+            StackPanel objParts = EditorParts.Stack(this, EditorParts.List("Options", "SelectedOption", "Option"),
+                EditorParts.List("ObjSensitivityModel.SensitivityTypes", "ObjSensitivityModel.SelectedType", "Type"),
+                EditorParts.Check("Separate X and Y", "IsXYSensitivity", GetMouseDPIModel), EditorParts.Box("X", GetMouseDPIModel), EditorParts.Box("Y", GetMouseDPIModel),
+                EditorParts.List("DeviceProfiles", "SelectedProfile", "Name"), lstActions, EditorParts.Check("Switch lightpac too", "SwitchLightpacsProfile"),
+                EditorParts.List(null, "SelectedLightPac", "Name", new Contract.LightingEffectsLib.LightingEffectsClient().LoadLightPacsSync()));
+            DataContextChanged += (sender, e) =>
+            {
+                if (e.OldValue is Ixtelin.Synapse3.Model.InterdeviceModel objOld)
+                {
+                    objOld.PropertyChanged -= Model_PropertyChanged;
+                }
+                if (e.NewValue is Ixtelin.Synapse3.Model.InterdeviceModel objModel)
+                {
+                    objModel.PropertyChanged += Model_PropertyChanged;
+                    objParts.IsEnabled = objModel.ConnectedDevices?.Count > 0;
+                    ShowActions(objModel);
+                    Ixtelin.Synapse3.Model.SensitivityStage objStage = objModel.ObjSensitivityModel?.Stage;
+                    if (objStage != null)
+                    {
+                        GetMouseDPIModel.IsXYSensitivity = objStage.IsXYSensitivityEnabled;
+                        GetMouseDPIModel.X = objStage.XValue;
+                        GetMouseDPIModel.Y = objStage.YValue;
+                    }
+                }
+            };
+            // Each DPI edit goes back to the stage, so the model tells an edited DPI apart.
+            GetMouseDPIModel.PropertyChanged += (sender, e) =>
+            {
+                Ixtelin.Synapse3.Model.SensitivityStage objStage = (DataContext as Ixtelin.Synapse3.Model.InterdeviceModel)?.ObjSensitivityModel?.Stage;
+                if (objStage == null)
+                {
+                    return;
+                }
+                switch (e.PropertyName)
+                {
+                    case nameof(MouseDPIModel.IsXYSensitivity): objStage.IsXYSensitivityEnabled = GetMouseDPIModel.IsXYSensitivity; break;
+                    case nameof(MouseDPIModel.X): objStage.XValue = GetMouseDPIModel.X; break;
+                    case nameof(MouseDPIModel.Y): objStage.YValue = GetMouseDPIModel.Y; break;
+                }
+            };
+        }
 
         /// <summary>
         /// The custom DPI being edited for the other device.
         /// </summary>
         public MouseDPIModel GetMouseDPIModel { get; } = new MouseDPIModel();
+
+        private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            Ixtelin.Synapse3.Model.InterdeviceModel objModel = (Ixtelin.Synapse3.Model.InterdeviceModel)sender;
+            if (e.PropertyName == "SelectedOption" && objModel.SelectedOption?.Option != shownOption)
+            {
+                ShowActions(objModel);
+                objModel.SelectedProfileAction = InterDevice_ProfileNavigationAssignment.Minimum_Invalid_Value;
+            }
+        }
+
+        /// <summary>Offers the keymap actions for the switch keymap option, the profile actions otherwise.</summary>
+        private void ShowActions(Ixtelin.Synapse3.Model.InterdeviceModel model)
+        {
+            shownOption = model.SelectedOption?.Option;
+            lstActions.ItemsSource = EditorParts.ActionItems(shownOption == Application.Current?.TryFindResource("INTERDEVICE_OPTION_SWITCHKEYMAP") as string ? EditorParts.KeymapActions : EditorParts.ProfileActions);
+        }
+    }
+
+    /// <summary>
+    /// Parts the macro, switch profile and inter-device editors put below their first list, bound
+    /// to the model in the DataContext (or to the given source).
+    /// </summary>
+    internal static class EditorParts
+    {
+        internal static readonly InterDevice_ProfileNavigationAssignment[] ProfileActions =
+        {
+            InterDevice_ProfileNavigationAssignment.SwitchProfile, InterDevice_ProfileNavigationAssignment.Next, InterDevice_ProfileNavigationAssignment.Previous,
+            InterDevice_ProfileNavigationAssignment.Cyle_Forward, InterDevice_ProfileNavigationAssignment.Cyle_Backward
+        };
+
+        internal static readonly InterDevice_ProfileNavigationAssignment[] KeymapActions =
+        {
+            InterDevice_ProfileNavigationAssignment.Keymap_Next, InterDevice_ProfileNavigationAssignment.Keymap_Previous,
+            InterDevice_ProfileNavigationAssignment.Keymap_Cyle_Forward, InterDevice_ProfileNavigationAssignment.Keymap_Cyle_Backward
+        };
+
+        /// <summary>Puts the parts in a panel below the editor's list; returns that panel.</summary>
+        internal static StackPanel Stack(ContentControl editor, params UIElement[] parts)
+        {
+            StackPanel objParts = new StackPanel();
+            foreach (UIElement objPart in parts)
+            {
+                objParts.Children.Add(objPart);
+            }
+            // The list leaves the editor's content before it joins the new panel.
+            UIElement objFirst = (UIElement)editor.Content;
+            StackPanel objPanel = new StackPanel();
+            editor.Content = objPanel;
+            objPanel.Children.Add(objFirst);
+            objPanel.Children.Add(objParts);
+            return objParts;
+        }
+
+        /// <summary>
+        /// A list of the model's choices at listPath (or of items) whose pick goes to selectedPath;
+        /// as in ListAssignmentEditor, only a pick is written back.
+        /// </summary>
+        internal static ListBox List(string listPath, string selectedPath, string displayPath, System.Collections.IEnumerable items = null)
+        {
+            ListBox objList = new ListBox { DisplayMemberPath = displayPath, ItemsSource = items };
+            if (items == null)
+            {
+                objList.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(listPath));
+            }
+            return Picked(objList, Selector.SelectedItemProperty, selectedPath);
+        }
+
+        /// <summary>Actions shown by their texts; the picked one goes to SelectedProfileAction.</summary>
+        internal static ListBox Actions(InterDevice_ProfileNavigationAssignment[] actions)
+        {
+            ListBox objList = new ListBox { DisplayMemberPath = "Value", SelectedValuePath = "Key", ItemsSource = ActionItems(actions) };
+            return Picked(objList, Selector.SelectedValueProperty, "SelectedProfileAction");
+        }
+
+        internal static Dictionary<InterDevice_ProfileNavigationAssignment, string> ActionItems(InterDevice_ProfileNavigationAssignment[] actions)
+        {
+            return actions.ToDictionary(a => a, a => a.GetLocalizedValue());
+        }
+
+        internal static CheckBox Check(string text, string path, object source = null)
+        {
+            CheckBox objCheck = new CheckBox { Content = text };
+            objCheck.SetBinding(ToggleButton.IsCheckedProperty, source == null ? new Binding(path) : new Binding(path) { Source = source });
+            return objCheck;
+        }
+
+        internal static TextBox Box(string path, object source = null)
+        {
+            TextBox objBox = new TextBox();
+            Binding objBinding = new Binding(path) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
+            if (source != null)
+            {
+                objBinding.Source = source;
+            }
+            objBox.SetBinding(TextBox.TextProperty, objBinding);
+            return objBox;
+        }
+
+        private static ListBox Picked(ListBox list, DependencyProperty property, string selectedPath)
+        {
+            list.SetBinding(property, new Binding(selectedPath) { Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.Explicit });
+            list.SelectionChanged += (sender, e) =>
+            {
+                if (e.AddedItems.Count > 0)
+                {
+                    list.GetBindingExpression(property)?.UpdateSource();
+                }
+            };
+            return list;
+        }
     }
 
     /// <summary>

@@ -296,25 +296,29 @@ namespace Ixtelin.Synapse3.Common
         Disable = 0
     }
 
-    /// <summary>Macro playback options; only names of the same option share a value.</summary>
+    /// <summary>
+    /// Macro playback options. Each has the value of the MacroPlaybackOption the save path stores
+    /// for it, which is also the Id of its entry in the macro panel (4, play sequence, is the entry
+    /// the panel adds for extended macros).
+    /// </summary>
     public enum PlayBackOptionsEnum
     {
         NormalPlayback = 0,
         MacroDefault = NormalPlayback,
         Once = NormalPlayback,
-        RepeatWhileHeld = 1,
-        RepeatWhileHold = RepeatWhileHeld,
-        WhileHeldDown = RepeatWhileHeld,
-        RepeatUntilKeyUp = RepeatWhileHeld,
+        StopMacro = NormalPlayback,
+        RepeatWhileHold = 1,
+        RepeatWhileHeld = RepeatWhileHold,
+        WhileHeldDown = RepeatWhileHold,
         ToggleRepeat = 2,
         Toggle = ToggleRepeat,
-        RepeatUntilStop = ToggleRepeat,
-        Repeat = 3,
-        StopMacro = 4,
-        ComboClick = 5,
-        ToggleMouseLock = 6,
-        After = 7,
-        BeforeAndAfter = 8
+        RepeatUntilStop = 3,
+        RepeatUntilKeyUp = RepeatUntilStop,
+        ComboClick = 4,
+        ToggleMouseLock = ComboClick,
+        Repeat = 5,
+        After = 6,
+        BeforeAndAfter = 7
     }
 
     /// <summary>On-board memory operation that failed; the number shown in the error tooltip.</summary>

@@ -463,12 +463,15 @@ namespace Ixtelin.Synapse3.Model
         private Macro newMacro;
         private int repeatCount = 1;
 
-        /// <summary>Playback options ids 0 to 3; the macro panel adds id 4 (play sequence) for extended macros.</summary>
+        /// <summary>
+        /// Playback options ids 0 to 3, the stored MacroPlaybackOption values the reload gives as Id,
+        /// with the GetLocalizedValue texts the save path compares; the macro panel adds id 4 (play
+        /// sequence) for extended macros.
+        /// </summary>
         public MacrosConfigrationModel()
         {
-            playbackOptions = new ObservableCollection<PlaybackOption>(LocalizedItem.Create<PlaybackOption>(
-                (0, "PlayBackOptionsEnum_NormalPlayback"), (1, "PlayBackOptionsEnum_RepeatWhileHold"),
-                (2, "PlayBackOptionsEnum_ToggleRepeat"), (3, "PlayBackOptionsEnum_RepeatUntilStop")));
+            playbackOptions = new ObservableCollection<PlaybackOption>(new[] { PlayBackOptionsEnum.NormalPlayback, PlayBackOptionsEnum.RepeatWhileHold, PlayBackOptionsEnum.ToggleRepeat, PlayBackOptionsEnum.RepeatUntilStop }
+                .Select(o => new PlaybackOption { Id = (int)o, ResourceKey = nameof(PlayBackOptionsEnum) + "_" + (int)o, Option = o.GetLocalizedValue() }));
             selectedPlybackOption = playbackOptions[0];
         }
 
@@ -564,7 +567,7 @@ namespace Ixtelin.Synapse3.Model
         private List<Profile> allProfiles = new List<Profile>();
         private Profile selectedProfile;
         private InterDevice_ProfileNavigationAssignment selectedProfileAction = (InterDevice_ProfileNavigationAssignment)InterdeviceModel.NoAction;
-        private List<LightingEffects> lightPacs = new List<LightingEffects>();
+        private List<LightingEffects> lightPacs = new LightingEffectsClient().LoadLightPacsSync();
         private LightingEffects selectedLightPac;
         private bool switchLightpacsProfile;
         private bool isCallBackFromEdit;
@@ -589,7 +592,7 @@ namespace Ixtelin.Synapse3.Model
             set { Set(ref selectedProfileAction, value); }
         }
 
-        /// <summary>The lightpacs to switch along with the profile.</summary>
+        /// <summary>The lightpacs to switch along with the profile: the stored ones (the plug-in looks a saved one up here).</summary>
         public List<LightingEffects> LightPacs
         {
             get { return lightPacs; }
@@ -641,7 +644,8 @@ namespace Ixtelin.Synapse3.Model
         internal const int NoAction = -1;
 
         private ObservableCollection<ConnectedDevice> connectedDevices;
-        private ConnectedDevice selectedDevice = new ConnectedDevice();
+        // A new model's device is blank: the reload of a saved assignment fills in its ids.
+        private ConnectedDevice selectedDevice = new ConnectedDevice { Device = new Device() };
         private bool isSelectedDeviceMapped;
         private ObservableCollection<InterdeviceOptions> options = new ObservableCollection<InterdeviceOptions>(LocalizedItem.Create<InterdeviceOptions>(
             (0, "INTERDEVICE_OPTION_SENSITIVITY"), (1, "INTERDEVICE_OPTION_SWITCHPROFILE"), (2, "INTERDEVICE_OPTION_SWITCHKEYMAP")));
@@ -665,6 +669,8 @@ namespace Ixtelin.Synapse3.Model
         {
             ObjSensitivityModel = new SensitivityModel(isDualMode);
             ConnectedDevices = new ObservableCollection<ConnectedDevice>();
+            // The first option (sensitivity) is chosen until another one is picked or loaded.
+            selectedOption = options[0];
         }
 
         public ObservableCollection<ConnectedDevice> ConnectedDevices
@@ -688,10 +694,28 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
+        /// <summary>
+        /// The target device. Picking a connected one loads its profiles into DeviceProfiles and
+        /// selects its active profile (a saved assignment then sets its own profile).
+        /// </summary>
         public ConnectedDevice SelectedDevice
         {
-            get { return selectedDevice; }
-            set { Set(ref selectedDevice, value); }
+            get
+            {
+                return selectedDevice;
+            }
+
+            set
+            {
+                bool isOtherDevice = !ReferenceEquals(selectedDevice, value);
+                Set(ref selectedDevice, value);
+                if (isOtherDevice && value?.Enabled == true && value.Device != null)
+                {
+                    ProfileControllerClient objClient = new ProfileControllerClient();
+                    DeviceProfiles = objClient.GetProfilesByDeviceHandle(value.Device.Handle);
+                    SelectedProfile = objClient.GetActiveProfileByDeviceHandle(value.Device.Handle);
+                }
+            }
         }
 
         /// <summary>True when the device comes from a saved assignment.</summary>
@@ -701,16 +725,26 @@ namespace Ixtelin.Synapse3.Model
             set { Set(ref isSelectedDeviceMapped, value); }
         }
 
+        /// <summary>The options; a new list keeps the chosen option as its entry of the same text.</summary>
         public ObservableCollection<InterdeviceOptions> Options
         {
-            get { return options; }
-            set { Set(ref options, value); }
+            get
+            {
+                return options;
+            }
+
+            set
+            {
+                Set(ref options, value);
+                selectedOption = value?.FirstOrDefault(o => SameText(o, selectedOption)) ?? selectedOption;
+            }
         }
 
+        /// <summary>The chosen option; the entry of Options with its text, when there is one.</summary>
         public InterdeviceOptions SelectedOption
         {
             get { return selectedOption; }
-            set { Set(ref selectedOption, value); }
+            set { Set(ref selectedOption, Options?.FirstOrDefault(o => SameText(o, value)) ?? value); }
         }
 
         /// <summary>The sensitivity set on the other device.</summary>
@@ -742,10 +776,11 @@ namespace Ixtelin.Synapse3.Model
             set { Set(ref deviceProfiles, value); }
         }
 
+        /// <summary>The profile of the other device; the entry of DeviceProfiles with its id, when there is one.</summary>
         public Profile SelectedProfile
         {
             get { return selectedProfile; }
-            set { Set(ref selectedProfile, value); }
+            set { Set(ref selectedProfile, DeviceProfiles?.FirstOrDefault(p => p.Equals(value)) ?? value); }
         }
 
         /// <summary>The keymaps of the other device.</summary>
