@@ -156,9 +156,9 @@ namespace Ixtelin.Synapse3.Model
     public class MouseFunctionModel : ModelBase
     {
         private List<FunctionItem> functions = LocalizedItem.Create<FunctionItem>(
-            Entry(0, MouseAssignmentType.LEFT_CLICK), Entry(1, MouseAssignmentType.RIGHT_CLICK), Entry(3, MouseAssignmentType.MIDDLE_CLICK),
-            Entry(4, MouseAssignmentType.BACK_CLICK), Entry(5, MouseAssignmentType.FORWARD_CLICK), Entry(6, MouseAssignmentType.UP_SCROLL),
-            Entry(7, MouseAssignmentType.DOWN_SCROLL), Entry(8, MouseAssignmentType.SCROLL_LEFT), Entry(9, MouseAssignmentType.SCROLL_RIGHT));
+            (0, MouseAssignmentType.LEFT_CLICK), (1, MouseAssignmentType.RIGHT_CLICK), (3, MouseAssignmentType.MIDDLE_CLICK),
+            (4, MouseAssignmentType.BACK_CLICK), (5, MouseAssignmentType.FORWARD_CLICK), (6, MouseAssignmentType.UP_SCROLL),
+            (7, MouseAssignmentType.DOWN_SCROLL), (8, MouseAssignmentType.SCROLL_LEFT), (9, MouseAssignmentType.SCROLL_RIGHT));
 
         private FunctionItem selectedFunction;
         private TurboModeModel turboMode = new TurboModeModel();
@@ -202,12 +202,6 @@ namespace Ixtelin.Synapse3.Model
             MouseFunctionModel objOther = (MouseFunctionModel)other;
             return SameText(SelectedFunction, objOther.SelectedFunction) && TurboModeModel.SameValues(TurboMode, objOther.TurboMode);
         }
-
-        /// <summary>An entry whose text is the value's UtilityFunctions.GetLocalizedValue text.</summary>
-        private static (int, string) Entry(int id, MouseAssignmentType value)
-        {
-            return (id, nameof(MouseAssignmentType) + "_" + (int)value);
-        }
     }
 
     /// <summary>The button sends a media key. Ids 0 to 6 as the opening code maps them: play/pause,
@@ -223,7 +217,7 @@ namespace Ixtelin.Synapse3.Model
             (9, MultimediaAssignmentType.MY_COMPUTER), (10, MultimediaAssignmentType.CALCULATOR)
         };
 
-        private List<FunctionItem> multimediaFunctions = EnumChoices.Create<FunctionItem>(Choices);
+        private List<FunctionItem> multimediaFunctions = LocalizedItem.Create<FunctionItem>(Choices);
 
         private FunctionItem selectedFunction;
 
@@ -246,7 +240,7 @@ namespace Ixtelin.Synapse3.Model
 
         public override void UpdateTranslations()
         {
-            EnumChoices.Update(MultimediaFunctions, SelectedFunction, Choices);
+            UpdateItems(MultimediaFunctions, SelectedFunction);
         }
 
         protected override void CopyParts()
@@ -272,7 +266,7 @@ namespace Ixtelin.Synapse3.Model
             (13, Windows8CharmsAssignmentType.CurrentAppPrevious)
         };
 
-        private List<CharmItem> charmsList = EnumChoices.Create<CharmItem>(Choices);
+        private List<CharmItem> charmsList = LocalizedItem.Create<CharmItem>(Choices);
 
         private CharmItem selectedCharm;
 
@@ -295,7 +289,7 @@ namespace Ixtelin.Synapse3.Model
 
         public override void UpdateTranslations()
         {
-            EnumChoices.Update(CharmsList, SelectedCharm, Choices);
+            UpdateItems(CharmsList, SelectedCharm);
         }
 
         protected override void CopyParts()
@@ -324,7 +318,7 @@ namespace Ixtelin.Synapse3.Model
             (23, WindowsShortcutAssignmentType.Undo), (24, WindowsShortcutAssignmentType.Enter), (25, WindowsShortcutAssignmentType.Space)
         };
 
-        private List<ShortcutItem> shortcutsList = EnumChoices.Create<ShortcutItem>(Choices);
+        private List<ShortcutItem> shortcutsList = LocalizedItem.Create<ShortcutItem>(Choices);
 
         private ShortcutItem selectedShortcut;
 
@@ -347,7 +341,7 @@ namespace Ixtelin.Synapse3.Model
 
         public override void UpdateTranslations()
         {
-            EnumChoices.Update(ShortcutsList, SelectedShortcut, Choices);
+            UpdateItems(ShortcutsList, SelectedShortcut);
         }
 
         protected override void CopyParts()
@@ -358,32 +352,6 @@ namespace Ixtelin.Synapse3.Model
         protected override bool HasSameValues(IBaseModel other)
         {
             return SameText(SelectedShortcut, ((WindowsShortcutsModel)other).SelectedShortcut);
-        }
-    }
-
-    /// <summary>
-    /// Choice lists whose texts are enum texts (GetLocalizedValue): the texts the save path compares
-    /// the chosen entry with.
-    /// </summary>
-    internal static class EnumChoices
-    {
-        /// <summary>A list of entries, one per id and enum value.</summary>
-        internal static List<T> Create<T>((int Id, System.Enum Value)[] entries) where T : LocalizedItem, new()
-        {
-            return entries.Select(e => new T { Id = e.Id, Text = e.Value.GetLocalizedValue() }).ToList();
-        }
-
-        /// <summary>Reads the texts of the entries and of the selected entry again, by id.</summary>
-        internal static void Update(IEnumerable<LocalizedItem> items, LocalizedItem selected, (int Id, System.Enum Value)[] entries)
-        {
-            foreach (LocalizedItem objItem in (items ?? Enumerable.Empty<LocalizedItem>()).Concat(new[] { selected }).Where(i => i != null))
-            {
-                System.Enum objValue = entries.FirstOrDefault(e => e.Id == objItem.Id).Value;
-                if (objValue != null)
-                {
-                    objItem.Text = objValue.GetLocalizedValue();
-                }
-            }
         }
     }
 
@@ -430,9 +398,9 @@ namespace Ixtelin.Synapse3.Model
         public SensitivityModel(bool isDualMode)
         {
             sensitivityTypes = LocalizedItem.Create<SensitivityTypeItem>(
-                Entry(1, SensitivityAssignmentType.SENSITIVITY_UP), Entry(2, SensitivityAssignmentType.SENSITIVITY_DOWN),
-                Entry(3, SensitivityAssignmentType.TOGGLE_SENSITIVITY), Entry(4, SensitivityAssignmentType.CUSTOM_DPI),
-                Entry(5, SensitivityAssignmentType.X_AXIS_DOWN), Entry(6, SensitivityAssignmentType.Y_AXIS_DOWN));
+                (1, SensitivityAssignmentType.SENSITIVITY_UP), (2, SensitivityAssignmentType.SENSITIVITY_DOWN),
+                (3, SensitivityAssignmentType.TOGGLE_SENSITIVITY), (4, SensitivityAssignmentType.CUSTOM_DPI),
+                (5, SensitivityAssignmentType.X_AXIS_DOWN), (6, SensitivityAssignmentType.Y_AXIS_DOWN));
             sensitivityTypes.RemoveAll(t => isDualMode && t.TypeId == 3);
             selectedType = sensitivityTypes[0];
         }
@@ -497,12 +465,6 @@ namespace Ixtelin.Synapse3.Model
                 && Stage?.XValue == objOther.Stage?.XValue
                 && Stage?.YValue == objOther.Stage?.YValue;
         }
-
-        /// <summary>An entry whose text is the value's UtilityFunctions.GetLocalizedValue text.</summary>
-        private static (int, string) Entry(int id, SensitivityAssignmentType value)
-        {
-            return (id, nameof(SensitivityAssignmentType) + "_" + (int)value);
-        }
     }
 
     /// <summary>The button plays a macro.</summary>
@@ -522,8 +484,9 @@ namespace Ixtelin.Synapse3.Model
         /// </summary>
         public MacrosConfigrationModel()
         {
-            playbackOptions = new ObservableCollection<PlaybackOption>(new[] { PlayBackOptionsEnum.NormalPlayback, PlayBackOptionsEnum.RepeatWhileHold, PlayBackOptionsEnum.ToggleRepeat, PlayBackOptionsEnum.RepeatUntilStop }
-                .Select(o => new PlaybackOption { Id = (int)o, ResourceKey = nameof(PlayBackOptionsEnum) + "_" + (int)o, Option = o.GetLocalizedValue() }));
+            playbackOptions = new ObservableCollection<PlaybackOption>(LocalizedItem.Create<PlaybackOption>(
+                ((int)PlayBackOptionsEnum.NormalPlayback, PlayBackOptionsEnum.NormalPlayback), ((int)PlayBackOptionsEnum.RepeatWhileHold, PlayBackOptionsEnum.RepeatWhileHold),
+                ((int)PlayBackOptionsEnum.ToggleRepeat, PlayBackOptionsEnum.ToggleRepeat), ((int)PlayBackOptionsEnum.RepeatUntilStop, PlayBackOptionsEnum.RepeatUntilStop)));
             selectedPlybackOption = playbackOptions[0];
         }
 

@@ -196,6 +196,15 @@ namespace Ixtelin.Synapse3.Model
         {
             return entries.Select(e => new T { Id = e.Id, ResourceKey = e.Key, Text = Localize(e.Key) }).ToList();
         }
+
+        /// <summary>
+        /// A list of entries, one per id and enum value, each with the text GetLocalizedValue gives
+        /// the value (the text the save path compares) under the same resource key.
+        /// </summary>
+        internal static List<T> Create<T>(params (int Id, System.Enum Value)[] entries) where T : LocalizedItem, new()
+        {
+            return Create<T>(entries.Select(e => (e.Id, e.Value.GetType().Name + "_" + System.Convert.ToInt32(e.Value))).ToArray());
+        }
     }
 
     /// <summary>A mouse or multimedia function.</summary>
