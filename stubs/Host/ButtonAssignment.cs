@@ -141,45 +141,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     {
         public SensitivityType() : base("SensitivityTypes", "SelectedType", "Type")
         {
-            CheckBox chkXY = new CheckBox();
-            TextBox txtX = new TextBox();
-            TextBox txtY = new TextBox();
-            chkXY.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsXYSensitivity") { Source = GetMouseDPIModel });
-            txtX.SetBinding(TextBox.TextProperty, new Binding("X") { Source = GetMouseDPIModel, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
-            txtY.SetBinding(TextBox.TextProperty, new Binding("Y") { Source = GetMouseDPIModel, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
-            StackPanel objPanel = new StackPanel();
-            UIElement objList = (UIElement)Content;
-            Content = objPanel;
-            objPanel.Children.Add(objList);
-            objPanel.Children.Add(chkXY);
-            objPanel.Children.Add(txtX);
-            objPanel.Children.Add(txtY);
-
-            DataContextChanged += (sender, e) =>
-            {
-                Ixtelin.Synapse3.Model.SensitivityStage objStage = (e.NewValue as Ixtelin.Synapse3.Model.SensitivityModel)?.Stage;
-                if (objStage != null)
-                {
-                    GetMouseDPIModel.IsXYSensitivity = objStage.IsXYSensitivityEnabled;
-                    GetMouseDPIModel.X = objStage.XValue;
-                    GetMouseDPIModel.Y = objStage.YValue;
-                }
-            };
-            // Each edit goes back to the model's stage, so the model tells an edited DPI apart.
-            GetMouseDPIModel.PropertyChanged += (sender, e) =>
-            {
-                Ixtelin.Synapse3.Model.SensitivityStage objStage = (DataContext as Ixtelin.Synapse3.Model.SensitivityModel)?.Stage;
-                if (objStage == null)
-                {
-                    return;
-                }
-                switch (e.PropertyName)
-                {
-                    case nameof(MouseDPIModel.IsXYSensitivity): objStage.IsXYSensitivityEnabled = GetMouseDPIModel.IsXYSensitivity; break;
-                    case nameof(MouseDPIModel.X): objStage.XValue = GetMouseDPIModel.X; break;
-                    case nameof(MouseDPIModel.Y): objStage.YValue = GetMouseDPIModel.Y; break;
-                }
-            };
+            EditorParts.Stack(this, EditorParts.Check("Separate X and Y", "IsXYSensitivity", GetMouseDPIModel), EditorParts.Box("X", GetMouseDPIModel), EditorParts.Box("Y", GetMouseDPIModel));
+            DataContextChanged += (sender, e) => GetMouseDPIModel.Show((e.NewValue as Ixtelin.Synapse3.Model.SensitivityModel)?.Stage);
+            GetMouseDPIModel.Follow(() => (DataContext as Ixtelin.Synapse3.Model.SensitivityModel)?.Stage);
         }
 
         /// <summary>
@@ -219,30 +183,10 @@ namespace Ixtelin.Synapse3.ButtonAssignment
                     objModel.PropertyChanged += Model_PropertyChanged;
                     objParts.IsEnabled = objModel.ConnectedDevices?.Count > 0;
                     ShowActions(objModel);
-                    Ixtelin.Synapse3.Model.SensitivityStage objStage = objModel.ObjSensitivityModel?.Stage;
-                    if (objStage != null)
-                    {
-                        GetMouseDPIModel.IsXYSensitivity = objStage.IsXYSensitivityEnabled;
-                        GetMouseDPIModel.X = objStage.XValue;
-                        GetMouseDPIModel.Y = objStage.YValue;
-                    }
+                    GetMouseDPIModel.Show(objModel.ObjSensitivityModel?.Stage);
                 }
             };
-            // Each DPI edit goes back to the stage, so the model tells an edited DPI apart.
-            GetMouseDPIModel.PropertyChanged += (sender, e) =>
-            {
-                Ixtelin.Synapse3.Model.SensitivityStage objStage = (DataContext as Ixtelin.Synapse3.Model.InterdeviceModel)?.ObjSensitivityModel?.Stage;
-                if (objStage == null)
-                {
-                    return;
-                }
-                switch (e.PropertyName)
-                {
-                    case nameof(MouseDPIModel.IsXYSensitivity): objStage.IsXYSensitivityEnabled = GetMouseDPIModel.IsXYSensitivity; break;
-                    case nameof(MouseDPIModel.X): objStage.XValue = GetMouseDPIModel.X; break;
-                    case nameof(MouseDPIModel.Y): objStage.YValue = GetMouseDPIModel.Y; break;
-                }
-            };
+            GetMouseDPIModel.Follow(() => (DataContext as Ixtelin.Synapse3.Model.InterdeviceModel)?.ObjSensitivityModel?.Stage);
         }
 
         /// <summary>
@@ -378,6 +322,39 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         public int Y { get { return y; } set { Set(ref y, value); } }
         public bool IsXYSensitivity { get { return isXYSensitivity; } set { Set(ref isXYSensitivity, value); } }
         public string ThumbText { get { return thumbText; } set { Set(ref thumbText, value); } }
+
+        /// <summary>Shows the values of a sensitivity stage (none for null).</summary>
+        internal void Show(Ixtelin.Synapse3.Model.SensitivityStage stage)
+        {
+            if (stage != null)
+            {
+                IsXYSensitivity = stage.IsXYSensitivityEnabled;
+                X = stage.XValue;
+                Y = stage.YValue;
+            }
+        }
+
+        /// <summary>
+        /// Writes each edit back to the stage the editor shows, so the model tells an edited DPI
+        /// apart.
+        /// </summary>
+        internal void Follow(System.Func<Ixtelin.Synapse3.Model.SensitivityStage> stage)
+        {
+            PropertyChanged += (sender, e) =>
+            {
+                Ixtelin.Synapse3.Model.SensitivityStage objStage = stage();
+                if (objStage == null)
+                {
+                    return;
+                }
+                switch (e.PropertyName)
+                {
+                    case nameof(IsXYSensitivity): objStage.IsXYSensitivityEnabled = IsXYSensitivity; break;
+                    case nameof(X): objStage.XValue = X; break;
+                    case nameof(Y): objStage.YValue = Y; break;
+                }
+            };
+        }
 
         private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
