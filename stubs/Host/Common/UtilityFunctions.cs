@@ -55,6 +55,7 @@ namespace Ixtelin.Synapse3.Common
         /// <summary>Module kinds of the host: name to PluginType value.</summary>
         public static Dictionary<string, int> pluginListDictionary { get; } = new Dictionary<string, int>();
 
+        /// <summary>Raised when the host switches language; plug-ins reload their texts.</summary>
         public static event Action LanguageChange;
 
         public static event Action<SynapseUiTheme> ThemeChange;
@@ -71,22 +72,6 @@ namespace Ixtelin.Synapse3.Common
         public static void RaiseMacroDataLoadedEvent()
         {
             MacroDataLoaded?.Invoke();
-        }
-
-        /// <summary>The host switched language; plug-ins reload their texts.</summary>
-        public static void RaiseLanguageChange()
-        {
-            LanguageChange?.Invoke();
-        }
-
-        public static void RaiseThemeChange(SynapseUiTheme theme)
-        {
-            ThemeChange?.Invoke(theme);
-        }
-
-        public static void RaiseRunAnimationForDpi(object sender)
-        {
-            runAnimationForDpi?.Invoke(sender, EventArgs.Empty);
         }
 
         public static void RaiseRunAnimationForDpiStages(object sender)
