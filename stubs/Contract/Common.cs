@@ -10,7 +10,6 @@ using System.Windows.Input;
 namespace Contract.Common
 {
     using Contract.MappingsLib;
-    using Contract.SwapMouseButtonsLib;
 
     /// <summary>
     /// A device known to the service.
@@ -395,8 +394,6 @@ namespace Contract.Common
         internal Dictionary<Guid, List<Mapping>> Mappings = new Dictionary<Guid, List<Mapping>>();
 
         internal List<Mapping> DefaultMappings = new List<Mapping>();
-
-        internal SwapMouseButtons SwapMouseButtons;
 
         /// <summary>
         /// Sensitivity settings by profile id.

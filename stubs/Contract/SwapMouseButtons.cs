@@ -3,8 +3,6 @@ using System;
 
 namespace Contract.SwapMouseButtonsLib
 {
-    using Contract.Common;
-
     /// <summary>
     /// Handedness of a mouse.
     /// </summary>
@@ -19,16 +17,12 @@ namespace Contract.SwapMouseButtonsLib
     public class SwapMouseButtonsClient : IDisposable
     {
         /// <summary>
-        /// A copy of the device's stored handedness; with none stored, the system's primary
-        /// button setting (swapped buttons mean a left-handed mouse).
+        /// The device's handedness. Nothing here writes one, so it is the system's primary button
+        /// setting (swapped buttons mean a left-handed mouse).
         /// </summary>
         public SwapMouseButtons GetByDeviceHandle(long handle)
         {
-            lock (Store.Sync)
-            {
-                SwapMouseButtons objStored = Store.For(handle).SwapMouseButtons;
-                return new SwapMouseButtons { RightHandedMouse = objStored?.RightHandedMouse ?? !System.Windows.Forms.SystemInformation.MouseButtonsSwapped };
-            }
+            return new SwapMouseButtons { RightHandedMouse = !System.Windows.Forms.SystemInformation.MouseButtonsSwapped };
         }
 
         public void Dispose()
