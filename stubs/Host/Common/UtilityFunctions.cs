@@ -24,19 +24,15 @@ namespace Ixtelin.Synapse3.Common
         /// <summary>Width of the button list and action panels beside the product.</summary>
         private const double PanelWidth = 227;
 
-        /// <summary>
-        /// Mapping groups only the running host can carry out, so on-board memory cannot hold them.
-        /// Every name the service gives such a group is listed.
-        /// </summary>
-        private static readonly string[] HostOnlyGroups =
+        /// <summary>Mapping groups only the running host can carry out, so on-board memory cannot hold them.</summary>
+        private static readonly MappingGroup[] HostOnlyGroups =
         {
-            "Text", "TextBlock", "Launch", "LaunchProgram", "WindowsShortCuts", "WindowsShortcuts", "WindowsShortcut",
-            "WindowsCharms", "Windows8Charms", "Windows8CharmsGroup", "InterDevice", "SwitchLightpac", "SwitchLightPack",
-            "SwitchLighting", "Lightpac", "LightpacGroup", "Profile", "ProfileNavigation", "SwitchProfile", "UpDown_SwitchProfile"
+            MappingGroup.TextBlock, MappingGroup.Launch, MappingGroup.WindowsShortCuts, MappingGroup.WindowsCharms, MappingGroup.InterDevice,
+            MappingGroup.SwitchLightpac, MappingGroup.Profile, MappingGroup.SwitchProfile, MappingGroup.UpDown_SwitchProfile
         };
 
         /// <summary>Sensitivity functions only the host can run: on-the-fly sensitivity needs its panel on screen.</summary>
-        private static readonly string[] HostOnlySensitivity = { "OTF", "SwitchState", "ToggleSensitivity", "Toggle" };
+        private static readonly SensitivityAssignment[] HostOnlySensitivity = { SensitivityAssignment.OTF, SensitivityAssignment.SwitchState, SensitivityAssignment.Toggle };
 
         private static readonly Dictionary<CallBackType, Func<object, bool>> pluginCallBacks = new Dictionary<CallBackType, Func<object, bool>>();
 
@@ -257,7 +253,7 @@ namespace Ixtelin.Synapse3.Common
             DeviceInfo known = ApplicationSetting.GetApplicationSettingInstance().PlugedDevices.FirstOrDefault(d => DeviceKey(d) == key);
             if (known != null && Application.Current != null)
             {
-                Application.Current.Resources[key] = ReadMember(known, "Name");
+                Application.Current.Resources[key] = known.Name;
             }
         }
 
@@ -275,7 +271,7 @@ namespace Ixtelin.Synapse3.Common
         /// <summary>Whether on-board memory can hold the mapping: any group the device runs by itself.</summary>
         public static bool IsValid(this Mapping mapping)
         {
-            return mapping != null && !HostOnlyGroups.Contains(Convert.ToString(ReadMember(mapping, "MappingGroup")));
+            return mapping != null && !HostOnlyGroups.Contains(mapping.MappingGroup);
         }
 
         /// <summary>Whether the macro can go to on-board memory: the service holds it.</summary>
@@ -287,10 +283,8 @@ namespace Ixtelin.Synapse3.Common
         /// <summary>IsValid, and for a sensitivity mapping also a function the device runs by itself.</summary>
         public static bool IsValidExtension(this Mapping mapping)
         {
-            string group = Convert.ToString(ReadMember(mapping, "MappingGroup"));
-            object sensitivity = ReadMember(ReadMember(mapping, "SensitivityGroup"), "SensitivityAssignment");
             return IsValid(mapping)
-                && !((group == "Sensitivity" || group == "SensitivityGroup") && HostOnlySensitivity.Contains(Convert.ToString(sensitivity)));
+                && !(mapping.MappingGroup == MappingGroup.Sensitivity && HostOnlySensitivity.Contains(mapping.SensitivityGroup?.SensitivityAssignment ?? SensitivityAssignment.Default));
         }
 
         /// <summary>Keys the key recorder ignores: the Windows and application keys and Sleep.</summary>
@@ -318,15 +312,9 @@ namespace Ixtelin.Synapse3.Common
             return (e as KeyEventArgs)?.KeyCode ?? Keys.None;
         }
 
-        private static string DeviceKey(object device)
+        private static string DeviceKey(Device device)
         {
-            return ReadMember(device, "Product_ID") + "_" + ReadMember(device, "Edition_ID");
-        }
-
-        /// <summary>A property of a service object, read by name (the service contract is its own stand-in).</summary>
-        private static object ReadMember(object item, string name)
-        {
-            return item?.GetType().GetProperty(name)?.GetValue(item);
+            return device.Product_ID + "_" + device.Edition_ID;
         }
     }
 }
