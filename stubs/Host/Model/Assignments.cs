@@ -153,31 +153,27 @@ namespace Ixtelin.Synapse3.Model
     /// <summary>The button does a mouse action. Ids 0 to 9 as the plug-in numbers them: left, right,
     /// (2, double click, is not offered: the save path stores no such action), middle click, back,
     /// forward, scroll up, down, left and right. The texts are those the save path compares.</summary>
-    public class MouseFunctionModel : ModelBase
+    public class MouseFunctionModel : ChoiceModel<FunctionItem>
     {
-        private List<FunctionItem> functions = LocalizedItem.Create<FunctionItem>(
-            (0, MouseAssignmentType.LEFT_CLICK), (1, MouseAssignmentType.RIGHT_CLICK), (3, MouseAssignmentType.MIDDLE_CLICK),
-            (4, MouseAssignmentType.BACK_CLICK), (5, MouseAssignmentType.FORWARD_CLICK), (6, MouseAssignmentType.UP_SCROLL),
-            (7, MouseAssignmentType.DOWN_SCROLL), (8, MouseAssignmentType.SCROLL_LEFT), (9, MouseAssignmentType.SCROLL_RIGHT));
-
-        private FunctionItem selectedFunction;
         private TurboModeModel turboMode = new TurboModeModel();
 
-        public MouseFunctionModel()
+        public MouseFunctionModel() : base(
+            (0, MouseAssignmentType.LEFT_CLICK), (1, MouseAssignmentType.RIGHT_CLICK), (3, MouseAssignmentType.MIDDLE_CLICK),
+            (4, MouseAssignmentType.BACK_CLICK), (5, MouseAssignmentType.FORWARD_CLICK), (6, MouseAssignmentType.UP_SCROLL),
+            (7, MouseAssignmentType.DOWN_SCROLL), (8, MouseAssignmentType.SCROLL_LEFT), (9, MouseAssignmentType.SCROLL_RIGHT))
         {
-            selectedFunction = functions[0];
         }
 
         public List<FunctionItem> Functions
         {
-            get { return functions; }
-            set { Set(ref functions, value); }
+            get { return choices; }
+            set { Set(ref choices, value); }
         }
 
         public FunctionItem SelectedFunction
         {
-            get { return selectedFunction; }
-            set { Set(ref selectedFunction, value); }
+            get { return selected; }
+            set { Set(ref selected, value); }
         }
 
         public TurboModeModel TurboMode
@@ -186,128 +182,73 @@ namespace Ixtelin.Synapse3.Model
             set { Set(ref turboMode, value); }
         }
 
-        public override void UpdateTranslations()
-        {
-            UpdateItems(Functions, SelectedFunction);
-        }
-
         protected override void CopyParts()
         {
-            functions = CopyItems(functions, ref selectedFunction);
+            base.CopyParts();
             turboMode = TurboModeModel.CopyOf(turboMode);
         }
 
         protected override bool HasSameValues(IBaseModel other)
         {
-            MouseFunctionModel objOther = (MouseFunctionModel)other;
-            return SameText(SelectedFunction, objOther.SelectedFunction) && TurboModeModel.SameValues(TurboMode, objOther.TurboMode);
+            return base.HasSameValues(other) && TurboModeModel.SameValues(TurboMode, ((MouseFunctionModel)other).TurboMode);
         }
     }
 
     /// <summary>The button sends a media key. Ids 0 to 6 as the opening code maps them: play/pause,
     /// previous track, next track, stop, mute, volume up, volume down; then the other keys the save
     /// path stores: pause, e-mail, my computer, calculator.</summary>
-    public class MultimediaModel : ModelBase
+    public class MultimediaModel : ChoiceModel<FunctionItem>
     {
-        private static readonly (int Id, System.Enum Value)[] Choices =
-        {
+        public MultimediaModel() : base(
             (0, MultimediaAssignmentType.PlayPause), (1, MultimediaAssignmentType.PreviousTrack), (2, MultimediaAssignmentType.NextTrack),
             (3, MultimediaAssignmentType.Stop), (4, MultimediaAssignmentType.MUTE), (5, MultimediaAssignmentType.VolumeUp),
             (6, MultimediaAssignmentType.VolumeDown), (7, MultimediaAssignmentType.PAUSE), (8, MultimediaAssignmentType.EMAIL),
-            (9, MultimediaAssignmentType.MY_COMPUTER), (10, MultimediaAssignmentType.CALCULATOR)
-        };
-
-        private List<FunctionItem> multimediaFunctions = LocalizedItem.Create<FunctionItem>(Choices);
-
-        private FunctionItem selectedFunction;
-
-        public MultimediaModel()
+            (9, MultimediaAssignmentType.MY_COMPUTER), (10, MultimediaAssignmentType.CALCULATOR))
         {
-            selectedFunction = multimediaFunctions[0];
         }
 
         public List<FunctionItem> MultimediaFunctions
         {
-            get { return multimediaFunctions; }
-            set { Set(ref multimediaFunctions, value); }
+            get { return choices; }
+            set { Set(ref choices, value); }
         }
 
         public FunctionItem SelectedFunction
         {
-            get { return selectedFunction; }
-            set { Set(ref selectedFunction, value); }
-        }
-
-        public override void UpdateTranslations()
-        {
-            UpdateItems(MultimediaFunctions, SelectedFunction);
-        }
-
-        protected override void CopyParts()
-        {
-            multimediaFunctions = CopyItems(multimediaFunctions, ref selectedFunction);
-        }
-
-        protected override bool HasSameValues(IBaseModel other)
-        {
-            return SameText(SelectedFunction, ((MultimediaModel)other).SelectedFunction);
+            get { return selected; }
+            set { Set(ref selected, value); }
         }
     }
 
     /// <summary>The button opens a Windows 8 charm (ids 0 to 10, 12 and 13).</summary>
-    public class Windows8CharmsModel : ModelBase
+    public class Windows8CharmsModel : ChoiceModel<CharmItem>
     {
-        private static readonly (int Id, System.Enum Value)[] Choices =
-        {
+        public Windows8CharmsModel() : base(
             (0, Windows8CharmsAssignmentType.Search), (1, Windows8CharmsAssignmentType.Share), (2, Windows8CharmsAssignmentType.Send),
             (3, Windows8CharmsAssignmentType.Start), (4, Windows8CharmsAssignmentType.Devices), (5, Windows8CharmsAssignmentType.Connect),
             (6, Windows8CharmsAssignmentType.ProjectSetting), (7, Windows8CharmsAssignmentType.MetroHome), (8, Windows8CharmsAssignmentType.SwitchApps),
             (9, Windows8CharmsAssignmentType.SystemMenu), (10, Windows8CharmsAssignmentType.CloseApp), (12, Windows8CharmsAssignmentType.CurrentAppNext),
-            (13, Windows8CharmsAssignmentType.CurrentAppPrevious)
-        };
-
-        private List<CharmItem> charmsList = LocalizedItem.Create<CharmItem>(Choices);
-
-        private CharmItem selectedCharm;
-
-        public Windows8CharmsModel()
+            (13, Windows8CharmsAssignmentType.CurrentAppPrevious))
         {
-            selectedCharm = charmsList[0];
         }
 
         public List<CharmItem> CharmsList
         {
-            get { return charmsList; }
-            set { Set(ref charmsList, value); }
+            get { return choices; }
+            set { Set(ref choices, value); }
         }
 
         public CharmItem SelectedCharm
         {
-            get { return selectedCharm; }
-            set { Set(ref selectedCharm, value); }
-        }
-
-        public override void UpdateTranslations()
-        {
-            UpdateItems(CharmsList, SelectedCharm);
-        }
-
-        protected override void CopyParts()
-        {
-            charmsList = CopyItems(charmsList, ref selectedCharm);
-        }
-
-        protected override bool HasSameValues(IBaseModel other)
-        {
-            return SameText(SelectedCharm, ((Windows8CharmsModel)other).SelectedCharm);
+            get { return selected; }
+            set { Set(ref selected, value); }
         }
     }
 
     /// <summary>The button sends a Windows shortcut (ids 1 to 14 and 19 to 25).</summary>
-    public class WindowsShortcutsModel : ModelBase
+    public class WindowsShortcutsModel : ChoiceModel<ShortcutItem>
     {
-        private static readonly (int Id, System.Enum Value)[] Choices =
-        {
+        public WindowsShortcutsModel() : base(
             (1, WindowsShortcutAssignmentType.ALT_F4), (2, WindowsShortcutAssignmentType.ALT_TAB), (3, WindowsShortcutAssignmentType.ALT_TAB_BACKWARD),
             (4, WindowsShortcutAssignmentType.ALT_TAB_FORWARD), (5, WindowsShortcutAssignmentType.ALT_TAB_MENU), (6, WindowsShortcutAssignmentType.Alt_Shift_Tab),
             (7, WindowsShortcutAssignmentType.CURSOR_SIZE), (8, WindowsShortcutAssignmentType.Collaborative_Translation),
@@ -315,43 +256,20 @@ namespace Ixtelin.Synapse3.Model
             (11, WindowsShortcutAssignmentType.CONTRAST_CHANGE), (12, WindowsShortcutAssignmentType.Copy), (13, WindowsShortcutAssignmentType.Cut),
             (14, WindowsShortcutAssignmentType.Previous_Input_Language), (19, WindowsShortcutAssignmentType.Paste),
             (20, WindowsShortcutAssignmentType.Paste_As_Plain_Text), (21, WindowsShortcutAssignmentType.Paste_Special), (22, WindowsShortcutAssignmentType.Redo),
-            (23, WindowsShortcutAssignmentType.Undo), (24, WindowsShortcutAssignmentType.Enter), (25, WindowsShortcutAssignmentType.Space)
-        };
-
-        private List<ShortcutItem> shortcutsList = LocalizedItem.Create<ShortcutItem>(Choices);
-
-        private ShortcutItem selectedShortcut;
-
-        public WindowsShortcutsModel()
+            (23, WindowsShortcutAssignmentType.Undo), (24, WindowsShortcutAssignmentType.Enter), (25, WindowsShortcutAssignmentType.Space))
         {
-            selectedShortcut = shortcutsList[0];
         }
 
         public List<ShortcutItem> ShortcutsList
         {
-            get { return shortcutsList; }
-            set { Set(ref shortcutsList, value); }
+            get { return choices; }
+            set { Set(ref choices, value); }
         }
 
         public ShortcutItem SelectedShortcut
         {
-            get { return selectedShortcut; }
-            set { Set(ref selectedShortcut, value); }
-        }
-
-        public override void UpdateTranslations()
-        {
-            UpdateItems(ShortcutsList, SelectedShortcut);
-        }
-
-        protected override void CopyParts()
-        {
-            shortcutsList = CopyItems(shortcutsList, ref selectedShortcut);
-        }
-
-        protected override bool HasSameValues(IBaseModel other)
-        {
-            return SameText(SelectedShortcut, ((WindowsShortcutsModel)other).SelectedShortcut);
+            get { return selected; }
+            set { Set(ref selected, value); }
         }
     }
 
@@ -387,34 +305,30 @@ namespace Ixtelin.Synapse3.Model
     /// (custom X/Y), 5 cycle up, 6 cycle down (the plug-in's id 0, default, is a type the save path
     /// cannot store). The texts are those the save path compares.
     /// </summary>
-    public class SensitivityModel : ModelBase
+    public class SensitivityModel : ChoiceModel<SensitivityTypeItem>
     {
-        private List<SensitivityTypeItem> sensitivityTypes;
-        private SensitivityTypeItem selectedType;
         private SensitivityStage stage = new SensitivityStage();
         private ObservableCollection<SensitivityStage> sensitivityStages = new ObservableCollection<SensitivityStage>();
 
         /// <param name="isDualMode">True leaves out the on-the-fly type (id 3), which the HyperShift layer does not offer.</param>
-        public SensitivityModel(bool isDualMode)
+        public SensitivityModel(bool isDualMode) : base(
+            (1, SensitivityAssignmentType.SENSITIVITY_UP), (2, SensitivityAssignmentType.SENSITIVITY_DOWN),
+            (3, SensitivityAssignmentType.TOGGLE_SENSITIVITY), (4, SensitivityAssignmentType.CUSTOM_DPI),
+            (5, SensitivityAssignmentType.X_AXIS_DOWN), (6, SensitivityAssignmentType.Y_AXIS_DOWN))
         {
-            sensitivityTypes = LocalizedItem.Create<SensitivityTypeItem>(
-                (1, SensitivityAssignmentType.SENSITIVITY_UP), (2, SensitivityAssignmentType.SENSITIVITY_DOWN),
-                (3, SensitivityAssignmentType.TOGGLE_SENSITIVITY), (4, SensitivityAssignmentType.CUSTOM_DPI),
-                (5, SensitivityAssignmentType.X_AXIS_DOWN), (6, SensitivityAssignmentType.Y_AXIS_DOWN));
-            sensitivityTypes.RemoveAll(t => isDualMode && t.TypeId == 3);
-            selectedType = sensitivityTypes[0];
+            choices.RemoveAll(t => isDualMode && t.TypeId == 3);
         }
 
         public List<SensitivityTypeItem> SensitivityTypes
         {
-            get { return sensitivityTypes; }
-            set { Set(ref sensitivityTypes, value); }
+            get { return choices; }
+            set { Set(ref choices, value); }
         }
 
         public SensitivityTypeItem SelectedType
         {
-            get { return selectedType; }
-            set { Set(ref selectedType, value); }
+            get { return selected; }
+            set { Set(ref selected, value); }
         }
 
         /// <summary>The X and Y sensitivity the assignment sets.</summary>
@@ -445,14 +359,9 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        public override void UpdateTranslations()
-        {
-            UpdateItems(SensitivityTypes, SelectedType);
-        }
-
         protected override void CopyParts()
         {
-            sensitivityTypes = CopyItems(sensitivityTypes, ref selectedType);
+            base.CopyParts();
             stage = stage == null ? null : new SensitivityStage { IsXYSensitivityEnabled = stage.IsXYSensitivityEnabled, XValue = stage.XValue, YValue = stage.YValue };
             sensitivityStages = CopyList(sensitivityStages);
         }
@@ -460,7 +369,7 @@ namespace Ixtelin.Synapse3.Model
         protected override bool HasSameValues(IBaseModel other)
         {
             SensitivityModel objOther = (SensitivityModel)other;
-            return SameText(SelectedType, objOther.SelectedType)
+            return base.HasSameValues(other)
                 && Stage?.IsXYSensitivityEnabled == objOther.Stage?.IsXYSensitivityEnabled
                 && Stage?.XValue == objOther.Stage?.XValue
                 && Stage?.YValue == objOther.Stage?.YValue;

@@ -145,6 +145,38 @@ namespace Ixtelin.Synapse3.Model
     }
 
     /// <summary>
+    /// An assignment model whose value is one entry of a choice list made from enum values (the
+    /// first entry at first). Derived models name the list and the entry (properties over choices
+    /// and selected); Copy() copies the entries, Compare() compares the chosen entries' texts.
+    /// </summary>
+    public abstract class ChoiceModel<T> : ModelBase where T : LocalizedItem, new()
+    {
+        protected List<T> choices;
+        protected T selected;
+
+        protected ChoiceModel(params (int Id, System.Enum Value)[] entries)
+        {
+            choices = LocalizedItem.Create<T>(entries);
+            selected = choices[0];
+        }
+
+        public override void UpdateTranslations()
+        {
+            UpdateItems(choices, selected);
+        }
+
+        protected override void CopyParts()
+        {
+            choices = CopyItems(choices, ref selected);
+        }
+
+        protected override bool HasSameValues(IBaseModel other)
+        {
+            return SameText(selected, ((ChoiceModel<T>)other).selected);
+        }
+    }
+
+    /// <summary>
     /// An entry of a choice list. Its text is read from the string resources by ResourceKey.
     /// </summary>
     public abstract class LocalizedItem : NotifyBase
