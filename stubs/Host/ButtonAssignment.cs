@@ -78,28 +78,44 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         }
     }
 
-    public class DefaultButtonAssignment : UserControl, BtnAssignmentScreenInterface { }
-    public class DisableControl : UserControl, BtnAssignmentScreenInterface { }
-    public class HypershiftControl : UserControl, BtnAssignmentScreenInterface { }
+    public class DefaultButtonAssignment : UserControl, BtnAssignmentScreenInterface
+    {
+    }
+
+    public class DisableControl : UserControl, BtnAssignmentScreenInterface
+    {
+    }
+
+    public class HypershiftControl : UserControl, BtnAssignmentScreenInterface
+    {
+    }
 
     public class MouseFunction : ListAssignmentEditor
     {
-        public MouseFunction() : base("Functions", "SelectedFunction", "Function") { }
+        public MouseFunction() : base("Functions", "SelectedFunction", "Function")
+        {
+        }
     }
 
     public class MultiMedia : ListAssignmentEditor
     {
-        public MultiMedia() : base("MultimediaFunctions", "SelectedFunction", "Function") { }
+        public MultiMedia() : base("MultimediaFunctions", "SelectedFunction", "Function")
+        {
+        }
     }
 
     public class Windows8Charms : ListAssignmentEditor
     {
-        public Windows8Charms() : base("CharmsList", "SelectedCharm", "Name") { }
+        public Windows8Charms() : base("CharmsList", "SelectedCharm", "Name")
+        {
+        }
     }
 
     public class WindowsShortCuts : ListAssignmentEditor
     {
-        public WindowsShortCuts() : base("ShortcutsList", "SelectedShortcut", "Shourtcut") { }
+        public WindowsShortCuts() : base("ShortcutsList", "SelectedShortcut", "Shourtcut")
+        {
+        }
     }
 
     /// <summary>
@@ -130,7 +146,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
 
     public class SwitchLighting : ListAssignmentEditor
     {
-        public SwitchLighting() : base("AllLightpacs", "SelectedLightpac", "Name") { }
+        public SwitchLighting() : base("AllLightpacs", "SelectedLightpac", "Name")
+        {
+        }
     }
 
     /// <summary>
@@ -318,10 +336,29 @@ namespace Ixtelin.Synapse3.ButtonAssignment
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public int X { get { return x; } set { Set(ref x, value); } }
-        public int Y { get { return y; } set { Set(ref y, value); } }
-        public bool IsXYSensitivity { get { return isXYSensitivity; } set { Set(ref isXYSensitivity, value); } }
-        public string ThumbText { get { return thumbText; } set { Set(ref thumbText, value); } }
+        public int X
+        {
+            get { return x; }
+            set { Set(ref x, value); }
+        }
+
+        public int Y
+        {
+            get { return y; }
+            set { Set(ref y, value); }
+        }
+
+        public bool IsXYSensitivity
+        {
+            get { return isXYSensitivity; }
+            set { Set(ref isXYSensitivity, value); }
+        }
+
+        public string ThumbText
+        {
+            get { return thumbText; }
+            set { Set(ref thumbText, value); }
+        }
 
         /// <summary>Shows the values of a sensitivity stage (none for null).</summary>
         internal void Show(Ixtelin.Synapse3.Model.SensitivityStage stage)

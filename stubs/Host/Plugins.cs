@@ -30,12 +30,31 @@ namespace Ixtelin.Synapse3.Configurator.Plugins
         /// </summary>
         public PluginModel GetSetPluginModel { get; set; }
 
-        public virtual UserControl GetUiContent() { return null; }
-        public virtual ICustomizeView GetCustomizeView() { return null; }
-        public virtual void OnPluginStart() { }
-        public virtual void OnPluginStop() { }
-        public virtual void OnPluginStateChanged(bool isMaximized, TabControl objtab) { }
-        public virtual void RegisterContainer() { }
+        public virtual UserControl GetUiContent()
+        {
+            return null;
+        }
+
+        public virtual ICustomizeView GetCustomizeView()
+        {
+            return null;
+        }
+
+        public virtual void OnPluginStart()
+        {
+        }
+
+        public virtual void OnPluginStop()
+        {
+        }
+
+        public virtual void OnPluginStateChanged(bool isMaximized, TabControl objtab)
+        {
+        }
+
+        public virtual void RegisterContainer()
+        {
+        }
     }
 }
 namespace Ixtelin.Synapse3.Common

@@ -427,7 +427,11 @@ namespace Ixtelin.Synapse3.Common
         LASTKEYMAP = Keymap_Cyle_Backward
     }
 
-    public enum SynapseUiTheme { Dark, Light }
+    public enum SynapseUiTheme
+    {
+        Dark,
+        Light
+    }
 
     /// <summary>Kind of callback a plug-in gives the host.</summary>
     public enum CallBackType
