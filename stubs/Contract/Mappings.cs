@@ -330,7 +330,6 @@ namespace Contract.MappingsLib
     [Flags]
     public enum Modifier
     {
-        None = 0,
         Extended = 1
     }
 

@@ -325,14 +325,13 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     }
 
     /// <summary>
-    /// A custom DPI: X, Y, whether they are set separately, and the slider's text.
+    /// A custom DPI: X, Y and whether they are set separately.
     /// </summary>
     public class MouseDPIModel : INotifyPropertyChanged
     {
         private int x;
         private int y;
         private bool isXYSensitivity;
-        private string thumbText;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -352,12 +351,6 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         {
             get { return isXYSensitivity; }
             set { Set(ref isXYSensitivity, value); }
-        }
-
-        public string ThumbText
-        {
-            get { return thumbText; }
-            set { Set(ref thumbText, value); }
         }
 
         /// <summary>Shows the values of a sensitivity stage (none for null).</summary>

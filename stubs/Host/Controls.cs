@@ -418,11 +418,12 @@ namespace Ixtelin.Synapse3.CalibrationControlVM.Orca5
     /// </summary>
     public class Orca5CalibrationViewModel : BaseCalibrationViewModel
     {
-        private readonly DeviceInfo deviceInfo;
-
+        /// <summary>
+        /// Takes the current device, which the plug-in passes by the parameter name "deviceInfo";
+        /// the stand-in needs nothing of it.
+        /// </summary>
         public Orca5CalibrationViewModel(DeviceInfo deviceInfo)
         {
-            this.deviceInfo = deviceInfo;
         }
     }
 }
