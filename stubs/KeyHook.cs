@@ -1,9 +1,9 @@
 // Stand-in for Gma.System.MouseKeyHook (the global key hook), raised from the application's own WPF key input.
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Input;
+using Contract.Common;
 using Keys = System.Windows.Forms.Keys;
 
 namespace Gma.System.MouseKeyHook
@@ -74,7 +74,7 @@ namespace Gma.System.MouseKeyHook
         private static void Raise(KeyEventArgs e, bool isKeyDown)
         {
             int virtualKey = KeyInterop.VirtualKeyFromKey(e.Key == Key.System ? e.SystemKey : e.Key);
-            uint scanCode = MapVirtualKey((uint)virtualKey, MAPVK_VK_TO_VSC_EX);
+            uint scanCode = KeyboardKeysClient.MapVirtualKey((uint)virtualKey, MAPVK_VK_TO_VSC_EX);
             ModifierKeys modifiers = Keyboard.Modifiers;
             Keys keyData = (Keys)virtualKey
                 | ((modifiers & ModifierKeys.Shift) != 0 ? Keys.Shift : Keys.None)
@@ -87,8 +87,5 @@ namespace Gma.System.MouseKeyHook
                 e.Handled |= args.Handled;
             }
         }
-
-        [DllImport("user32.dll")]
-        private static extern uint MapVirtualKey(uint uCode, uint uMapType);
     }
 }

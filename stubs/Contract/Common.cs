@@ -373,8 +373,11 @@ namespace Contract.Common
         {
         }
 
+        /// <summary>
+        /// user32's MapVirtualKey: translates a key code by mapType (the key hook uses it too).
+        /// </summary>
         [DllImport("user32.dll")]
-        private static extern uint MapVirtualKey(uint code, uint mapType);
+        internal static extern uint MapVirtualKey(uint code, uint mapType);
     }
 
     /// <summary>
@@ -413,12 +416,7 @@ namespace Contract.Common
         /// </summary>
         internal List<Mapping> MappingsOf(Guid profileId)
         {
-            if (!Mappings.TryGetValue(profileId, out List<Mapping> objList))
-            {
-                objList = new List<Mapping>();
-                Mappings[profileId] = objList;
-            }
-            return objList;
+            return Mappings.GetOrAdd(profileId);
         }
 
         /// <summary>
@@ -426,12 +424,7 @@ namespace Contract.Common
         /// </summary>
         internal ProfileSettings SettingsOf(Guid profileId)
         {
-            if (!Settings.TryGetValue(profileId, out ProfileSettings objSettings))
-            {
-                objSettings = new ProfileSettings();
-                Settings[profileId] = objSettings;
-            }
-            return objSettings;
+            return Settings.GetOrAdd(profileId);
         }
 
         /// <summary>
@@ -442,6 +435,25 @@ namespace Contract.Common
             List<Mapping> objMappings = MappingsOf(profileId);
             objMappings.Clear();
             objMappings.AddRange(DefaultMappings.Select(m => new Mapping(m)));
+        }
+    }
+
+    /// <summary>
+    /// Lookups in the dictionaries that make an entry on first use.
+    /// </summary>
+    internal static class DictionaryExtensions
+    {
+        /// <summary>
+        /// The value stored under the key; a new one is stored there first when there is none.
+        /// </summary>
+        internal static TValue GetOrAdd<TKey, TValue>(this Dictionary<TKey, TValue> values, TKey key) where TValue : new()
+        {
+            if (!values.TryGetValue(key, out TValue value))
+            {
+                value = new TValue();
+                values[key] = value;
+            }
+            return value;
         }
     }
 

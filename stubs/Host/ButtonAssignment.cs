@@ -15,7 +15,6 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
-    using System.Runtime.CompilerServices;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
@@ -325,32 +324,55 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     }
 
     /// <summary>
-    /// A custom DPI: X, Y and whether they are set separately.
+    /// A custom DPI: X, Y and whether they are set separately. Each set raises PropertyChanged,
+    /// also when the value is the same.
     /// </summary>
-    public class MouseDPIModel : INotifyPropertyChanged
+    public class MouseDPIModel : Ixtelin.Synapse3.Model.NotifyBase
     {
         private int x;
         private int y;
         private bool isXYSensitivity;
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
         public int X
         {
-            get { return x; }
-            set { Set(ref x, value); }
+            get
+            {
+                return x;
+            }
+
+            set
+            {
+                x = value;
+                OnPropertyChanged();
+            }
         }
 
         public int Y
         {
-            get { return y; }
-            set { Set(ref y, value); }
+            get
+            {
+                return y;
+            }
+
+            set
+            {
+                y = value;
+                OnPropertyChanged();
+            }
         }
 
         public bool IsXYSensitivity
         {
-            get { return isXYSensitivity; }
-            set { Set(ref isXYSensitivity, value); }
+            get
+            {
+                return isXYSensitivity;
+            }
+
+            set
+            {
+                isXYSensitivity = value;
+                OnPropertyChanged();
+            }
         }
 
         /// <summary>Shows the values of a sensitivity stage (none for null).</summary>
@@ -384,12 +406,6 @@ namespace Ixtelin.Synapse3.ButtonAssignment
                     case nameof(Y): objStage.YValue = Y; break;
                 }
             };
-        }
-
-        private void Set<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 

@@ -336,7 +336,6 @@ namespace Ixtelin.Synapse3.TurboMode
 }
 namespace Ixtelin.Synapse3.DynamicTabMenuControl
 {
-    using System.ComponentModel;
     using System.Windows.Controls;
     using Ixtelin.Synapse3.Model;
 
@@ -369,16 +368,25 @@ namespace Ixtelin.Synapse3.DynamicTabMenuControl
     /// <summary>
     /// The host's module menu model: setting CurentPlugin switches the host to that module.
     /// </summary>
-    public class TabMenuVM : INotifyPropertyChanged
+    public class TabMenuVM : NotifyBase
     {
         private PluginModel curentPlugin;
 
-        public event PropertyChangedEventHandler PropertyChanged;
-
+        /// <summary>
+        /// Each set raises PropertyChanged, also when the module is the same.
+        /// </summary>
         public PluginModel CurentPlugin
         {
-            get { return curentPlugin; }
-            set { curentPlugin = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CurentPlugin))); }
+            get
+            {
+                return curentPlugin;
+            }
+
+            set
+            {
+                curentPlugin = value;
+                OnPropertyChanged();
+            }
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
     using Ixtelin.Synapse3.Common;
     using Ixtelin.Synapse3.Model;
 
-    public class MouseVM : INotifyPropertyChanged
+    public class MouseVM : NotifyBase
     {
         private object calibrationViewModel;
         private bool updateBindings;
@@ -25,8 +25,6 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
             GetMouse = new MouseModel();
             GetMouse.PropertyChanged += GetMouse_PropertyChanged;
         }
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
         /// The mouse model this view model forwards to.
@@ -52,21 +50,38 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
         }
 
         /// <summary>
-        /// The calibration view model resolved by the plug-in.
+        /// The calibration view model resolved by the plug-in. Each set raises PropertyChanged.
         /// </summary>
         public object CalibrationViewModel
         {
-            get { return calibrationViewModel; }
-            set { calibrationViewModel = value; OnPropertyChanged(nameof(CalibrationViewModel)); }
+            get
+            {
+                return calibrationViewModel;
+            }
+
+            set
+            {
+                calibrationViewModel = value;
+                OnPropertyChanged();
+            }
         }
 
         /// <summary>
-        /// Set to true to ask the plug-in to rebuild the key status and assignment bindings.
+        /// Set to true to ask the plug-in to rebuild the key status and assignment bindings. Each
+        /// set raises PropertyChanged, also when the value is the same.
         /// </summary>
         public bool UpdateBindings
         {
-            get { return updateBindings; }
-            set { updateBindings = value; OnPropertyChanged(nameof(UpdateBindings)); }
+            get
+            {
+                return updateBindings;
+            }
+
+            set
+            {
+                updateBindings = value;
+                OnPropertyChanged();
+            }
         }
 
         /// <summary>
@@ -149,11 +164,6 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
             {
                 OnPropertyChanged(e.PropertyName);
             }
-        }
-
-        private void OnPropertyChanged(string propertyName)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }

@@ -202,15 +202,9 @@ namespace Ixtelin.Synapse3.Model
         /// <summary>The model of the profile's device.</summary>
         internal static ProfilePollingRate Of(Profile profile)
         {
-            long handle = profile?.Device?.Handle ?? 0;
             lock (devices)
             {
-                if (!devices.TryGetValue(handle, out ProfilePollingRate objModel))
-                {
-                    objModel = new ProfilePollingRate();
-                    devices[handle] = objModel;
-                }
-                return objModel;
+                return devices.GetOrAdd(profile?.Device?.Handle ?? 0);
             }
         }
 
