@@ -96,6 +96,10 @@ namespace Ixtelin.Mouse.UI
                                 e.Handled = true;
                                 return;
                             }
+                            // The dialog took the release of this press, and the tab is selected
+                            // below, so the press goes no further (TabItem_MouseLeftButtonDown
+                            // would leave IsMouseDown set).
+                            e.Handled = true;
                         }
 
                         // Reset here so the next tab click checks for unsaved changes again.

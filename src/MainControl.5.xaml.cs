@@ -282,7 +282,9 @@ namespace Ixtelin.Mouse.UI
 
         }
         /// <summary>
-        /// The key handlers are detached before the hook is disposed.
+        /// The key handlers are detached before the hook is disposed. A key recorded while the
+        /// hook ran is dropped with it, so only a key recorded since the keyboard editor opened
+        /// is saved.
         /// </summary>
         private void RemoveHooks()
         {
@@ -292,6 +294,10 @@ namespace Ixtelin.Mouse.UI
                 globalHook.KeyUpExt -= GlobalHook_KeyUpExt;
                 globalHook.Dispose();
             }
+            scanCode = 0;
+            extendedKey = 0;
+            modifier = 0;
+            virtualKey = 0;
         }
 
         /// <summary>

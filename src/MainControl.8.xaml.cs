@@ -167,6 +167,11 @@ namespace Ixtelin.Mouse.UI
             // Closing the popup comes first, then the model is set back from the snapshot taken
             // before editing.
             GetSetObjIBaseModel = ObjectExtensions.Copy<IBaseModel>(oldButtonActionBaseModel);
+            // A key recorded in the keyboard editor is dropped with the changes.
+            scanCode = 0;
+            extendedKey = 0;
+            modifier = 0;
+            virtualKey = 0;
             DisableCancelSaveButton();
         }
 

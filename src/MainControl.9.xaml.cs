@@ -189,7 +189,6 @@ namespace Ixtelin.Mouse.UI
 
             getSetObjIBaseModel = null;
             oldButtonActionBaseModel = null;
-            objMouseVM.GetMouse.SelectedProfile.IsDualMode = ((ToggleButton)sender).IsChecked.Value;
 
             // Checked loads the secondary-layer key status, unchecked the normal one.
             if(((ToggleButton)sender).IsChecked.Value)

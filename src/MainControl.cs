@@ -188,6 +188,7 @@ namespace Ixtelin.Mouse.UI
                                         objChangingButtonGroup.ButtonList.ToList().ForEach(c => c.IsFocused = c.ButtonKey == objButtonModel.ButtonKey);
                                     }
                                     objButtonModel.IsFocused = true;
+                                    lastSelectedButtonModel = objButtonModel;
                                     ButtonAssignmentFunctions.ItemsSource = objButtonModel.FunctionList;
 
                                     foreach (AssignmentFunctions objAssignmentFunction in ButtonAssignmentFunctions.Items)
