@@ -221,7 +221,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
             }
         }
 
-        /// <summary>Offers the keymap actions for the switch keymap option, the profile actions otherwise.</summary>
+        /// <summary>
+        /// Offers the keymap actions for the switch keymap option, the profile actions otherwise.
+        /// </summary>
         private void ShowActions(Ixtelin.Synapse3.Model.InterdeviceModel model)
         {
             shownOption = model.SelectedOption?.Option;
@@ -247,7 +249,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
             InterDevice_ProfileNavigationAssignment.Keymap_Cyle_Forward, InterDevice_ProfileNavigationAssignment.Keymap_Cyle_Backward
         };
 
-        /// <summary>Puts the parts in a panel below the editor's list; returns that panel.</summary>
+        /// <summary>
+        /// Puts the parts in a panel below the editor's list; returns that panel.
+        /// </summary>
         internal static StackPanel Stack(ContentControl editor, params UIElement[] parts)
         {
             StackPanel objParts = new StackPanel();
@@ -278,7 +282,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
             return Picked(objList, Selector.SelectedItemProperty, selectedPath);
         }
 
-        /// <summary>Actions shown by their texts; the picked one goes to SelectedProfileAction.</summary>
+        /// <summary>
+        /// Actions shown by their texts; the picked one goes to SelectedProfileAction.
+        /// </summary>
         internal static ListBox Actions(InterDevice_ProfileNavigationAssignment[] actions)
         {
             ListBox objList = new ListBox { DisplayMemberPath = "Value", SelectedValuePath = "Key", ItemsSource = ActionItems(actions) };
@@ -375,7 +381,9 @@ namespace Ixtelin.Synapse3.ButtonAssignment
             }
         }
 
-        /// <summary>Shows the values of a sensitivity stage (none for null).</summary>
+        /// <summary>
+        /// Shows the values of a sensitivity stage (none for null).
+        /// </summary>
         internal void Show(Ixtelin.Synapse3.Model.SensitivityStage stage)
         {
             if (stage != null)
@@ -401,9 +409,15 @@ namespace Ixtelin.Synapse3.ButtonAssignment
                 }
                 switch (e.PropertyName)
                 {
-                    case nameof(IsXYSensitivity): objStage.IsXYSensitivityEnabled = IsXYSensitivity; break;
-                    case nameof(X): objStage.XValue = X; break;
-                    case nameof(Y): objStage.YValue = Y; break;
+                    case nameof(IsXYSensitivity):
+                        objStage.IsXYSensitivityEnabled = IsXYSensitivity;
+                        break;
+                    case nameof(X):
+                        objStage.XValue = X;
+                        break;
+                    case nameof(Y):
+                        objStage.YValue = Y;
+                        break;
                 }
             };
         }

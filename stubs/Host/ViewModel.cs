@@ -36,8 +36,15 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
         /// </summary>
         public MouseProfile SelectedProfile
         {
-            get { return GetMouse.SelectedProfile; }
-            set { GetMouse.SelectedProfile = value; }
+            get
+            {
+                return GetMouse.SelectedProfile;
+            }
+
+            set
+            {
+                GetMouse.SelectedProfile = value;
+            }
         }
 
         /// <summary>
@@ -45,8 +52,15 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
         /// </summary>
         public ObservableCollection<MouseProfile> GetProfileList
         {
-            get { return GetMouse.GetProfileList; }
-            set { GetMouse.GetProfileList = value; }
+            get
+            {
+                return GetMouse.GetProfileList;
+            }
+
+            set
+            {
+                GetMouse.GetProfileList = value;
+            }
         }
 
         /// <summary>

@@ -11,10 +11,14 @@ namespace Ixtelin.Synapse3.Common
     using Ixtelin.Synapse3.Logging;
     using Newtonsoft.Json;
 
-    /// <summary>The host's settings and state, one instance for the whole program.</summary>
+    /// <summary>
+    /// The host's settings and state, one instance for the whole program.
+    /// </summary>
     public class ApplicationSetting
     {
-        /// <summary>Where the user's first-run flags are kept between runs.</summary>
+        /// <summary>
+        /// Where the user's first-run flags are kept between runs.
+        /// </summary>
         private static readonly string settingsFile = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Ixtelin", "Synapse3", "settings.json");
 
@@ -40,39 +44,69 @@ namespace Ixtelin.Synapse3.Common
             return _instance ?? (_instance = new ApplicationSetting());
         }
 
-        /// <summary>Device whose plug-in is shown.</summary>
+        /// <summary>
+        /// Device whose plug-in is shown.
+        /// </summary>
         public DeviceInfo CurrentDevice { get; set; }
 
         public Profile ActiveProfile { get; set; }
 
-        /// <summary>Devices connected now; the host adds and removes them as they come and go.</summary>
+        /// <summary>
+        /// Devices connected now; the host adds and removes them as they come and go.
+        /// </summary>
         public ObservableCollection<DeviceInfo> PlugedDevices { get; set; } = new ObservableCollection<DeviceInfo>();
 
-        /// <summary>ButtonKey of the button being assigned.</summary>
+        /// <summary>
+        /// ButtonKey of the button being assigned.
+        /// </summary>
         public string ButtonAction { get; set; } = string.Empty;
 
         public string CurrentCulture { get; set; } = "en-US";
 
         public bool IsBasicMode { get; set; }
 
-        /// <summary>Whether the on-board memory hint is still to be shown.</summary>
+        /// <summary>
+        /// Whether the on-board memory hint is still to be shown.
+        /// </summary>
         public bool IsFirstLoad { get; set; } = true;
 
-        /// <summary>Whether the hybrid storage hint is still to be shown.</summary>
+        /// <summary>
+        /// Whether the hybrid storage hint is still to be shown.
+        /// </summary>
         public bool IsHybridStorageFirstLoad { get; set; } = true;
 
-        /// <summary>Whether the HyperShift hint is still to be shown.</summary>
+        /// <summary>
+        /// Whether the HyperShift hint is still to be shown.
+        /// </summary>
         public bool IsHypershiftFirstLoad { get; set; } = true;
 
         public bool WindowsHighContrastTheme { get; set; }
 
-        /// <summary>English texts by resource key (the stand-in has English only).</summary>
-        public Dictionary<string, string> EnglishDictionary => ReadTexts();
+        /// <summary>
+        /// English texts by resource key (the stand-in has English only).
+        /// </summary>
+        public Dictionary<string, string> EnglishDictionary
+        {
+            get
+            {
+                return ReadTexts();
+            }
+        }
 
-        /// <summary>Texts of the current language by resource key.</summary>
-        public Dictionary<string, string> OthersDictionary => ReadTexts();
+        /// <summary>
+        /// Texts of the current language by resource key.
+        /// </summary>
+        public Dictionary<string, string> OthersDictionary
+        {
+            get
+            {
+                return ReadTexts();
+            }
+        }
 
-        /// <summary>Writes the first-run flags to the settings file.</summary>
+        /// <summary>
+        /// Writes the first-run flags to the settings file.
+        /// </summary>
         internal void Save()
         {
             try
@@ -86,7 +120,9 @@ namespace Ixtelin.Synapse3.Common
             }
         }
 
-        /// <summary>The string resources of the application, merged dictionaries included.</summary>
+        /// <summary>
+        /// The string resources of the application, merged dictionaries included.
+        /// </summary>
         private static Dictionary<string, string> ReadTexts()
         {
             var texts = new Dictionary<string, string>();
@@ -115,7 +151,9 @@ namespace Ixtelin.Synapse3.Common
         }
     }
 
-    /// <summary>Screens the user opened, for the host's back and forward buttons.</summary>
+    /// <summary>
+    /// Screens the user opened, for the host's back and forward buttons.
+    /// </summary>
     public class UserNavigationHistory
     {
         private static UserNavigationHistory instance;
@@ -127,11 +165,15 @@ namespace Ixtelin.Synapse3.Common
 
         public List<UserNavigationModel> UserNavigation { get; } = new List<UserNavigationModel>();
 
-        /// <summary>Whether the last trace added an entry.</summary>
+        /// <summary>
+        /// Whether the last trace added an entry.
+        /// </summary>
         public bool IsHistoryUpdate { get; set; }
     }
 
-    /// <summary>One screen in the navigation history.</summary>
+    /// <summary>
+    /// One screen in the navigation history.
+    /// </summary>
     public class UserNavigationModel
     {
         public string MenuItem { get; set; }
@@ -149,19 +191,27 @@ namespace Ixtelin.Synapse3.Common
 
     public static class Constants
     {
-        /// <summary>Module code, and resource key of its name, of the macro module.</summary>
+        /// <summary>
+        /// Module code, and resource key of its name, of the macro module.
+        /// </summary>
         public const string IXTELIN_MACRO_MODULE = "MacroModule";
 
-        /// <summary>Module code, and resource key of its name, of the lighting module.</summary>
+        /// <summary>
+        /// Module code, and resource key of its name, of the lighting module.
+        /// </summary>
         public const string IXTELIN_CHROMA_MODULE = "LightingModule";
 
-        /// <summary>Name of the sub-menu tab item that opens the plug-in drop-down.</summary>
+        /// <summary>
+        /// Name of the sub-menu tab item that opens the plug-in drop-down.
+        /// </summary>
         public const string IXTELIN_PLUGINS_SUBMENU_DROPDOWN_TABITEM_NAME = "tabPluginsDropDown";
     }
 
     public static class ObjectExtensions
     {
-        /// <summary>A deep copy of the object, of the same runtime type (a JSON round trip).</summary>
+        /// <summary>
+        /// A deep copy of the object, of the same runtime type (a JSON round trip).
+        /// </summary>
         public static T Copy<T>(this T source)
         {
             var settings = new JsonSerializerSettings
@@ -182,7 +232,9 @@ namespace Ixtelin.Synapse3.Common
         }
     }
 
-    /// <summary>What the host knows of a device model.</summary>
+    /// <summary>
+    /// What the host knows of a device model.
+    /// </summary>
     public class DeviceInstance
     {
         public DeviceInstance(Device device)
@@ -192,7 +244,9 @@ namespace Ixtelin.Synapse3.Common
 
         public Device Device { get; }
 
-        /// <summary>Whether the device has on-board memory; the mice this plug-in serves do.</summary>
+        /// <summary>
+        /// Whether the device has on-board memory; the mice this plug-in serves do.
+        /// </summary>
         public bool IsOBMSupported { get; set; } = true;
     }
 }

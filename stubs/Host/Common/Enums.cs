@@ -12,7 +12,9 @@ namespace Ixtelin.Synapse3.Common
     public enum AssignmentType
     {
         Default = 0,
-        /// <summary>Saved as Sensitivity, reloaded as MouseFunction (text SENSITIVITY).</summary>
+        /// <summary>
+        /// Saved as Sensitivity, reloaded as MouseFunction (text SENSITIVITY).
+        /// </summary>
         Sensitivity = 1,
         MouseFunction = Sensitivity,
         MouseClickAssignment = 2,
@@ -37,7 +39,9 @@ namespace Ixtelin.Synapse3.Common
         DisableMode = Disable,
         HyperShift = 14,
         ActivateHyperShift = HyperShift,
-        /// <summary>Text SENSITIVITY: picked in the list, an unmapped sensitivity button shows as DEFAULT, as in the top view.</summary>
+        /// <summary>
+        /// Text SENSITIVITY: picked in the list, an unmapped sensitivity button shows as DEFAULT, as in the top view.
+        /// </summary>
         TURBO = Sensitivity
     }
 
@@ -89,19 +93,27 @@ namespace Ixtelin.Synapse3.Common
         BTN_RIGHT = RightClick,
         Middle = 2,
         BTN_MIDDLE = Middle,
-        /// <summary>Left side, forward (DKM input).</summary>
+        /// <summary>
+        /// Left side, forward (DKM input).
+        /// </summary>
         Btn_4 = 3,
         BTN_4 = Btn_4,
         BTN_LEFT_SIDE_FORWARD = Btn_4,
-        /// <summary>Left side, back (DKM input).</summary>
+        /// <summary>
+        /// Left side, back (DKM input).
+        /// </summary>
         Btn_5 = 4,
         BTN_5 = Btn_5,
         BTN_LEFT_SIDE_BACK = Btn_5,
-        /// <summary>Right side, forward.</summary>
+        /// <summary>
+        /// Right side, forward.
+        /// </summary>
         Right = 5,
         BTN_6 = Right,
         BTN_RIGHT_SIDE_FORWARD = Right,
-        /// <summary>Right side, back.</summary>
+        /// <summary>
+        /// Right side, back.
+        /// </summary>
         Left = 6,
         BTN_7 = Left,
         BTN_RIGHT_SIDE_BACK = Left,
@@ -109,10 +121,14 @@ namespace Ixtelin.Synapse3.Common
         BTN_SCROLL_UP = DPI_UP,
         DPI_Down = 8,
         BTN_SCROLL_DOWN = DPI_Down,
-        /// <summary>DPI cycling (DKM input).</summary>
+        /// <summary>
+        /// DPI cycling (DKM input).
+        /// </summary>
         Btn_9 = 9,
         BTN_DPI_CYCLING = Btn_9,
-        /// <summary>Sensitivity clutch (DKM input).</summary>
+        /// <summary>
+        /// Sensitivity clutch (DKM input).
+        /// </summary>
         Btn_10 = 10,
         BTN__SENSITIVITY = Btn_10,
         BTN_8 = Btn_10,
@@ -173,7 +189,9 @@ namespace Ixtelin.Synapse3.Common
         SENSITIVITY_UP = SensitivityIncrease,
         SensitivityDecrease = 1,
         SENSITIVITY_DOWN = SensitivityDecrease,
-        /// <summary>On-the-fly sensitivity: every name that shows the on-the-fly panel.</summary>
+        /// <summary>
+        /// On-the-fly sensitivity: every name that shows the on-the-fly panel.
+        /// </summary>
         SensitivityToggle = 2,
         TOGGLE_SENSITIVITY = SensitivityToggle,
         Toggle = SensitivityToggle,
@@ -181,7 +199,9 @@ namespace Ixtelin.Synapse3.Common
         OntheFlySensitivity = SensitivityToggle,
         PRESS_AND_HOLD = SensitivityToggle,
         XYSeparately = SensitivityToggle,
-        /// <summary>Sensitivity clutch with its own X/Y stage: every name that carries X and Y.</summary>
+        /// <summary>
+        /// Sensitivity clutch with its own X/Y stage: every name that carries X and Y.
+        /// </summary>
         SensitivityCustom = 3,
         CUSTOM_DPI = SensitivityCustom,
         Regular = SensitivityCustom,
@@ -194,11 +214,15 @@ namespace Ixtelin.Synapse3.Common
         SensitivityCycleDown = 5,
         Y_AXIS_DOWN = SensitivityCycleDown,
         Unlock = 6,
-        /// <summary>The DpiDown button's default label: the text of its default, cycle up.</summary>
+        /// <summary>
+        /// The DpiDown button's default label: the text of its default, cycle up.
+        /// </summary>
         DpiDown = 7
     }
 
-    /// <summary>Multimedia functions. Only names of the same function share a value.</summary>
+    /// <summary>
+    /// Multimedia functions. Only names of the same function share a value.
+    /// </summary>
     public enum MultimediaAssignmentType
     {
         PlayPause = 0,
@@ -223,7 +247,9 @@ namespace Ixtelin.Synapse3.Common
         Nomediaall = 14
     }
 
-    /// <summary>Windows shortcut functions.</summary>
+    /// <summary>
+    /// Windows shortcut functions.
+    /// </summary>
     public enum WindowsShortcutAssignmentType
     {
         Copy = 0,
@@ -269,7 +295,9 @@ namespace Ixtelin.Synapse3.Common
         F12 = 38
     }
 
-    /// <summary>Windows 8 charm functions; each text is distinct, as the save path needs.</summary>
+    /// <summary>
+    /// Windows 8 charm functions; each text is distinct, as the save path needs.
+    /// </summary>
     public enum Windows8CharmsAssignmentType
     {
         Search = 0,
@@ -323,7 +351,9 @@ namespace Ixtelin.Synapse3.Common
         BeforeAndAfter = 7
     }
 
-    /// <summary>On-board memory operation that failed; the number shown in the error tooltip.</summary>
+    /// <summary>
+    /// On-board memory operation that failed; the number shown in the error tooltip.
+    /// </summary>
     public enum OBMErrorIndex
     {
         DpiError = 0,
@@ -333,7 +363,9 @@ namespace Ixtelin.Synapse3.Common
         DefaultProfileError = 4
     }
 
-    /// <summary>Message tag of the profile-switch and on-board memory notices.</summary>
+    /// <summary>
+    /// Message tag of the profile-switch and on-board memory notices.
+    /// </summary>
     public enum CanSwitchProfilesMessage
     {
         CanSwitch,
@@ -433,16 +465,22 @@ namespace Ixtelin.Synapse3.Common
         Light
     }
 
-    /// <summary>Kind of callback a plug-in gives the host.</summary>
+    /// <summary>
+    /// Kind of callback a plug-in gives the host.
+    /// </summary>
     public enum CallBackType
     {
-        /// <summary>Asked before the host leaves the plug-in; true means stay.</summary>
+        /// <summary>
+        /// Asked before the host leaves the plug-in; true means stay.
+        /// </summary>
         DirtyChange
     }
 }
 namespace PluginEngine.Enums
 {
-    /// <summary>Module kinds the host knows; UtilityFunctions.pluginListDictionary lists them.</summary>
+    /// <summary>
+    /// Module kinds the host knows; UtilityFunctions.pluginListDictionary lists them.
+    /// </summary>
     public enum PluginType
     {
         Device = 1,

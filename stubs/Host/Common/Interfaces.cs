@@ -6,7 +6,9 @@ namespace Ixtelin.Synapse3.Common
     using Contract.Common;
     using Contract.MappingsLib;
 
-    /// <summary>What the host sets and reads to navigate inside a plug-in.</summary>
+    /// <summary>
+    /// What the host sets and reads to navigate inside a plug-in.
+    /// </summary>
     public interface CommonNavigationalPropertiesInterface
     {
         string SelectedGrid { set; }
@@ -15,16 +17,22 @@ namespace Ixtelin.Synapse3.Common
 
         bool IsMouseUp { get; set; }
 
-        /// <summary>Index of the sub-menu tab to show.</summary>
+        /// <summary>
+        /// Index of the sub-menu tab to show.
+        /// </summary>
         int SelectedTab { set; }
 
-        /// <summary>-1 for a new step, otherwise the host is moving back or forward.</summary>
+        /// <summary>
+        /// -1 for a new step, otherwise the host is moving back or forward.
+        /// </summary>
         int IsBackForward { get; set; }
 
         bool IsFirstRun { get; set; }
     }
 
-    /// <summary>What the macro studio asks of a device plug-in.</summary>
+    /// <summary>
+    /// What the macro studio asks of a device plug-in.
+    /// </summary>
     public interface IMacro
     {
         void SetMappings(Mappings mappings);

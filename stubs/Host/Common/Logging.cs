@@ -5,7 +5,9 @@ namespace Ixtelin.Synapse3.Logging
     using System;
     using System.Diagnostics;
 
-    /// <summary>Writes to System.Diagnostics.Trace.</summary>
+    /// <summary>
+    /// Writes to System.Diagnostics.Trace.
+    /// </summary>
     public static class RzLogger
     {
         public static void WriteLine(string message)
@@ -37,7 +39,9 @@ namespace Synapse3.Macros.Common.Utilities
         private const int LeftSide = 2 | 4 | 8 | 128;
         private const int RightSide = 16 | 32 | 64 | 256;
 
-        /// <summary>The modifier flag of a modifier key (a Keys value); 0 for any other key.</summary>
+        /// <summary>
+        /// The modifier flag of a modifier key (a Keys value); 0 for any other key.
+        /// </summary>
         public static int GetRzModifierForMappings(int keyCode)
         {
             switch ((Keys)keyCode)
@@ -57,7 +61,9 @@ namespace Synapse3.Macros.Common.Utilities
             }
         }
 
-        /// <summary>The side a modifier is on, put before the key name ("Left ", "Right " or empty).</summary>
+        /// <summary>
+        /// The side a modifier is on, put before the key name ("Left ", "Right " or empty).
+        /// </summary>
         public static string GetRzModifierName(int modifier)
         {
             if ((modifier & LeftSide) != 0)

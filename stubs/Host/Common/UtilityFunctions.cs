@@ -21,48 +21,70 @@ namespace Ixtelin.Synapse3.Common
 
     public static class UtilityFunctions
     {
-        /// <summary>Width of the button list and action panels beside the product.</summary>
+        /// <summary>
+        /// Width of the button list and action panels beside the product.
+        /// </summary>
         private const double PanelWidth = 227;
 
-        /// <summary>Mapping groups only the running host can carry out, so on-board memory cannot hold them.</summary>
+        /// <summary>
+        /// Mapping groups only the running host can carry out, so on-board memory cannot hold them.
+        /// </summary>
         private static readonly MappingGroup[] HostOnlyGroups =
         {
             MappingGroup.TextBlock, MappingGroup.Launch, MappingGroup.WindowsShortCuts, MappingGroup.WindowsCharms, MappingGroup.InterDevice,
             MappingGroup.SwitchLightpac, MappingGroup.Profile, MappingGroup.SwitchProfile, MappingGroup.UpDown_SwitchProfile
         };
 
-        /// <summary>Sensitivity functions only the host can run: on-the-fly sensitivity needs its panel on screen.</summary>
+        /// <summary>
+        /// Sensitivity functions only the host can run: on-the-fly sensitivity needs its panel on screen.
+        /// </summary>
         private static readonly SensitivityAssignment[] HostOnlySensitivity = { SensitivityAssignment.OTF, SensitivityAssignment.SwitchState, SensitivityAssignment.Toggle };
 
         private static readonly Dictionary<CallBackType, Func<object, bool>> pluginCallBacks = new Dictionary<CallBackType, Func<object, bool>>();
 
-        /// <summary>Group names of the customize screen.</summary>
+        /// <summary>
+        /// Group names of the customize screen.
+        /// </summary>
         public enum MambaDeviceView
         {
             Top_View
         }
 
-        /// <summary>Ids of the profiles with on-board memory writes still running.</summary>
+        /// <summary>
+        /// Ids of the profiles with on-board memory writes still running.
+        /// </summary>
         public static List<Guid> OBMProcessingProfilesIds { get; } = new List<Guid>();
 
-        /// <summary>OBMErrorIndex values of the on-board memory operations that failed.</summary>
+        /// <summary>
+        /// OBMErrorIndex values of the on-board memory operations that failed.
+        /// </summary>
         public static List<int> OBMErrorsInfoList { get; } = new List<int>();
 
-        /// <summary>Module kinds of the host: name to PluginType value.</summary>
+        /// <summary>
+        /// Module kinds of the host: name to PluginType value.
+        /// </summary>
         public static Dictionary<string, int> pluginListDictionary { get; } = new Dictionary<string, int>();
 
-        /// <summary>Raised when the host switches language; plug-ins reload their texts.</summary>
+        /// <summary>
+        /// Raised when the host switches language; plug-ins reload their texts.
+        /// </summary>
         public static event Action LanguageChange;
 
         public static event Action<SynapseUiTheme> ThemeChange;
 
-        /// <summary>Raised when a write of the sensitivity starts.</summary>
+        /// <summary>
+        /// Raised when a write of the sensitivity starts.
+        /// </summary>
         public static event EventHandler runAnimationForDpi;
 
-        /// <summary>Raised when a write of the sensitivity stages starts.</summary>
+        /// <summary>
+        /// Raised when a write of the sensitivity stages starts.
+        /// </summary>
         public static event EventHandler runAnimationForDpiStages;
 
-        /// <summary>Raised when a plug-in has loaded its macro data (the macro studio waits for it).</summary>
+        /// <summary>
+        /// Raised when a plug-in has loaded its macro data (the macro studio waits for it).
+        /// </summary>
         public static event Action MacroDataLoaded;
 
         public static void RaiseMacroDataLoadedEvent()
@@ -86,13 +108,17 @@ namespace Ixtelin.Synapse3.Common
             return Application.Current?.TryFindResource(key) as string ?? value.ToString();
         }
 
-        /// <summary>The string the host attaches to an enum value; the same text as GetLocalizedValue.</summary>
+        /// <summary>
+        /// The string the host attaches to an enum value; the same text as GetLocalizedValue.
+        /// </summary>
         public static string GetStringValue(Enum value)
         {
             return GetLocalizedValue(value);
         }
 
-        /// <summary>First element of type T with the given name under root, in the visual or logical tree.</summary>
+        /// <summary>
+        /// First element of type T with the given name under root, in the visual or logical tree.
+        /// </summary>
         public static T FindElementByName<T>(DependencyObject root, string name) where T : FrameworkElement
         {
             var pending = new Stack<DependencyObject>();
@@ -128,7 +154,9 @@ namespace Ixtelin.Synapse3.Common
             return null;
         }
 
-        /// <summary>First descendant of type T in the visual tree, nearest first.</summary>
+        /// <summary>
+        /// First descendant of type T in the visual tree, nearest first.
+        /// </summary>
         public static T FindVisualChild<T>(DependencyObject parent) where T : DependencyObject
         {
             var pending = new Queue<DependencyObject>();
@@ -177,7 +205,9 @@ namespace Ixtelin.Synapse3.Common
             UpdateProductNamePosition(isListVisible, isActionVisible);
         }
 
-        /// <summary>Keeps the host's product name clear of the open button panels.</summary>
+        /// <summary>
+        /// Keeps the host's product name clear of the open button panels.
+        /// </summary>
         public static void UpdateProductNamePosition(bool isListVisible, bool isActionVisible)
         {
             Grid cover = FindElementByName<Grid>(Application.Current?.MainWindow, "bottomProductCover");
@@ -187,25 +217,33 @@ namespace Ixtelin.Synapse3.Common
             }
         }
 
-        /// <summary>Saves the user's settings (the first-run flags).</summary>
+        /// <summary>
+        /// Saves the user's settings (the first-run flags).
+        /// </summary>
         public static void UpdateSetting()
         {
             ApplicationSetting.GetApplicationSettingInstance().Save();
         }
 
-        /// <summary>Keeps the plug-in's callback of a kind, replacing the one before.</summary>
+        /// <summary>
+        /// Keeps the plug-in's callback of a kind, replacing the one before.
+        /// </summary>
         public static void SetCurrentPluginCallBack(CallBackType type, Func<object, bool> callBack)
         {
             pluginCallBacks[type] = callBack;
         }
 
-        /// <summary>Drops the callbacks of the plug-in that is closing.</summary>
+        /// <summary>
+        /// Drops the callbacks of the plug-in that is closing.
+        /// </summary>
         public static void RemoveCurrentPluginCallBack()
         {
             pluginCallBacks.Clear();
         }
 
-        /// <summary>Asks the current plug-in's callback of a kind; false when there is none.</summary>
+        /// <summary>
+        /// Asks the current plug-in's callback of a kind; false when there is none.
+        /// </summary>
         public static bool CallCurrentPluginCallBack(CallBackType type, object argument = null)
         {
             return pluginCallBacks.TryGetValue(type, out Func<object, bool> callBack) && callBack(argument);
@@ -236,7 +274,9 @@ namespace Ixtelin.Synapse3.Common
             history.IsHistoryUpdate = true;
         }
 
-        /// <summary>A new Device with the identity fields (Handle, Name, Product_ID, Edition_ID) of the given one.</summary>
+        /// <summary>
+        /// A new Device with the identity fields (Handle, Name, Product_ID, Edition_ID) of the given one.
+        /// </summary>
         public static Device ConvertDevice(DeviceInfo device)
         {
             // Round trip through JSON: the copy gets exactly the fields Device declares.
@@ -257,7 +297,9 @@ namespace Ixtelin.Synapse3.Common
             }
         }
 
-        /// <summary>Sorts a list in place.</summary>
+        /// <summary>
+        /// Sorts a list in place.
+        /// </summary>
         public static void Sort<T>(IList<T> list, Comparison<T> comparison)
         {
             List<T> sorted = list.ToList();
@@ -268,45 +310,59 @@ namespace Ixtelin.Synapse3.Common
             }
         }
 
-        /// <summary>Whether on-board memory can hold the mapping: any group the device runs by itself.</summary>
+        /// <summary>
+        /// Whether on-board memory can hold the mapping: any group the device runs by itself.
+        /// </summary>
         public static bool IsValid(this Mapping mapping)
         {
             return mapping != null && !HostOnlyGroups.Contains(mapping.MappingGroup);
         }
 
-        /// <summary>Whether the macro can go to on-board memory: the service holds it.</summary>
+        /// <summary>
+        /// Whether the macro can go to on-board memory: the service holds it.
+        /// </summary>
         public static bool IsValid(this Macro macro)
         {
             return macro != null;
         }
 
-        /// <summary>IsValid, and for a sensitivity mapping also a function the device runs by itself.</summary>
+        /// <summary>
+        /// IsValid, and for a sensitivity mapping also a function the device runs by itself.
+        /// </summary>
         public static bool IsValidExtension(this Mapping mapping)
         {
             return IsValid(mapping)
                 && !(mapping.MappingGroup == MappingGroup.Sensitivity && HostOnlySensitivity.Contains(mapping.SensitivityGroup?.SensitivityAssignment ?? SensitivityAssignment.Default));
         }
 
-        /// <summary>Keys the key recorder ignores: the Windows and application keys and Sleep.</summary>
+        /// <summary>
+        /// Keys the key recorder ignores: the Windows and application keys and Sleep.
+        /// </summary>
         public static bool CheckSpecialKeyPress(Keys key)
         {
             return key == Keys.LWin || key == Keys.RWin || key == Keys.Apps || key == Keys.Sleep;
         }
 
-        /// <summary>Whether a key-down is swallowed while recording: the keys the recorder ignores.</summary>
+        /// <summary>
+        /// Whether a key-down is swallowed while recording: the keys the recorder ignores.
+        /// </summary>
         public static bool IsHandleKeyDown(KeyEventArgsExt e)
         {
             return CheckSpecialKeyPress(KeyOf(e));
         }
 
-        /// <summary>Whether a key-up ends a recorded key: a key the recorder takes.</summary>
+        /// <summary>
+        /// Whether a key-up ends a recorded key: a key the recorder takes.
+        /// </summary>
         public static bool ValidateKeyUp(KeyEventArgsExt e)
         {
             Keys key = KeyOf(e);
             return key != Keys.None && !CheckSpecialKeyPress(key);
         }
 
-        /// <summary>The key of a hook event (the hook's events are Windows Forms key events).</summary>
+        /// <summary>
+        /// The key of a hook event (the hook's events are Windows Forms key events).
+        /// </summary>
         private static Keys KeyOf(object e)
         {
             return (e as KeyEventArgs)?.KeyCode ?? Keys.None;

@@ -16,16 +16,27 @@ namespace Ixtelin.Synapse3.Model
     using Contract.MacroLib;
     using Ixtelin.Synapse3.Common;
 
-    /// <summary>The button keeps its factory action.</summary>
+    /// <summary>
+    /// The button keeps its factory action.
+    /// </summary>
     public class DefaultModel : ModelBase
     {
         private string defaultKey = string.Empty;
 
-        /// <summary>The text of the button's factory action.</summary>
+        /// <summary>
+        /// The text of the button's factory action.
+        /// </summary>
         public string DefaultKey
         {
-            get { return defaultKey; }
-            set { Set(ref defaultKey, value); }
+            get
+            {
+                return defaultKey;
+            }
+
+            set
+            {
+                Set(ref defaultKey, value);
+            }
         }
 
         /// <summary>
@@ -43,25 +54,38 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button is disabled.</summary>
+    /// <summary>
+    /// The button is disabled.
+    /// </summary>
     public class DisableModel : ModelBase
     {
     }
 
-    /// <summary>The button switches to the HyperShift layer while held.</summary>
+    /// <summary>
+    /// The button switches to the HyperShift layer while held.
+    /// </summary>
     public class HypershiftModel : ModelBase
     {
     }
 
-    /// <summary>The button types a text.</summary>
+    /// <summary>
+    /// The button types a text.
+    /// </summary>
     public class TextFunctionModel : ModelBase
     {
         private string textValue = string.Empty;
 
         public string TextValue
         {
-            get { return textValue; }
-            set { Set(ref textValue, value); }
+            get
+            {
+                return textValue;
+            }
+
+            set
+            {
+                Set(ref textValue, value);
+            }
         }
 
         protected override bool HasSameValues(IBaseModel other)
@@ -70,7 +94,9 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button starts a program or opens a website.</summary>
+    /// <summary>
+    /// The button starts a program or opens a website.
+    /// </summary>
     public class LaunchProgramsModel : ModelBase
     {
         private string programPath = string.Empty;
@@ -81,35 +107,76 @@ namespace Ixtelin.Synapse3.Model
 
         public string ProgramPath
         {
-            get { return programPath; }
-            set { Set(ref programPath, value); }
+            get
+            {
+                return programPath;
+            }
+
+            set
+            {
+                Set(ref programPath, value);
+            }
         }
 
         public string SiteAddress
         {
-            get { return siteAddress; }
-            set { Set(ref siteAddress, value); }
+            get
+            {
+                return siteAddress;
+            }
+
+            set
+            {
+                Set(ref siteAddress, value);
+            }
         }
 
-        /// <summary>True when the program path is the choice.</summary>
+        /// <summary>
+        /// True when the program path is the choice.
+        /// </summary>
         public bool SelectedProgram
         {
-            get { return selectedProgram; }
-            set { Set(ref selectedProgram, value); }
+            get
+            {
+                return selectedProgram;
+            }
+
+            set
+            {
+                Set(ref selectedProgram, value);
+            }
         }
 
-        /// <summary>True when the site address is the choice.</summary>
+        /// <summary>
+        /// True when the site address is the choice.
+        /// </summary>
         public bool SelectedWebsite
         {
-            get { return selectedWebsite; }
-            set { Set(ref selectedWebsite, value); }
+            get
+            {
+                return selectedWebsite;
+            }
+
+            set
+            {
+                Set(ref selectedWebsite, value);
+            }
         }
 
-        /// <summary>The full path of the program file.</summary>
+        /// <summary>
+        /// The full path of the program file.
+        /// </summary>
         public string FileName
         {
-            get { return fileName; }
-            set { Set(ref fileName, value); }
+            get
+            {
+                return fileName;
+            }
+
+            set
+            {
+                Set(ref fileName, value);
+            }
         }
 
         protected override bool HasSameValues(IBaseModel other)
@@ -119,23 +186,41 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button sends a key.</summary>
+    /// <summary>
+    /// The button sends a key.
+    /// </summary>
     public class KeyboardFunctionModel : ModelBase
     {
         private string rebindKeyTo = string.Empty;
         private TurboModeModel turboMode = new TurboModeModel();
 
-        /// <summary>The text of the key the button sends.</summary>
+        /// <summary>
+        /// The text of the key the button sends.
+        /// </summary>
         public string RebindKeyTo
         {
-            get { return rebindKeyTo; }
-            set { Set(ref rebindKeyTo, value); }
+            get
+            {
+                return rebindKeyTo;
+            }
+
+            set
+            {
+                Set(ref rebindKeyTo, value);
+            }
         }
 
         public TurboModeModel TurboMode
         {
-            get { return turboMode; }
-            set { Set(ref turboMode, value); }
+            get
+            {
+                return turboMode;
+            }
+
+            set
+            {
+                Set(ref turboMode, value);
+            }
         }
 
         protected override void CopyParts()
@@ -150,9 +235,11 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button does a mouse action. Ids 0 to 9 as the plug-in numbers them: left, right,
+    /// <summary>
+    /// The button does a mouse action. Ids 0 to 9 as the plug-in numbers them: left, right,
     /// (2, double click, is not offered: the save path stores no such action), middle click, back,
-    /// forward, scroll up, down, left and right. The texts are those the save path compares.</summary>
+    /// forward, scroll up, down, left and right. The texts are those the save path compares.
+    /// </summary>
     public class MouseFunctionModel : ChoiceModel<FunctionItem>
     {
         private TurboModeModel turboMode = new TurboModeModel();
@@ -166,20 +253,41 @@ namespace Ixtelin.Synapse3.Model
 
         public List<FunctionItem> Functions
         {
-            get { return choices; }
-            set { Set(ref choices, value); }
+            get
+            {
+                return choices;
+            }
+
+            set
+            {
+                Set(ref choices, value);
+            }
         }
 
         public FunctionItem SelectedFunction
         {
-            get { return selected; }
-            set { Set(ref selected, value); }
+            get
+            {
+                return selected;
+            }
+
+            set
+            {
+                Set(ref selected, value);
+            }
         }
 
         public TurboModeModel TurboMode
         {
-            get { return turboMode; }
-            set { Set(ref turboMode, value); }
+            get
+            {
+                return turboMode;
+            }
+
+            set
+            {
+                Set(ref turboMode, value);
+            }
         }
 
         protected override void CopyParts()
@@ -194,9 +302,11 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button sends a media key. Ids 0 to 6 as the opening code maps them: play/pause,
+    /// <summary>
+    /// The button sends a media key. Ids 0 to 6 as the opening code maps them: play/pause,
     /// previous track, next track, stop, mute, volume up, volume down; then the other keys the save
-    /// path stores: pause, e-mail, my computer, calculator.</summary>
+    /// path stores: pause, e-mail, my computer, calculator.
+    /// </summary>
     public class MultimediaModel : ChoiceModel<FunctionItem>
     {
         public MultimediaModel() : base(
@@ -209,18 +319,34 @@ namespace Ixtelin.Synapse3.Model
 
         public List<FunctionItem> MultimediaFunctions
         {
-            get { return choices; }
-            set { Set(ref choices, value); }
+            get
+            {
+                return choices;
+            }
+
+            set
+            {
+                Set(ref choices, value);
+            }
         }
 
         public FunctionItem SelectedFunction
         {
-            get { return selected; }
-            set { Set(ref selected, value); }
+            get
+            {
+                return selected;
+            }
+
+            set
+            {
+                Set(ref selected, value);
+            }
         }
     }
 
-    /// <summary>The button opens a Windows 8 charm (ids 0 to 10, 12 and 13).</summary>
+    /// <summary>
+    /// The button opens a Windows 8 charm (ids 0 to 10, 12 and 13).
+    /// </summary>
     public class Windows8CharmsModel : ChoiceModel<CharmItem>
     {
         public Windows8CharmsModel() : base(
@@ -234,18 +360,34 @@ namespace Ixtelin.Synapse3.Model
 
         public List<CharmItem> CharmsList
         {
-            get { return choices; }
-            set { Set(ref choices, value); }
+            get
+            {
+                return choices;
+            }
+
+            set
+            {
+                Set(ref choices, value);
+            }
         }
 
         public CharmItem SelectedCharm
         {
-            get { return selected; }
-            set { Set(ref selected, value); }
+            get
+            {
+                return selected;
+            }
+
+            set
+            {
+                Set(ref selected, value);
+            }
         }
     }
 
-    /// <summary>The button sends a Windows shortcut (ids 1 to 14 and 19 to 25).</summary>
+    /// <summary>
+    /// The button sends a Windows shortcut (ids 1 to 14 and 19 to 25).
+    /// </summary>
     public class WindowsShortcutsModel : ChoiceModel<ShortcutItem>
     {
         public WindowsShortcutsModel() : base(
@@ -262,41 +404,80 @@ namespace Ixtelin.Synapse3.Model
 
         public List<ShortcutItem> ShortcutsList
         {
-            get { return choices; }
-            set { Set(ref choices, value); }
+            get
+            {
+                return choices;
+            }
+
+            set
+            {
+                Set(ref choices, value);
+            }
         }
 
         public ShortcutItem SelectedShortcut
         {
-            get { return selected; }
-            set { Set(ref selected, value); }
+            get
+            {
+                return selected;
+            }
+
+            set
+            {
+                Set(ref selected, value);
+            }
         }
     }
 
-    /// <summary>X and Y sensitivity of a stage.</summary>
+    /// <summary>
+    /// X and Y sensitivity of a stage.
+    /// </summary>
     public class SensitivityStage : NotifyBase
     {
         private bool isXYSensitivityEnabled;
         private int xValue;
         private int yValue;
 
-        /// <summary>True when X and Y are set separately.</summary>
+        /// <summary>
+        /// True when X and Y are set separately.
+        /// </summary>
         public bool IsXYSensitivityEnabled
         {
-            get { return isXYSensitivityEnabled; }
-            set { Set(ref isXYSensitivityEnabled, value); }
+            get
+            {
+                return isXYSensitivityEnabled;
+            }
+
+            set
+            {
+                Set(ref isXYSensitivityEnabled, value);
+            }
         }
 
         public int XValue
         {
-            get { return xValue; }
-            set { Set(ref xValue, value); }
+            get
+            {
+                return xValue;
+            }
+
+            set
+            {
+                Set(ref xValue, value);
+            }
         }
 
         public int YValue
         {
-            get { return yValue; }
-            set { Set(ref yValue, value); }
+            get
+            {
+                return yValue;
+            }
+
+            set
+            {
+                Set(ref yValue, value);
+            }
         }
     }
 
@@ -321,28 +502,60 @@ namespace Ixtelin.Synapse3.Model
 
         public List<SensitivityTypeItem> SensitivityTypes
         {
-            get { return choices; }
-            set { Set(ref choices, value); }
+            get
+            {
+                return choices;
+            }
+
+            set
+            {
+                Set(ref choices, value);
+            }
         }
 
         public SensitivityTypeItem SelectedType
         {
-            get { return selected; }
-            set { Set(ref selected, value); }
+            get
+            {
+                return selected;
+            }
+
+            set
+            {
+                Set(ref selected, value);
+            }
         }
 
-        /// <summary>The X and Y sensitivity the assignment sets.</summary>
+        /// <summary>
+        /// The X and Y sensitivity the assignment sets.
+        /// </summary>
         public SensitivityStage Stage
         {
-            get { return stage; }
-            set { Set(ref stage, value); }
+            get
+            {
+                return stage;
+            }
+
+            set
+            {
+                Set(ref stage, value);
+            }
         }
 
-        /// <summary>The device's sensitivity stages.</summary>
+        /// <summary>
+        /// The device's sensitivity stages.
+        /// </summary>
         public ObservableCollection<SensitivityStage> SensitivityStages
         {
-            get { return sensitivityStages; }
-            set { Set(ref sensitivityStages, value); }
+            get
+            {
+                return sensitivityStages;
+            }
+
+            set
+            {
+                Set(ref sensitivityStages, value);
+            }
         }
 
         /// <summary>
@@ -376,7 +589,9 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button plays a macro.</summary>
+    /// <summary>
+    /// The button plays a macro.
+    /// </summary>
     public class MacrosConfigrationModel : ModelBase
     {
         private List<Macro> availableMacros = new List<Macro>();
@@ -399,42 +614,88 @@ namespace Ixtelin.Synapse3.Model
             selectedPlybackOption = playbackOptions[0];
         }
 
-        /// <summary>The macros to choose from (names and ids).</summary>
+        /// <summary>
+        /// The macros to choose from (names and ids).
+        /// </summary>
         public List<Macro> AvailableMacros
         {
-            get { return availableMacros; }
-            set { Set(ref availableMacros, value); }
+            get
+            {
+                return availableMacros;
+            }
+
+            set
+            {
+                Set(ref availableMacros, value);
+            }
         }
 
         public ObservableCollection<PlaybackOption> PlaybackOptions
         {
-            get { return playbackOptions; }
-            set { Set(ref playbackOptions, value); }
+            get
+            {
+                return playbackOptions;
+            }
+
+            set
+            {
+                Set(ref playbackOptions, value);
+            }
         }
 
         public PlaybackOption SelectedPlybackOption
         {
-            get { return selectedPlybackOption; }
-            set { Set(ref selectedPlybackOption, value); }
+            get
+            {
+                return selectedPlybackOption;
+            }
+
+            set
+            {
+                Set(ref selectedPlybackOption, value);
+            }
         }
 
         public Macro SelectedMacro
         {
-            get { return selectedMacro; }
-            set { Set(ref selectedMacro, value); }
+            get
+            {
+                return selectedMacro;
+            }
+
+            set
+            {
+                Set(ref selectedMacro, value);
+            }
         }
 
-        /// <summary>A macro just recorded in the panel, to be assigned to the focused button.</summary>
+        /// <summary>
+        /// A macro just recorded in the panel, to be assigned to the focused button.
+        /// </summary>
         public Macro NewMacro
         {
-            get { return newMacro; }
-            set { Set(ref newMacro, value); }
+            get
+            {
+                return newMacro;
+            }
+
+            set
+            {
+                Set(ref newMacro, value);
+            }
         }
 
         public int RepeatCount
         {
-            get { return repeatCount; }
-            set { Set(ref repeatCount, value); }
+            get
+            {
+                return repeatCount;
+            }
+
+            set
+            {
+                Set(ref repeatCount, value);
+            }
         }
 
         public override void UpdateTranslations()
@@ -456,7 +717,9 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button switches the lighting to a lightpac.</summary>
+    /// <summary>
+    /// The button switches the lighting to a lightpac.
+    /// </summary>
     public class SwitchLightingModel : ModelBase
     {
         private List<LightingEffects> allLightpacs = new List<LightingEffects>();
@@ -464,14 +727,28 @@ namespace Ixtelin.Synapse3.Model
 
         public List<LightingEffects> AllLightpacs
         {
-            get { return allLightpacs; }
-            set { Set(ref allLightpacs, value); }
+            get
+            {
+                return allLightpacs;
+            }
+
+            set
+            {
+                Set(ref allLightpacs, value);
+            }
         }
 
         public LightingEffects SelectedLightpac
         {
-            get { return selectedLightpac; }
-            set { Set(ref selectedLightpac, value); }
+            get
+            {
+                return selectedLightpac;
+            }
+
+            set
+            {
+                Set(ref selectedLightpac, value);
+            }
         }
 
         protected override void CopyParts()
@@ -485,7 +762,9 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>The button switches to another profile of this device or navigates the profiles.</summary>
+    /// <summary>
+    /// The button switches to another profile of this device or navigates the profiles.
+    /// </summary>
     public class SwitchProfileModel : ModelBase
     {
         private List<Profile> allProfiles = new List<Profile>();
@@ -496,51 +775,110 @@ namespace Ixtelin.Synapse3.Model
         private bool switchLightpacsProfile;
         private bool isCallBackFromEdit;
 
-        /// <summary>The other profiles of the device.</summary>
+        /// <summary>
+        /// The other profiles of the device.
+        /// </summary>
         public List<Profile> AllProfiles
         {
-            get { return allProfiles; }
-            set { Set(ref allProfiles, value); }
+            get
+            {
+                return allProfiles;
+            }
+
+            set
+            {
+                Set(ref allProfiles, value);
+            }
         }
 
         public Profile SelectedProfile
         {
-            get { return selectedProfile; }
-            set { Set(ref selectedProfile, value); }
+            get
+            {
+                return selectedProfile;
+            }
+
+            set
+            {
+                Set(ref selectedProfile, value);
+            }
         }
 
-        /// <summary>The chosen action; -1 (Minimum_Invalid_Value) until one is chosen.</summary>
+        /// <summary>
+        /// The chosen action; -1 (Minimum_Invalid_Value) until one is chosen.
+        /// </summary>
         public InterDevice_ProfileNavigationAssignment SelectedProfileAction
         {
-            get { return selectedProfileAction; }
-            set { Set(ref selectedProfileAction, value); }
+            get
+            {
+                return selectedProfileAction;
+            }
+
+            set
+            {
+                Set(ref selectedProfileAction, value);
+            }
         }
 
-        /// <summary>The lightpacs to switch along with the profile: the stored ones (the plug-in looks a saved one up here).</summary>
+        /// <summary>
+        /// The lightpacs to switch along with the profile: the stored ones (the plug-in looks a saved one up here).
+        /// </summary>
         public List<LightingEffects> LightPacs
         {
-            get { return lightPacs; }
-            set { Set(ref lightPacs, value); }
+            get
+            {
+                return lightPacs;
+            }
+
+            set
+            {
+                Set(ref lightPacs, value);
+            }
         }
 
         public LightingEffects SelectedLightPac
         {
-            get { return selectedLightPac; }
-            set { Set(ref selectedLightPac, value); }
+            get
+            {
+                return selectedLightPac;
+            }
+
+            set
+            {
+                Set(ref selectedLightPac, value);
+            }
         }
 
-        /// <summary>True when the lighting switches along with the profile.</summary>
+        /// <summary>
+        /// True when the lighting switches along with the profile.
+        /// </summary>
         public bool SwitchLightpacsProfile
         {
-            get { return switchLightpacsProfile; }
-            set { Set(ref switchLightpacsProfile, value); }
+            get
+            {
+                return switchLightpacsProfile;
+            }
+
+            set
+            {
+                Set(ref switchLightpacsProfile, value);
+            }
         }
 
-        /// <summary>True while the panel itself sets the lightpac, which is not a user edit.</summary>
+        /// <summary>
+        /// True while the panel itself sets the lightpac, which is not a user edit.
+        /// </summary>
         public bool IsCallBackFromEdit
         {
-            get { return isCallBackFromEdit; }
-            set { Set(ref isCallBackFromEdit, value); }
+            get
+            {
+                return isCallBackFromEdit;
+            }
+
+            set
+            {
+                Set(ref isCallBackFromEdit, value);
+            }
         }
 
         protected override void CopyParts()
@@ -564,7 +902,9 @@ namespace Ixtelin.Synapse3.Model
     /// </summary>
     public class InterdeviceModel : ModelBase
     {
-        /// <summary>The value of SelectedProfileAction while no action is chosen.</summary>
+        /// <summary>
+        /// The value of SelectedProfileAction while no action is chosen.
+        /// </summary>
         internal const int NoAction = -1;
 
         private ObservableCollection<ConnectedDevice> connectedDevices;
@@ -642,14 +982,25 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        /// <summary>True when the device comes from a saved assignment.</summary>
+        /// <summary>
+        /// True when the device comes from a saved assignment.
+        /// </summary>
         public bool IsSelectedDeviceMapped
         {
-            get { return isSelectedDeviceMapped; }
-            set { Set(ref isSelectedDeviceMapped, value); }
+            get
+            {
+                return isSelectedDeviceMapped;
+            }
+
+            set
+            {
+                Set(ref isSelectedDeviceMapped, value);
+            }
         }
 
-        /// <summary>The options; a new list keeps the chosen option as its entry of the same text.</summary>
+        /// <summary>
+        /// The options; a new list keeps the chosen option as its entry of the same text.
+        /// </summary>
         public ObservableCollection<InterdeviceOptions> Options
         {
             get
@@ -664,14 +1015,25 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        /// <summary>The chosen option; the entry of Options with its text, when there is one.</summary>
+        /// <summary>
+        /// The chosen option; the entry of Options with its text, when there is one.
+        /// </summary>
         public InterdeviceOptions SelectedOption
         {
-            get { return selectedOption; }
-            set { Set(ref selectedOption, Options?.FirstOrDefault(o => SameText(o, value)) ?? value); }
+            get
+            {
+                return selectedOption;
+            }
+
+            set
+            {
+                Set(ref selectedOption, Options?.FirstOrDefault(o => SameText(o, value)) ?? value);
+            }
         }
 
-        /// <summary>The sensitivity set on the other device.</summary>
+        /// <summary>
+        /// The sensitivity set on the other device.
+        /// </summary>
         public SensitivityModel ObjSensitivityModel
         {
             get
@@ -693,78 +1055,171 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        /// <summary>The profiles of the other device.</summary>
+        /// <summary>
+        /// The profiles of the other device.
+        /// </summary>
         public List<Profile> DeviceProfiles
         {
-            get { return deviceProfiles; }
-            set { Set(ref deviceProfiles, value); }
+            get
+            {
+                return deviceProfiles;
+            }
+
+            set
+            {
+                Set(ref deviceProfiles, value);
+            }
         }
 
-        /// <summary>The profile of the other device; the entry of DeviceProfiles with its id, when there is one.</summary>
+        /// <summary>
+        /// The profile of the other device; the entry of DeviceProfiles with its id, when there is one.
+        /// </summary>
         public Profile SelectedProfile
         {
-            get { return selectedProfile; }
-            set { Set(ref selectedProfile, DeviceProfiles?.FirstOrDefault(p => p.Equals(value)) ?? value); }
+            get
+            {
+                return selectedProfile;
+            }
+
+            set
+            {
+                Set(ref selectedProfile, DeviceProfiles?.FirstOrDefault(p => p.Equals(value)) ?? value);
+            }
         }
 
-        /// <summary>The keymaps of the other device.</summary>
+        /// <summary>
+        /// The keymaps of the other device.
+        /// </summary>
         public List<Keymapping> KeyMappingProfiles
         {
-            get { return keyMappingProfiles; }
-            set { Set(ref keyMappingProfiles, value); }
+            get
+            {
+                return keyMappingProfiles;
+            }
+
+            set
+            {
+                Set(ref keyMappingProfiles, value);
+            }
         }
 
         public Keymapping SelectedKeyMappingProfile
         {
-            get { return selectedKeyMappingProfile; }
-            set { Set(ref selectedKeyMappingProfile, value); }
+            get
+            {
+                return selectedKeyMappingProfile;
+            }
+
+            set
+            {
+                Set(ref selectedKeyMappingProfile, value);
+            }
         }
 
-        /// <summary>The chosen action; -1 (Minimum_Invalid_Value) until one is chosen.</summary>
+        /// <summary>
+        /// The chosen action; -1 (Minimum_Invalid_Value) until one is chosen.
+        /// </summary>
         public InterDevice_ProfileNavigationAssignment SelectedProfileAction
         {
-            get { return selectedProfileAction; }
-            set { Set(ref selectedProfileAction, value); }
+            get
+            {
+                return selectedProfileAction;
+            }
+
+            set
+            {
+                Set(ref selectedProfileAction, value);
+            }
         }
 
         public LightingEffects SelectedLightPac
         {
-            get { return selectedLightPac; }
-            set { Set(ref selectedLightPac, value); }
+            get
+            {
+                return selectedLightPac;
+            }
+
+            set
+            {
+                Set(ref selectedLightPac, value);
+            }
         }
 
-        /// <summary>True when the lighting switches along with the profile.</summary>
+        /// <summary>
+        /// True when the lighting switches along with the profile.
+        /// </summary>
         public bool SwitchLightpacsProfile
         {
-            get { return switchLightpacsProfile; }
-            set { Set(ref switchLightpacsProfile, value); }
+            get
+            {
+                return switchLightpacsProfile;
+            }
+
+            set
+            {
+                Set(ref switchLightpacsProfile, value);
+            }
         }
 
-        /// <summary>True when the lighting switches along with the keymap.</summary>
+        /// <summary>
+        /// True when the lighting switches along with the keymap.
+        /// </summary>
         public bool SwitchLightpacsKeymap
         {
-            get { return switchLightpacsKeymap; }
-            set { Set(ref switchLightpacsKeymap, value); }
+            get
+            {
+                return switchLightpacsKeymap;
+            }
+
+            set
+            {
+                Set(ref switchLightpacsKeymap, value);
+            }
         }
 
         public bool ShowKeymaps
         {
-            get { return showKeymaps; }
-            set { Set(ref showKeymaps, value); }
+            get
+            {
+                return showKeymaps;
+            }
+
+            set
+            {
+                Set(ref showKeymaps, value);
+            }
         }
 
-        /// <summary>True when the panel loads the values of a saved assignment.</summary>
+        /// <summary>
+        /// True when the panel loads the values of a saved assignment.
+        /// </summary>
         public bool ValuesToBeLoaded
         {
-            get { return valuesToBeLoaded; }
-            set { Set(ref valuesToBeLoaded, value); }
+            get
+            {
+                return valuesToBeLoaded;
+            }
+
+            set
+            {
+                Set(ref valuesToBeLoaded, value);
+            }
         }
 
-        /// <summary>True while the panel itself sets the lightpac, which is not a user edit.</summary>
+        /// <summary>
+        /// True while the panel itself sets the lightpac, which is not a user edit.
+        /// </summary>
         public bool IsCallBackFromEdit
         {
-            get { return isCallBackFromEdit; }
-            set { Set(ref isCallBackFromEdit, value); }
+            get
+            {
+                return isCallBackFromEdit;
+            }
+
+            set
+            {
+                Set(ref isCallBackFromEdit, value);
+            }
         }
 
         public override void UpdateTranslations()

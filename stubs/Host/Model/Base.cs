@@ -14,13 +14,19 @@ namespace Ixtelin.Synapse3.Model
     /// </summary>
     public interface IBaseModel : INotifyPropertyChanged
     {
-        /// <summary>A new model of the same runtime type holding the same values.</summary>
+        /// <summary>
+        /// A new model of the same runtime type holding the same values.
+        /// </summary>
         IBaseModel Copy();
 
-        /// <summary>True when the other model has the same runtime type and the same values.</summary>
+        /// <summary>
+        /// True when the other model has the same runtime type and the same values.
+        /// </summary>
         bool Compare(IBaseModel other);
 
-        /// <summary>Reads the model's texts again from the string resources.</summary>
+        /// <summary>
+        /// Reads the model's texts again from the string resources.
+        /// </summary>
         void UpdateTranslations();
     }
 
@@ -50,7 +56,9 @@ namespace Ixtelin.Synapse3.Model
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        /// <summary>A field by field copy of this object with no PropertyChanged listeners.</summary>
+        /// <summary>
+        /// A field by field copy of this object with no PropertyChanged listeners.
+        /// </summary>
         protected object CloneWithoutListeners()
         {
             NotifyBase objCopy = (NotifyBase)MemberwiseClone();
@@ -58,13 +66,17 @@ namespace Ixtelin.Synapse3.Model
             return objCopy;
         }
 
-        /// <summary>The text of a string resource, or null when there is none.</summary>
+        /// <summary>
+        /// The text of a string resource, or null when there is none.
+        /// </summary>
         protected static string TryLocalize(string key)
         {
             return key == null ? null : Application.Current?.TryFindResource(key) as string;
         }
 
-        /// <summary>The text of a string resource, or the key itself when there is none.</summary>
+        /// <summary>
+        /// The text of a string resource, or the key itself when there is none.
+        /// </summary>
         protected static string Localize(string key)
         {
             return TryLocalize(key) ?? key;
@@ -93,30 +105,40 @@ namespace Ixtelin.Synapse3.Model
         {
         }
 
-        /// <summary>Runs on a fresh copy: replaces the lists and parts it must not share.</summary>
+        /// <summary>
+        /// Runs on a fresh copy: replaces the lists and parts it must not share.
+        /// </summary>
         protected virtual void CopyParts()
         {
         }
 
-        /// <summary>Compares the values of a model of the same runtime type.</summary>
+        /// <summary>
+        /// Compares the values of a model of the same runtime type.
+        /// </summary>
         protected virtual bool HasSameValues(IBaseModel other)
         {
             return true;
         }
 
-        /// <summary>True when both entries hold the same text (or both are null).</summary>
+        /// <summary>
+        /// True when both entries hold the same text (or both are null).
+        /// </summary>
         protected static bool SameText(LocalizedItem first, LocalizedItem second)
         {
             return first?.Text == second?.Text;
         }
 
-        /// <summary>A new list of the same items, or null for null.</summary>
+        /// <summary>
+        /// A new list of the same items, or null for null.
+        /// </summary>
         protected static List<T> CopyList<T>(List<T> items)
         {
             return items == null ? null : new List<T>(items);
         }
 
-        /// <summary>A new collection of the same items, or null for null.</summary>
+        /// <summary>
+        /// A new collection of the same items, or null for null.
+        /// </summary>
         protected static ObservableCollection<T> CopyList<T>(ObservableCollection<T> items)
         {
             return items == null ? null : new ObservableCollection<T>(items);
@@ -134,7 +156,9 @@ namespace Ixtelin.Synapse3.Model
             return objCopies;
         }
 
-        /// <summary>Reads the texts of the entries and of the selected entry again.</summary>
+        /// <summary>
+        /// Reads the texts of the entries and of the selected entry again.
+        /// </summary>
         protected static void UpdateItems(IEnumerable<LocalizedItem> items, LocalizedItem selected)
         {
             foreach (LocalizedItem objItem in (items ?? Enumerable.Empty<LocalizedItem>()).Concat(new[] { selected }).Where(i => i != null).Distinct())
@@ -186,11 +210,20 @@ namespace Ixtelin.Synapse3.Model
 
         public int Id
         {
-            get { return id; }
-            set { Set(ref id, value); }
+            get
+            {
+                return id;
+            }
+
+            set
+            {
+                Set(ref id, value);
+            }
         }
 
-        /// <summary>The string resource key of the text; null for an entry made with a fixed text.</summary>
+        /// <summary>
+        /// The string resource key of the text; null for an entry made with a fixed text.
+        /// </summary>
         public string ResourceKey { get; set; }
 
         internal string Text
@@ -208,7 +241,9 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        /// <summary>Reads the text again from the string resources.</summary>
+        /// <summary>
+        /// Reads the text again from the string resources.
+        /// </summary>
         public void UpdateTranslation()
         {
             if (ResourceKey != null)
@@ -217,13 +252,17 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        /// <summary>A copy of this entry with no PropertyChanged listeners.</summary>
+        /// <summary>
+        /// A copy of this entry with no PropertyChanged listeners.
+        /// </summary>
         internal LocalizedItem CloneItem()
         {
             return (LocalizedItem)CloneWithoutListeners();
         }
 
-        /// <summary>A list of entries, one per id and resource key.</summary>
+        /// <summary>
+        /// A list of entries, one per id and resource key.
+        /// </summary>
         internal static List<T> Create<T>(params (int Id, string Key)[] entries) where T : LocalizedItem, new()
         {
             return entries.Select(e => new T { Id = e.Id, ResourceKey = e.Key, Text = Localize(e.Key) }).ToList();
@@ -239,69 +278,130 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>A mouse or multimedia function.</summary>
+    /// <summary>
+    /// A mouse or multimedia function.
+    /// </summary>
     public class FunctionItem : LocalizedItem
     {
         public string Function
         {
-            get { return Text; }
-            set { Text = value; }
+            get
+            {
+                return Text;
+            }
+
+            set
+            {
+                Text = value;
+            }
         }
     }
 
-    /// <summary>A sensitivity type.</summary>
+    /// <summary>
+    /// A sensitivity type.
+    /// </summary>
     public class SensitivityTypeItem : LocalizedItem
     {
         public int TypeId
         {
-            get { return Id; }
-            set { Id = value; }
+            get
+            {
+                return Id;
+            }
+
+            set
+            {
+                Id = value;
+            }
         }
 
         public string Type
         {
-            get { return Text; }
-            set { Text = value; }
+            get
+            {
+                return Text;
+            }
+
+            set
+            {
+                Text = value;
+            }
         }
     }
 
-    /// <summary>A Windows 8 charm.</summary>
+    /// <summary>
+    /// A Windows 8 charm.
+    /// </summary>
     public class CharmItem : LocalizedItem
     {
         public string Name
         {
-            get { return Text; }
-            set { Text = value; }
+            get
+            {
+                return Text;
+            }
+
+            set
+            {
+                Text = value;
+            }
         }
     }
 
-    /// <summary>A Windows shortcut.</summary>
+    /// <summary>
+    /// A Windows shortcut.
+    /// </summary>
     public class ShortcutItem : LocalizedItem
     {
         public string Shourtcut
         {
-            get { return Text; }
-            set { Text = value; }
+            get
+            {
+                return Text;
+            }
+
+            set
+            {
+                Text = value;
+            }
         }
     }
 
-    /// <summary>A macro playback option.</summary>
+    /// <summary>
+    /// A macro playback option.
+    /// </summary>
     public class PlaybackOption : LocalizedItem
     {
         public string Option
         {
-            get { return Text; }
-            set { Text = value; }
+            get
+            {
+                return Text;
+            }
+
+            set
+            {
+                Text = value;
+            }
         }
     }
 
-    /// <summary>An option of the inter-device function (sensitivity, switch profile, switch keymap).</summary>
+    /// <summary>
+    /// An option of the inter-device function (sensitivity, switch profile, switch keymap).
+    /// </summary>
     public class InterdeviceOptions : LocalizedItem
     {
         public string Option
         {
-            get { return Text; }
-            set { Text = value; }
+            get
+            {
+                return Text;
+            }
+
+            set
+            {
+                Text = value;
+            }
         }
     }
 }

@@ -10,7 +10,9 @@ namespace Ixtelin.Synapse3.Model
     /// </summary>
     public class ButtonGroup : NotifyBase
     {
-        /// <summary>Key of the function that the HyperShift layer does not offer.</summary>
+        /// <summary>
+        /// Key of the function that the HyperShift layer does not offer.
+        /// </summary>
         private const string HyperShiftFunctionKey = "IXTELIN HYPERSHIFT";
 
         private string groupName = string.Empty;
@@ -20,27 +22,57 @@ namespace Ixtelin.Synapse3.Model
 
         public string GroupName
         {
-            get { return groupName; }
-            set { Set(ref groupName, value); }
+            get
+            {
+                return groupName;
+            }
+
+            set
+            {
+                Set(ref groupName, value);
+            }
         }
 
-        /// <summary>Pack URI of the group's picture.</summary>
+        /// <summary>
+        /// Pack URI of the group's picture.
+        /// </summary>
         public string GroupImage
         {
-            get { return groupImage; }
-            set { Set(ref groupImage, value); }
+            get
+            {
+                return groupImage;
+            }
+
+            set
+            {
+                Set(ref groupImage, value);
+            }
         }
 
         public bool IsGroupVisible
         {
-            get { return isGroupVisible; }
-            set { Set(ref isGroupVisible, value); }
+            get
+            {
+                return isGroupVisible;
+            }
+
+            set
+            {
+                Set(ref isGroupVisible, value);
+            }
         }
 
         public ObservableCollection<ButtonModel> ButtonList
         {
-            get { return buttonList; }
-            set { Set(ref buttonList, value); }
+            get
+            {
+                return buttonList;
+            }
+
+            set
+            {
+                Set(ref buttonList, value);
+            }
         }
 
         /// <summary>
@@ -87,91 +119,197 @@ namespace Ixtelin.Synapse3.Model
 
         public string ButtonKey
         {
-            get { return buttonKey; }
-            set { Set(ref buttonKey, value); }
+            get
+            {
+                return buttonKey;
+            }
+
+            set
+            {
+                Set(ref buttonKey, value);
+            }
         }
 
-        /// <summary>The assignment type text.</summary>
+        /// <summary>
+        /// The assignment type text.
+        /// </summary>
         public string Assignment
         {
-            get { return assignment; }
-            set { Set(ref assignment, value); }
+            get
+            {
+                return assignment;
+            }
+
+            set
+            {
+                Set(ref assignment, value);
+            }
         }
 
-        /// <summary>The assignment value text.</summary>
+        /// <summary>
+        /// The assignment value text.
+        /// </summary>
         public string AssignmentValue
         {
-            get { return assignmentValue; }
-            set { Set(ref assignmentValue, value); }
+            get
+            {
+                return assignmentValue;
+            }
+
+            set
+            {
+                Set(ref assignmentValue, value);
+            }
         }
 
-        /// <summary>The text of the button's factory action.</summary>
+        /// <summary>
+        /// The text of the button's factory action.
+        /// </summary>
         public string DefaultValue
         {
-            get { return defaultValue; }
-            set { Set(ref defaultValue, value); }
+            get
+            {
+                return defaultValue;
+            }
+
+            set
+            {
+                Set(ref defaultValue, value);
+            }
         }
 
         public ObservableCollection<AssignmentFunctions> FunctionList
         {
-            get { return functionList; }
-            set { Set(ref functionList, value); }
+            get
+            {
+                return functionList;
+            }
+
+            set
+            {
+                Set(ref functionList, value);
+            }
         }
 
-        /// <summary>The model of the saved assignment; not part of the data file.</summary>
+        /// <summary>
+        /// The model of the saved assignment; not part of the data file.
+        /// </summary>
         [JsonIgnore]
         public IBaseModel ButtonAssignmentModel
         {
-            get { return buttonAssignmentModel; }
-            set { Set(ref buttonAssignmentModel, value); }
+            get
+            {
+                return buttonAssignmentModel;
+            }
+
+            set
+            {
+                Set(ref buttonAssignmentModel, value);
+            }
         }
 
         public TurboModeModel TurboModeMouse
         {
-            get { return turboModeMouse; }
-            set { Set(ref turboModeMouse, value); }
+            get
+            {
+                return turboModeMouse;
+            }
+
+            set
+            {
+                Set(ref turboModeMouse, value);
+            }
         }
 
         public TurboModeModel TurboModeKeyboard
         {
-            get { return turboModeKeyboard; }
-            set { Set(ref turboModeKeyboard, value); }
+            get
+            {
+                return turboModeKeyboard;
+            }
+
+            set
+            {
+                Set(ref turboModeKeyboard, value);
+            }
         }
 
         public bool IsMapped
         {
-            get { return isMapped; }
-            set { Set(ref isMapped, value); }
+            get
+            {
+                return isMapped;
+            }
+
+            set
+            {
+                Set(ref isMapped, value);
+            }
         }
 
         public bool IsFocused
         {
-            get { return isFocused; }
-            set { Set(ref isFocused, value); }
+            get
+            {
+                return isFocused;
+            }
+
+            set
+            {
+                Set(ref isFocused, value);
+            }
         }
 
         public bool IsMacro
         {
-            get { return isMacro; }
-            set { Set(ref isMacro, value); }
+            get
+            {
+                return isMacro;
+            }
+
+            set
+            {
+                Set(ref isMacro, value);
+            }
         }
 
         public bool IsInvalidForOBM
         {
-            get { return isInvalidForOBM; }
-            set { Set(ref isInvalidForOBM, value); }
+            get
+            {
+                return isInvalidForOBM;
+            }
+
+            set
+            {
+                Set(ref isInvalidForOBM, value);
+            }
         }
 
         public bool IsInterDeviceNotConnected
         {
-            get { return isInterDeviceNotConnected; }
-            set { Set(ref isInterDeviceNotConnected, value); }
+            get
+            {
+                return isInterDeviceNotConnected;
+            }
+
+            set
+            {
+                Set(ref isInterDeviceNotConnected, value);
+            }
         }
 
         public bool IsDisabled
         {
-            get { return isDisabled; }
-            set { Set(ref isDisabled, value); }
+            get
+            {
+                return isDisabled;
+            }
+
+            set
+            {
+                Set(ref isDisabled, value);
+            }
         }
     }
 
@@ -185,31 +323,65 @@ namespace Ixtelin.Synapse3.Model
         private bool isSelected;
         private bool isVisible = true;
 
-        /// <summary>Fixed key of the function, e.g. "MOUSE FUNCTION".</summary>
+        /// <summary>
+        /// Fixed key of the function, e.g. "MOUSE FUNCTION".
+        /// </summary>
         public string FunctionKey
         {
-            get { return functionKey; }
-            set { Set(ref functionKey, value); }
+            get
+            {
+                return functionKey;
+            }
+
+            set
+            {
+                Set(ref functionKey, value);
+            }
         }
 
-        /// <summary>Shown name of the function.</summary>
+        /// <summary>
+        /// Shown name of the function.
+        /// </summary>
         public string FunctionName
         {
-            get { return functionName; }
-            set { Set(ref functionName, value); }
+            get
+            {
+                return functionName;
+            }
+
+            set
+            {
+                Set(ref functionName, value);
+            }
         }
 
         public bool IsSelected
         {
-            get { return isSelected; }
-            set { Set(ref isSelected, value); }
+            get
+            {
+                return isSelected;
+            }
+
+            set
+            {
+                Set(ref isSelected, value);
+            }
         }
 
-        /// <summary>False for a function the list does not show.</summary>
+        /// <summary>
+        /// False for a function the list does not show.
+        /// </summary>
         public bool IsVisible
         {
-            get { return isVisible; }
-            set { Set(ref isVisible, value); }
+            get
+            {
+                return isVisible;
+            }
+
+            set
+            {
+                Set(ref isVisible, value);
+            }
         }
     }
 
@@ -223,24 +395,44 @@ namespace Ixtelin.Synapse3.Model
 
         public bool IsEnabled
         {
-            get { return isEnabled; }
-            set { Set(ref isEnabled, value); }
+            get
+            {
+                return isEnabled;
+            }
+
+            set
+            {
+                Set(ref isEnabled, value);
+            }
         }
 
-        /// <summary>Key presses per second.</summary>
+        /// <summary>
+        /// Key presses per second.
+        /// </summary>
         public int TurboSpeed
         {
-            get { return turboSpeed; }
-            set { Set(ref turboSpeed, value); }
+            get
+            {
+                return turboSpeed;
+            }
+
+            set
+            {
+                Set(ref turboSpeed, value);
+            }
         }
 
-        /// <summary>A new model with the same values, or null for null.</summary>
+        /// <summary>
+        /// A new model with the same values, or null for null.
+        /// </summary>
         internal static TurboModeModel CopyOf(TurboModeModel turbo)
         {
             return turbo == null ? null : new TurboModeModel { IsEnabled = turbo.IsEnabled, TurboSpeed = turbo.TurboSpeed };
         }
 
-        /// <summary>True when both hold the same values (or both are null).</summary>
+        /// <summary>
+        /// True when both hold the same values (or both are null).
+        /// </summary>
         internal static bool SameValues(TurboModeModel first, TurboModeModel second)
         {
             return first == second || (first != null && second != null && first.IsEnabled == second.IsEnabled && first.TurboSpeed == second.TurboSpeed);

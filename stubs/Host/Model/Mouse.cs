@@ -25,67 +25,147 @@ namespace Ixtelin.Synapse3.Model
 
         public MouseProfile SelectedProfile
         {
-            get { return selectedProfile; }
-            set { Set(ref selectedProfile, value); }
+            get
+            {
+                return selectedProfile;
+            }
+
+            set
+            {
+                Set(ref selectedProfile, value);
+            }
         }
 
         public ObservableCollection<MouseProfile> GetProfileList
         {
-            get { return getProfileList; }
-            set { Set(ref getProfileList, value); }
+            get
+            {
+                return getProfileList;
+            }
+
+            set
+            {
+                Set(ref getProfileList, value);
+            }
         }
 
-        /// <summary>The on-board memory slots of the device.</summary>
+        /// <summary>
+        /// The on-board memory slots of the device.
+        /// </summary>
         public ObservableCollection<MouseOnBoardMemory> MouseOnBoardMemoryList
         {
-            get { return mouseOnBoardMemoryList; }
-            set { Set(ref mouseOnBoardMemoryList, value); }
+            get
+            {
+                return mouseOnBoardMemoryList;
+            }
+
+            set
+            {
+                Set(ref mouseOnBoardMemoryList, value);
+            }
         }
 
         public bool IsRightHanded
         {
-            get { return isRightHanded; }
-            set { Set(ref isRightHanded, value); }
+            get
+            {
+                return isRightHanded;
+            }
+
+            set
+            {
+                Set(ref isRightHanded, value);
+            }
         }
 
-        /// <summary>The key of the button picked on the device view.</summary>
+        /// <summary>
+        /// The key of the button picked on the device view.
+        /// </summary>
         public string ButtonActionName
         {
-            get { return buttonActionName; }
-            set { Set(ref buttonActionName, value); }
+            get
+            {
+                return buttonActionName;
+            }
+
+            set
+            {
+                Set(ref buttonActionName, value);
+            }
         }
 
         public bool IsButtonListVisible
         {
-            get { return isButtonListVisible; }
-            set { Set(ref isButtonListVisible, value); }
+            get
+            {
+                return isButtonListVisible;
+            }
+
+            set
+            {
+                Set(ref isButtonListVisible, value);
+            }
         }
 
         public bool IsButtonActionVisible
         {
-            get { return isButtonActionVisible; }
-            set { Set(ref isButtonActionVisible, value); }
+            get
+            {
+                return isButtonActionVisible;
+            }
+
+            set
+            {
+                Set(ref isButtonActionVisible, value);
+            }
         }
 
-        /// <summary>True while a macro is being handled.</summary>
+        /// <summary>
+        /// True while a macro is being handled.
+        /// </summary>
         public bool IsFromMacro
         {
-            get { return isFromMacro; }
-            set { Set(ref isFromMacro, value); }
+            get
+            {
+                return isFromMacro;
+            }
+
+            set
+            {
+                Set(ref isFromMacro, value);
+            }
         }
 
-        /// <summary>True when a profile selection comes from the user (the resting state).</summary>
+        /// <summary>
+        /// True when a profile selection comes from the user (the resting state).
+        /// </summary>
         public bool IsCallFromUI
         {
-            get { return isCallFromUI; }
-            set { Set(ref isCallFromUI, value); }
+            get
+            {
+                return isCallFromUI;
+            }
+
+            set
+            {
+                Set(ref isCallFromUI, value);
+            }
         }
 
-        /// <summary>True while a profile is being removed or reloaded.</summary>
+        /// <summary>
+        /// True while a profile is being removed or reloaded.
+        /// </summary>
         public bool IsCallFromRemoveProfile
         {
-            get { return isCallFromRemoveProfile; }
-            set { Set(ref isCallFromRemoveProfile, value); }
+            get
+            {
+                return isCallFromRemoveProfile;
+            }
+
+            set
+            {
+                Set(ref isCallFromRemoveProfile, value);
+            }
         }
     }
 
@@ -100,43 +180,92 @@ namespace Ixtelin.Synapse3.Model
         private bool isDualMode;
         private bool isTopViewActive;
 
-        /// <summary>The profile as the service stores it.</summary>
+        /// <summary>
+        /// The profile as the service stores it.
+        /// </summary>
         public Profile DeviceProfile
         {
-            get { return deviceProfile; }
-            set { Set(ref deviceProfile, value); }
+            get
+            {
+                return deviceProfile;
+            }
+
+            set
+            {
+                Set(ref deviceProfile, value);
+            }
         }
 
-        /// <summary>The profile name shown and edited here.</summary>
+        /// <summary>
+        /// The profile name shown and edited here.
+        /// </summary>
         public string ProfileNameLocal
         {
-            get { return profileNameLocal; }
-            set { Set(ref profileNameLocal, value); }
+            get
+            {
+                return profileNameLocal;
+            }
+
+            set
+            {
+                Set(ref profileNameLocal, value);
+            }
         }
 
         public ObservableCollection<ButtonGroup> GetSetButtonGroup
         {
-            get { return getSetButtonGroup; }
-            set { Set(ref getSetButtonGroup, value); }
+            get
+            {
+                return getSetButtonGroup;
+            }
+
+            set
+            {
+                Set(ref getSetButtonGroup, value);
+            }
         }
 
-        /// <summary>True while the HyperShift layer is edited.</summary>
+        /// <summary>
+        /// True while the HyperShift layer is edited.
+        /// </summary>
         public bool IsDualMode
         {
-            get { return isDualMode; }
-            set { Set(ref isDualMode, value); }
+            get
+            {
+                return isDualMode;
+            }
+
+            set
+            {
+                Set(ref isDualMode, value);
+            }
         }
 
         public bool IsTopViewActive
         {
-            get { return isTopViewActive; }
-            set { Set(ref isTopViewActive, value); }
+            get
+            {
+                return isTopViewActive;
+            }
+
+            set
+            {
+                Set(ref isTopViewActive, value);
+            }
         }
 
         public ProfileBrightness GetBrightness { get; } = new ProfileBrightness();
 
-        /// <summary>The sensitivity and polling-rate model of the profile's device.</summary>
-        public ProfilePollingRate GetSensitivityPollingRate => ProfilePollingRate.Of(DeviceProfile);
+        /// <summary>
+        /// The sensitivity and polling-rate model of the profile's device.
+        /// </summary>
+        public ProfilePollingRate GetSensitivityPollingRate
+        {
+            get
+            {
+                return ProfilePollingRate.Of(DeviceProfile);
+            }
+        }
 
         /// <summary>
         /// The profile's texts come from the service and the data file; this makes bound views read
@@ -148,16 +277,27 @@ namespace Ixtelin.Synapse3.Model
         }
     }
 
-    /// <summary>Brightness state of a profile.</summary>
+    /// <summary>
+    /// Brightness state of a profile.
+    /// </summary>
     public class ProfileBrightness : NotifyBase
     {
         private bool isAnimation;
 
-        /// <summary>True while the brightness animation runs.</summary>
+        /// <summary>
+        /// True while the brightness animation runs.
+        /// </summary>
         public bool IsAnimation
         {
-            get { return isAnimation; }
-            set { Set(ref isAnimation, value); }
+            get
+            {
+                return isAnimation;
+            }
+
+            set
+            {
+                Set(ref isAnimation, value);
+            }
         }
     }
 
@@ -174,7 +314,9 @@ namespace Ixtelin.Synapse3.Model
         private int pollingRate = 1000;
         private ObservableCollection<SensitivityStage> stages = new ObservableCollection<SensitivityStage>();
 
-        /// <summary>Reports per second.</summary>
+        /// <summary>
+        /// Reports per second.
+        /// </summary>
         public int PollingRate
         {
             get
@@ -192,14 +334,25 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        /// <summary>The sensitivity stages; XValue is the stage's DPI.</summary>
+        /// <summary>
+        /// The sensitivity stages; XValue is the stage's DPI.
+        /// </summary>
         public ObservableCollection<SensitivityStage> Stages
         {
-            get { return stages; }
-            set { Set(ref stages, value); }
+            get
+            {
+                return stages;
+            }
+
+            set
+            {
+                Set(ref stages, value);
+            }
         }
 
-        /// <summary>The model of the profile's device.</summary>
+        /// <summary>
+        /// The model of the profile's device.
+        /// </summary>
         internal static ProfilePollingRate Of(Profile profile)
         {
             lock (devices)
@@ -208,7 +361,9 @@ namespace Ixtelin.Synapse3.Model
             }
         }
 
-        /// <summary>Reads the profile's stages and polling rate from the service.</summary>
+        /// <summary>
+        /// Reads the profile's stages and polling rate from the service.
+        /// </summary>
         public void Load(Profile profile)
         {
             this.profile = profile;
@@ -218,7 +373,9 @@ namespace Ixtelin.Synapse3.Model
             OnPropertyChanged(nameof(PollingRate));
         }
 
-        /// <summary>Writes the stages to the loaded profile in the service.</summary>
+        /// <summary>
+        /// Writes the stages to the loaded profile in the service.
+        /// </summary>
         public void SaveStages()
         {
             if (profile != null)
@@ -239,21 +396,44 @@ namespace Ixtelin.Synapse3.Model
 
         public int Index
         {
-            get { return index; }
-            set { Set(ref index, value); }
+            get
+            {
+                return index;
+            }
+
+            set
+            {
+                Set(ref index, value);
+            }
         }
 
         public MouseProfile Profile
         {
-            get { return profile; }
-            set { Set(ref profile, value); }
+            get
+            {
+                return profile;
+            }
+
+            set
+            {
+                Set(ref profile, value);
+            }
         }
 
-        /// <summary>False while the device is writing the slot.</summary>
+        /// <summary>
+        /// False while the device is writing the slot.
+        /// </summary>
         public bool IsEnabled
         {
-            get { return isEnabled; }
-            set { Set(ref isEnabled, value); }
+            get
+            {
+                return isEnabled;
+            }
+
+            set
+            {
+                Set(ref isEnabled, value);
+            }
         }
     }
 
@@ -268,20 +448,41 @@ namespace Ixtelin.Synapse3.Model
 
         public string Name
         {
-            get { return name; }
-            set { Set(ref name, value); }
+            get
+            {
+                return name;
+            }
+
+            set
+            {
+                Set(ref name, value);
+            }
         }
 
         public string PluginCode
         {
-            get { return pluginCode; }
-            set { Set(ref pluginCode, value); }
+            get
+            {
+                return pluginCode;
+            }
+
+            set
+            {
+                Set(ref pluginCode, value);
+            }
         }
 
         public string Type
         {
-            get { return type; }
-            set { Set(ref type, value); }
+            get
+            {
+                return type;
+            }
+
+            set
+            {
+                Set(ref type, value);
+            }
         }
     }
 }
