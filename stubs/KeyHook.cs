@@ -49,8 +49,13 @@ namespace Gma.System.MouseKeyHook
     /// </summary>
     internal sealed class WindowKeyEvents : IKeyboardMouseEvents
     {
-        private const uint MAPVK_VK_TO_VSC_EX = 4;
-        private static readonly List<WindowKeyEvents> Hooks = new List<WindowKeyEvents>();
+        /// <summary>
+        /// MAPVK_VK_TO_VSC_EX: virtual key to scan code, with the 0xE0 prefix of an extended key in
+        /// the high byte.
+        /// </summary>
+        private const uint virtualKeyToScanCode = 4;
+
+        private static readonly List<WindowKeyEvents> hooks = new List<WindowKeyEvents>();
 
         static WindowKeyEvents()
         {
@@ -60,7 +65,7 @@ namespace Gma.System.MouseKeyHook
 
         public WindowKeyEvents()
         {
-            Hooks.Add(this);
+            hooks.Add(this);
         }
 
         public event EventHandler<KeyEventArgsExt> KeyDownExt;
@@ -68,19 +73,19 @@ namespace Gma.System.MouseKeyHook
 
         public void Dispose()
         {
-            Hooks.Remove(this);
+            hooks.Remove(this);
         }
 
         private static void Raise(KeyEventArgs e, bool isKeyDown)
         {
             int virtualKey = KeyInterop.VirtualKeyFromKey(e.Key == Key.System ? e.SystemKey : e.Key);
-            uint scanCode = KeyboardKeysClient.MapVirtualKey((uint)virtualKey, MAPVK_VK_TO_VSC_EX);
+            uint scanCode = KeyboardKeysClient.MapVirtualKey((uint)virtualKey, virtualKeyToScanCode);
             ModifierKeys modifiers = Keyboard.Modifiers;
             Keys keyData = (Keys)virtualKey
                 | ((modifiers & ModifierKeys.Shift) != 0 ? Keys.Shift : Keys.None)
                 | ((modifiers & ModifierKeys.Control) != 0 ? Keys.Control : Keys.None)
                 | ((modifiers & ModifierKeys.Alt) != 0 ? Keys.Alt : Keys.None);
-            foreach (WindowKeyEvents objHook in Hooks.ToArray())
+            foreach (WindowKeyEvents objHook in hooks.ToArray())
             {
                 KeyEventArgsExt args = new KeyEventArgsExt(keyData, (int)(scanCode & 0xFF), (scanCode & 0xFF00) == 0xE000);
                 (isKeyDown ? objHook.KeyDownExt : objHook.KeyUpExt)?.Invoke(objHook, args);

@@ -98,7 +98,7 @@ namespace Contract.Common
         /// </summary>
         public List<Profile> GetProfilesByDeviceHandle(long handle)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 return Store.For(handle).Profiles.Select(p => p.Clone()).ToList();
             }
@@ -109,7 +109,7 @@ namespace Contract.Common
         /// </summary>
         public Profile GetActiveProfileByDeviceHandle(long handle)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 return Store.For(handle).ActiveProfile.Clone();
             }
@@ -122,7 +122,7 @@ namespace Contract.Common
         public bool Set(Profile profile)
         {
             Device objDevice;
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 if (profile?.Device == null)
                 {
@@ -146,7 +146,7 @@ namespace Contract.Common
         /// </summary>
         public bool Add(Profile profile)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 DeviceRecord record = Store.For(profile.Device);
                 if (record.Profiles.Contains(profile))
@@ -165,7 +165,7 @@ namespace Contract.Common
         /// </summary>
         public bool Reset(Profile profile)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 DeviceRecord record = Store.For(profile.Device);
                 if (!record.Profiles.Contains(profile))
@@ -192,7 +192,7 @@ namespace Contract.Common
         /// </summary>
         public List<int> GetDpiStages(Profile profile)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 return new List<int>(Store.For(profile.Device).SettingsOf(profile.ProfileId).DpiStages);
             }
@@ -204,7 +204,7 @@ namespace Contract.Common
         public void SetDpiStages(Profile profile, List<int> dpiStages)
         {
             Device objDevice;
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 DeviceRecord record = Store.For(profile.Device);
                 record.SettingsOf(profile.ProfileId).DpiStages = new List<int>(dpiStages);
@@ -218,7 +218,7 @@ namespace Contract.Common
         /// </summary>
         public int GetPollingRate(Profile profile)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 return Store.For(profile.Device).SettingsOf(profile.ProfileId).PollingRate;
             }
@@ -226,7 +226,7 @@ namespace Contract.Common
 
         public void SetPollingRate(Profile profile, int pollingRate)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 Store.For(profile.Device).SettingsOf(profile.ProfileId).PollingRate = pollingRate;
             }
@@ -246,12 +246,12 @@ namespace Contract.Common
         /// <summary>
         /// Index reported with a DPI stages write (the DPI-stage entry of the plug-in's error list).
         /// </summary>
-        private const int DpiStagesIndex = 1;
+        private const int dpiStagesIndex = 1;
 
         /// <summary>
         /// Index reported with a mapping write (the button-mapping entry of the plug-in's error list).
         /// </summary>
-        private const int MappingsIndex = 2;
+        private const int mappingsIndex = 2;
 
         private static readonly DeviceEventsClient instance = new DeviceEventsClient();
 
@@ -328,13 +328,13 @@ namespace Contract.Common
         internal void RaiseSetDpiStagesChanged(Device device, Guid profileId)
         {
             Action<Device, int, Guid, bool> handler = OnEventSetDpiStagesChanged;
-            Task.Run(() => handler?.Invoke(device, DpiStagesIndex, profileId, true));
+            Task.Run(() => handler?.Invoke(device, dpiStagesIndex, profileId, true));
         }
 
         internal void RaiseSetMappingsChanged(Device device, Guid profileId, Mappings mappings)
         {
             Action<Device, int, Guid, Mappings, bool> handler = OnEventSetMappingsChanged;
-            Task.Run(() => handler?.Invoke(device, MappingsIndex, profileId, mappings, true));
+            Task.Run(() => handler?.Invoke(device, mappingsIndex, profileId, mappings, true));
         }
     }
 
@@ -356,7 +356,7 @@ namespace Contract.Common
         /// <summary>
         /// MAPVK_VSC_TO_VK_EX: scan code to virtual key, telling left and right keys apart.
         /// </summary>
-        private const uint ScanCodeToVirtualKey = 3;
+        private const uint scanCodeToVirtualKey = 3;
 
         /// <summary>
         /// The name of the key with this scan code (empty when there is none), in the keyboard
@@ -365,7 +365,7 @@ namespace Contract.Common
         public string GetKeyName(ushort scanCode, bool isExtended, string layout)
         {
             // An extended key's scan code carries the 0xE0 prefix in its high byte.
-            uint virtualKey = MapVirtualKey(isExtended ? 0xE000u | scanCode : scanCode, ScanCodeToVirtualKey);
+            uint virtualKey = MapVirtualKey(isExtended ? 0xE000u | scanCode : scanCode, scanCodeToVirtualKey);
             return virtualKey == 0 ? string.Empty : KeyInterop.KeyFromVirtualKey((int)virtualKey).ToString();
         }
 
@@ -468,11 +468,11 @@ namespace Contract.Common
     }
 
     /// <summary>
-    /// The service's in-memory state, keyed by device handle. Callers lock Sync.
+    /// The service's in-memory state, keyed by device handle. Callers lock sync.
     /// </summary>
     internal static class Store
     {
-        internal static readonly object Sync = new object();
+        internal static readonly object sync = new object();
 
         private static readonly Dictionary<long, DeviceRecord> devices = new Dictionary<long, DeviceRecord>();
 

@@ -27,7 +27,7 @@ namespace Contract.DefaultMappingsLib
         /// </summary>
         public Task<DefaultMappings> GetByDeviceHandle(long handle)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 return Task.FromResult(new DefaultMappings { MappingList = Store.For(handle).DefaultMappings.Select(m => new Mapping(m)).ToList() });
             }

@@ -263,7 +263,7 @@ namespace Contract.MappingsLib
         /// </summary>
         public Mappings GetByDeviceHandle(long handle)
         {
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 DeviceRecord record = Store.For(handle);
                 Profile objProfile = record.ActiveProfile;
@@ -280,7 +280,7 @@ namespace Contract.MappingsLib
         {
             Device objDevice;
             Guid profileId;
-            lock (Store.Sync)
+            lock (Store.sync)
             {
                 if (mappings?.Device == null)
                 {

@@ -29,7 +29,7 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     /// </summary>
     public static class ButtonAssignmentFactory
     {
-        private static readonly string[] FunctionKeys =
+        private static readonly string[] functionKeys =
         {
             "Function_DEFAULT", "Function_MOUSE_FUNCTION", "Function_KEYBOARD_FUNCTION", "Function_Text",
             "Function_SENSITIVITY", "Function_INTERDEVICE", "Function_MACRO", "Function_SWITCH_PROFILE",
@@ -42,7 +42,7 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         /// </summary>
         public static BtnAssignmentScreenInterface CreateandReturnObj(string type)
         {
-            string key = FunctionKeys.FirstOrDefault(k => Application.Current.TryFindResource(k)?.ToString().ToUpper() == type?.ToUpper());
+            string key = functionKeys.FirstOrDefault(k => Application.Current.TryFindResource(k)?.ToString().ToUpper() == type?.ToUpper());
             switch (key)
             {
                 case "Function_DEFAULT": return new DefaultButtonAssignment();
@@ -138,7 +138,7 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     {
         public SwitchProfile() : base("AllProfiles", "SelectedProfile", "Name")
         {
-            EditorParts.Stack(this, EditorParts.Actions(EditorParts.ProfileActions), EditorParts.Check("Switch lightpac too", "SwitchLightpacsProfile"),
+            EditorParts.Stack(this, EditorParts.Actions(EditorParts.profileActions), EditorParts.Check("Switch lightpac too", "SwitchLightpacsProfile"),
                 EditorParts.List("LightPacs", "SelectedLightPac", "Name"));
         }
     }
@@ -179,7 +179,7 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     /// </summary>
     public class InterDevice : ListAssignmentEditor
     {
-        private readonly ListBox lstActions = EditorParts.Actions(EditorParts.ProfileActions);
+        private readonly ListBox lstActions = EditorParts.Actions(EditorParts.profileActions);
         private string shownOption;
 
         public InterDevice() : base("ConnectedDevices", "SelectedDevice", "Device.Name")
@@ -227,7 +227,7 @@ namespace Ixtelin.Synapse3.ButtonAssignment
         private void ShowActions(Ixtelin.Synapse3.Model.InterdeviceModel model)
         {
             shownOption = model.SelectedOption?.Option;
-            lstActions.ItemsSource = EditorParts.ActionItems(shownOption == Application.Current?.TryFindResource("INTERDEVICE_OPTION_SWITCHKEYMAP") as string ? EditorParts.KeymapActions : EditorParts.ProfileActions);
+            lstActions.ItemsSource = EditorParts.ActionItems(shownOption == Application.Current?.TryFindResource("INTERDEVICE_OPTION_SWITCHKEYMAP") as string ? EditorParts.keymapActions : EditorParts.profileActions);
         }
     }
 
@@ -237,13 +237,13 @@ namespace Ixtelin.Synapse3.ButtonAssignment
     /// </summary>
     internal static class EditorParts
     {
-        internal static readonly InterDevice_ProfileNavigationAssignment[] ProfileActions =
+        internal static readonly InterDevice_ProfileNavigationAssignment[] profileActions =
         {
             InterDevice_ProfileNavigationAssignment.SwitchProfile, InterDevice_ProfileNavigationAssignment.Next, InterDevice_ProfileNavigationAssignment.Previous,
             InterDevice_ProfileNavigationAssignment.Cyle_Forward, InterDevice_ProfileNavigationAssignment.Cyle_Backward
         };
 
-        internal static readonly InterDevice_ProfileNavigationAssignment[] KeymapActions =
+        internal static readonly InterDevice_ProfileNavigationAssignment[] keymapActions =
         {
             InterDevice_ProfileNavigationAssignment.Keymap_Next, InterDevice_ProfileNavigationAssignment.Keymap_Previous,
             InterDevice_ProfileNavigationAssignment.Keymap_Cyle_Forward, InterDevice_ProfileNavigationAssignment.Keymap_Cyle_Backward

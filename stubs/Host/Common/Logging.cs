@@ -36,8 +36,8 @@ namespace Synapse3.Macros.Common.Utilities
     /// </summary>
     public static class RzKeyConverter
     {
-        private const int LeftSide = 2 | 4 | 8 | 128;
-        private const int RightSide = 16 | 32 | 64 | 256;
+        private const int leftSide = 2 | 4 | 8 | 128;
+        private const int rightSide = 16 | 32 | 64 | 256;
 
         /// <summary>
         /// The modifier flag of a modifier key (a Keys value); 0 for any other key.
@@ -66,12 +66,12 @@ namespace Synapse3.Macros.Common.Utilities
         /// </summary>
         public static string GetRzModifierName(int modifier)
         {
-            if ((modifier & LeftSide) != 0)
+            if ((modifier & leftSide) != 0)
             {
                 return "Left ";
             }
 
-            return (modifier & RightSide) != 0 ? "Right " : string.Empty;
+            return (modifier & rightSide) != 0 ? "Right " : string.Empty;
         }
     }
 }

@@ -24,12 +24,12 @@ namespace Ixtelin.Synapse3.Common
         /// <summary>
         /// Width of the button list and action panels beside the product.
         /// </summary>
-        private const double PanelWidth = 227;
+        private const double panelWidth = 227;
 
         /// <summary>
         /// Mapping groups only the running host can carry out, so on-board memory cannot hold them.
         /// </summary>
-        private static readonly MappingGroup[] HostOnlyGroups =
+        private static readonly MappingGroup[] hostOnlyGroups =
         {
             MappingGroup.TextBlock, MappingGroup.Launch, MappingGroup.WindowsShortCuts, MappingGroup.WindowsCharms, MappingGroup.InterDevice,
             MappingGroup.SwitchLightpac, MappingGroup.Profile, MappingGroup.SwitchProfile, MappingGroup.UpDown_SwitchProfile
@@ -38,7 +38,7 @@ namespace Ixtelin.Synapse3.Common
         /// <summary>
         /// Sensitivity functions only the host can run: on-the-fly sensitivity needs its panel on screen.
         /// </summary>
-        private static readonly SensitivityAssignment[] HostOnlySensitivity = { SensitivityAssignment.OTF, SensitivityAssignment.SwitchState, SensitivityAssignment.Toggle };
+        private static readonly SensitivityAssignment[] hostOnlySensitivity = { SensitivityAssignment.OTF, SensitivityAssignment.SwitchState, SensitivityAssignment.Toggle };
 
         private static readonly Dictionary<CallBackType, Func<object, bool>> pluginCallBacks = new Dictionary<CallBackType, Func<object, bool>>();
 
@@ -190,7 +190,7 @@ namespace Ixtelin.Synapse3.Common
         /// stands in for the button list while neither panel is open; the product name moves with
         /// the panels.
         /// </summary>
-        public static void ShowHideButtonMapping(FrameworkElement panel, bool show, bool isListVisible, bool isActionVisible, Rectangle placeholder = null, double width = PanelWidth)
+        public static void ShowHideButtonMapping(FrameworkElement panel, bool show, bool isListVisible, bool isActionVisible, Rectangle placeholder = null, double width = panelWidth)
         {
             if (panel != null)
             {
@@ -213,7 +213,7 @@ namespace Ixtelin.Synapse3.Common
             Grid cover = FindElementByName<Grid>(Application.Current?.MainWindow, "bottomProductCover");
             if (cover != null)
             {
-                cover.Margin = new Thickness(isListVisible ? PanelWidth : 0, 0, isActionVisible ? PanelWidth : 0, 0);
+                cover.Margin = new Thickness(isListVisible ? panelWidth : 0, 0, isActionVisible ? panelWidth : 0, 0);
             }
         }
 
@@ -315,7 +315,7 @@ namespace Ixtelin.Synapse3.Common
         /// </summary>
         public static bool IsValid(this Mapping mapping)
         {
-            return mapping != null && !HostOnlyGroups.Contains(mapping.MappingGroup);
+            return mapping != null && !hostOnlyGroups.Contains(mapping.MappingGroup);
         }
 
         /// <summary>
@@ -332,7 +332,7 @@ namespace Ixtelin.Synapse3.Common
         public static bool IsValidExtension(this Mapping mapping)
         {
             return IsValid(mapping)
-                && !(mapping.MappingGroup == MappingGroup.Sensitivity && HostOnlySensitivity.Contains(mapping.SensitivityGroup?.SensitivityAssignment ?? SensitivityAssignment.Default));
+                && !(mapping.MappingGroup == MappingGroup.Sensitivity && hostOnlySensitivity.Contains(mapping.SensitivityGroup?.SensitivityAssignment ?? SensitivityAssignment.Default));
         }
 
         /// <summary>

@@ -769,7 +769,7 @@ namespace Ixtelin.Synapse3.Model
     {
         private List<Profile> allProfiles = new List<Profile>();
         private Profile selectedProfile;
-        private InterDevice_ProfileNavigationAssignment selectedProfileAction = (InterDevice_ProfileNavigationAssignment)InterdeviceModel.NoAction;
+        private InterDevice_ProfileNavigationAssignment selectedProfileAction = (InterDevice_ProfileNavigationAssignment)InterdeviceModel.noAction;
         private List<LightingEffects> lightPacs = new LightingEffectsClient().LoadLightPacsSync();
         private LightingEffects selectedLightPac;
         private bool switchLightpacsProfile;
@@ -905,7 +905,7 @@ namespace Ixtelin.Synapse3.Model
         /// <summary>
         /// The value of SelectedProfileAction while no action is chosen.
         /// </summary>
-        internal const int NoAction = -1;
+        internal const int noAction = -1;
 
         private ObservableCollection<ConnectedDevice> connectedDevices;
         // A new model's device is blank: the reload of a saved assignment fills in its ids.
@@ -920,7 +920,7 @@ namespace Ixtelin.Synapse3.Model
         private Profile selectedProfile;
         private List<Keymapping> keyMappingProfiles = new List<Keymapping>();
         private Keymapping selectedKeyMappingProfile;
-        private InterDevice_ProfileNavigationAssignment selectedProfileAction = (InterDevice_ProfileNavigationAssignment)NoAction;
+        private InterDevice_ProfileNavigationAssignment selectedProfileAction = (InterDevice_ProfileNavigationAssignment)noAction;
         private LightingEffects selectedLightPac;
         private bool switchLightpacsProfile;
         private bool switchLightpacsKeymap;

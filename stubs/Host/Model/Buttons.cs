@@ -13,7 +13,7 @@ namespace Ixtelin.Synapse3.Model
         /// <summary>
         /// Key of the function that the HyperShift layer does not offer.
         /// </summary>
-        private const string HyperShiftFunctionKey = "IXTELIN HYPERSHIFT";
+        private const string hyperShiftFunctionKey = "IXTELIN HYPERSHIFT";
 
         private string groupName = string.Empty;
         private string groupImage = string.Empty;
@@ -87,7 +87,7 @@ namespace Ixtelin.Synapse3.Model
                 {
                     foreach (AssignmentFunctions objFunction in objButton.FunctionList)
                     {
-                        if (objFunction.FunctionKey == HyperShiftFunctionKey)
+                        if (objFunction.FunctionKey == hyperShiftFunctionKey)
                         {
                             objFunction.IsVisible = false;
                         }
