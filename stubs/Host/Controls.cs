@@ -30,7 +30,13 @@ namespace Ixtelin.Synapse3.Mouse
             objImage.SetBinding(Image.SourceProperty, new Binding("SelectedProfile.GetSetButtonGroup[0].GroupImage"));
             FrameworkElementFactory objText = new FrameworkElementFactory(typeof(TextBlock));
             objText.SetBinding(TextBlock.TextProperty, new MultiBinding { StringFormat = "{0}: {1}", Bindings = { new Binding("ButtonKey"), new Binding("AssignmentValue") } });
-            ListBox objButtons = new ListBox { ItemTemplate = new DataTemplate { VisualTree = objText } };
+            // A button marked IsDisabled (the key that holds the HyperShift layer, on that layer)
+            // cannot be picked.
+            DataTrigger objDisabled = new DataTrigger { Binding = new Binding("IsDisabled"), Value = true };
+            objDisabled.Setters.Add(new Setter(IsEnabledProperty, false));
+            Style objItemStyle = new Style(typeof(ListBoxItem));
+            objItemStyle.Triggers.Add(objDisabled);
+            ListBox objButtons = new ListBox { ItemTemplate = new DataTemplate { VisualTree = objText }, ItemContainerStyle = objItemStyle };
             objButtons.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("SelectedProfile.GetSetButtonGroup[0].ButtonList"));
             objButtons.PreviewMouseLeftButtonUp += (sender, e) => PickButton((e.OriginalSource as FrameworkElement)?.DataContext as ButtonModel);
             StackPanel objPanel = new StackPanel();
