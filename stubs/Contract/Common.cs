@@ -325,6 +325,21 @@ namespace Contract.Common
             Task.Run(() => handler?.Invoke(device, profileId, true));
         }
 
+        /// <summary>
+        /// Reports a profile switch made on the device: OnProfileChanged, then
+        /// OnEventSetProfileChanged once the switch is done.
+        /// </summary>
+        internal void RaiseProfileChanged(Device device, Guid profileId)
+        {
+            Action<Device, Guid> handler = OnProfileChanged;
+            Action<Device, Guid, bool> setHandler = OnEventSetProfileChanged;
+            Task.Run(() =>
+            {
+                handler?.Invoke(device, profileId);
+                setHandler?.Invoke(device, profileId, true);
+            });
+        }
+
         internal void RaiseSetDpiStagesChanged(Device device, Guid profileId)
         {
             Action<Device, int, Guid, bool> handler = OnEventSetDpiStagesChanged;
@@ -335,6 +350,31 @@ namespace Contract.Common
         {
             Action<Device, int, Guid, Mappings, bool> handler = OnEventSetMappingsChanged;
             Task.Run(() => handler?.Invoke(device, mappingsIndex, profileId, mappings, true));
+        }
+    }
+
+    /// <summary>
+    /// Stand-in for the mouse itself: its profile button.
+    /// </summary>
+    public static class StandInMouse
+    {
+        /// <summary>
+        /// The profile button: the device makes its next stored profile (after the last, the
+        /// first) the active one, and the service reports the switch.
+        /// </summary>
+        public static void PressProfileButton(long handle)
+        {
+            Device objDevice;
+            Guid profileId;
+            lock (Store.sync)
+            {
+                DeviceRecord record = Store.For(handle);
+                int index = record.Profiles.FindIndex(p => p.ProfileId == record.ActiveProfileId);
+                profileId = record.Profiles[(index + 1) % record.Profiles.Count].ProfileId;
+                record.ActiveProfileId = profileId;
+                objDevice = record.Device;
+            }
+            DeviceEventsClient.getInstance().RaiseProfileChanged(objDevice, profileId);
         }
     }
 

@@ -92,6 +92,22 @@ namespace Ixtelin.Synapse3.Common
             MacroDataLoaded?.Invoke();
         }
 
+        /// <summary>
+        /// The host switched language; plug-ins reload their texts.
+        /// </summary>
+        public static void RaiseLanguageChange()
+        {
+            LanguageChange?.Invoke();
+        }
+
+        /// <summary>
+        /// The host switched theme.
+        /// </summary>
+        public static void RaiseThemeChange(SynapseUiTheme theme)
+        {
+            ThemeChange?.Invoke(theme);
+        }
+
         public static void RaiseRunAnimationForDpiStages(object sender)
         {
             runAnimationForDpiStages?.Invoke(sender, EventArgs.Empty);
