@@ -294,6 +294,14 @@ namespace Ixtelin.Mouse.UI
                 globalHook.KeyUpExt -= GlobalHook_KeyUpExt;
                 globalHook.Dispose();
             }
+            ClearRecordedKey();
+        }
+
+        /// <summary>
+        /// Forgets the key recorded in the keyboard editor, so a save takes the stored key.
+        /// </summary>
+        private void ClearRecordedKey()
+        {
             scanCode = 0;
             extendedKey = 0;
             modifier = 0;

@@ -168,10 +168,7 @@ namespace Ixtelin.Mouse.UI
             // before editing.
             GetSetObjIBaseModel = ObjectExtensions.Copy<IBaseModel>(oldButtonActionBaseModel);
             // A key recorded in the keyboard editor is dropped with the changes.
-            scanCode = 0;
-            extendedKey = 0;
-            modifier = 0;
-            virtualKey = 0;
+            ClearRecordedKey();
             DisableCancelSaveButton();
         }
 
