@@ -785,10 +785,10 @@ namespace Ixtelin.Mouse.UI
                                             else
                                                 if (mapping.MappingGroup == MappingGroup.Macro)
                                                 {
-                                                    // The macro id must resolve, since the name is read
-                                                    // straight from the result.
+                                                    // A deleted macro no longer resolves and leaves the
+                                                    // name empty.
                                                     Macro mp = objMacroClient.Get(mapping.MacroGroup.Id);
-                                                    buttonModel.AssignmentValue = mp.Name;
+                                                    buttonModel.AssignmentValue = mp?.Name ?? string.Empty;
                                                     foreach (AssignmentFunctions fun in buttonModel.FunctionList)
                                                     {
                                                         fun.IsSelected = fun.FunctionKey.Equals("MACRO");
@@ -926,7 +926,7 @@ namespace Ixtelin.Mouse.UI
                                                         // As with mouse turbo at 353, the speed is copied
                                                         // only when turbo is on. Otherwise the earlier speed
                                                         // stays on the button.
-                                                        buttonModel.TurboModeKeyboard.IsEnabled = mapping.KeyGroup.TurboMode.IsTurbo;
+                                                        buttonModel.TurboModeKeyboard.IsEnabled = mapping.KeyGroup != null && mapping.KeyGroup.TurboMode.IsTurbo;
 
                                                         if (buttonModel.TurboModeKeyboard.IsEnabled)
                                                         {

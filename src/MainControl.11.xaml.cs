@@ -566,22 +566,19 @@ namespace Ixtelin.Mouse.UI
             if (assignment != string.Empty)
             {
                 var macroName = macrosConfigrationModel.AvailableMacros.Where(P => P.Name == assignmentMacroValue[0]);
-                // The playback option id is parsed from the second field before the field count is
-                // checked, so an assignment with no '|' throws here.
-                var playbackOptions = macrosConfigrationModel.PlaybackOptions.Where(P => P.Id == Convert.ToInt16(assignmentMacroValue[1]));
+                // An assignment holding the macro name alone keeps every option, so it takes the
+                // first one, as a new assignment does.
+                var playbackOptions = macrosConfigrationModel.PlaybackOptions.Where(P => assignmentMacroValue.Length < 2 || P.Id == Convert.ToInt16(assignmentMacroValue[1]));
                 macrosConfigrationModel.SelectedMacro = macroName.FirstOrDefault();
-                if (assignmentMacroValue.Length > 1)
+                if (assignmentMacroValue.Length > 3)
                 {
-                    // RepeatCount reads the fourth field but the guard only proves two fields
-                    // exist; an assignment with two or three fields throws here.
                     macrosConfigrationModel.RepeatCount = Convert.ToInt16(assignmentMacroValue[3]);
                 }
 
                 this.UpdateMacroPaybackSettings(macroName.FirstOrDefault(), macrosConfigrationModel.PlaybackOptions);
 
-                // FirstOrDefault returns null when no available macro matches the stored name, so
-                // the Type read here throws for a renamed or deleted macro.
-                if (macroName.FirstOrDefault().Type != Contract.MacroLib.MacroType.Smart)
+                // A renamed or deleted macro matches no available one and is read as not Smart.
+                if (macroName.FirstOrDefault()?.Type != Contract.MacroLib.MacroType.Smart)
                 {
                     macrosConfigrationModel.SelectedPlybackOption = playbackOptions.FirstOrDefault();
                 }
@@ -634,8 +631,8 @@ namespace Ixtelin.Mouse.UI
 
                     // Playback option text is matched against localized names in upper case, so a
                     // stored option written in another language matches none of the four and keeps
-                    // the mapping's default.
-                    if (assignment != string.Empty)
+                    // the mapping's default, and so does an assignment without the option text.
+                    if (assignmentMacroValue.Length > 2)
                     {
                         if (assignmentMacroValue[2].ToUpper() == UtilityFunctions.GetLocalizedValue(PlayBackOptionsEnum.After).ToUpper())
                         {

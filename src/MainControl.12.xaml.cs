@@ -36,10 +36,8 @@ namespace Ixtelin.Mouse.UI {
                 if (objMacro.Type == MacroType.Extended)
                 {
                     // Extended macros get one extra "Play_Sequence" option with Id 4; this guard
-                    // keeps repeated calls from adding it twice. The check matches on the text
-                    // from the current resources, while the added text comes from a settings
-                    // dictionary, so the two must agree or duplicates appear.
-                    if (options.Where(t => t.Option.Equals(Application.Current.TryFindResource("Play_Sequence").ToString())).Count() > 0)
+                    // keeps repeated calls from adding it twice, whatever language its text is in.
+                    if (options.Where(t => t.Id == 4).Count() > 0)
                         return;
 
                     // The option text is taken from the English dictionary only when the culture

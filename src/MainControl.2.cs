@@ -55,9 +55,9 @@ namespace Ixtelin.Mouse.UI
                 Synapse3.Model.MouseFunctionModel objMouseFunctionModel = new Synapse3.Model.MouseFunctionModel();
                 if (assignment != string.Empty)
                 {
-                    // Matched case-insensitively by function name. List.Find returns null when no
-                    // name matches.
-                    objMouseFunctionModel.SelectedFunction = objMouseFunctionModel.Functions.Find(a => a.Function.ToUpper() == assignment.ToUpper());
+                    // Matched case-insensitively by function name. When no name matches, the first
+                    // function is selected.
+                    objMouseFunctionModel.SelectedFunction = objMouseFunctionModel.Functions.Find(a => a.Function.ToUpper() == assignment.ToUpper()) ?? objMouseFunctionModel.Functions[0];
                 }
 
                 this.GetSetObjIBaseModel = objMouseFunctionModel;
@@ -158,7 +158,7 @@ namespace Ixtelin.Mouse.UI
                 Synapse3.Model.SensitivityModel objSensitivityModel = new Synapse3.Model.SensitivityModel(false);
                 // In dual mode, the type with TypeId 3 (mapped below to SwitchState) is removed
                 // before anything is selected. A saved assignment naming that type then finds no
-                // match.
+                // match and starts on the first entry, as a new assignment does.
                 if (this.objMouseVM.GetMouse.SelectedProfile.IsDualMode)
                 {
                     if (objSensitivityModel.SensitivityTypes.Where(x => x.TypeId == 3).FirstOrDefault() != null)
@@ -176,7 +176,7 @@ namespace Ixtelin.Mouse.UI
                     // Convert.ToInt32 throws on non-numeric text. Types other than clutch use only
                     // field 0, and so does a default clutch (its button holds a DefaultModel).
                     string[] assignmentValue = assignment.Split('|');
-                    objSensitivityModel.SelectedType = objSensitivityModel.SensitivityTypes.Find(a => a.Type.ToUpper() == assignmentValue[0].ToUpper());
+                    objSensitivityModel.SelectedType = objSensitivityModel.SensitivityTypes.Find(a => a.Type.ToUpper() == assignmentValue[0].ToUpper()) ?? objSensitivityModel.SensitivityTypes[0];
                     if (assignmentValue.Length > 3 && assignmentValue[0].ToUpper() == Application.Current.TryFindResource("Sensitivity_Clutch").ToString().ToUpper())
                     {
                         objSensitivityModel.Stage.IsXYSensitivityEnabled = Convert.ToBoolean(assignmentValue[1]);

@@ -202,10 +202,9 @@ namespace Ixtelin.Mouse.UI
                     }
                     else
                     {
-                        // A failure adds the index without checking for duplicates. Repeated
-                        // failures can therefore push the count above 1 and switch the tooltip to
-                        // the general message.
-                        UtilityFunctions.OBMErrorsInfoList.Add(index);
+                        // A failure adds its index once, so repeated failures of one operation
+                        // keep its own message and one success clears it.
+                        if (!UtilityFunctions.OBMErrorsInfoList.Contains(index)) UtilityFunctions.OBMErrorsInfoList.Add(index);
                         ShowOBMErrorTooltip(index);
                     }
 
@@ -252,7 +251,7 @@ namespace Ixtelin.Mouse.UI
                     }
                     else
                     {
-                        UtilityFunctions.OBMErrorsInfoList.Add(index);
+                        if (!UtilityFunctions.OBMErrorsInfoList.Contains(index)) UtilityFunctions.OBMErrorsInfoList.Add(index);
                         ShowOBMErrorTooltip(index);
                     }
 
@@ -310,7 +309,7 @@ namespace Ixtelin.Mouse.UI
                     }
                     else
                     {
-                        UtilityFunctions.OBMErrorsInfoList.Add(index);
+                        if (!UtilityFunctions.OBMErrorsInfoList.Contains(index)) UtilityFunctions.OBMErrorsInfoList.Add(index);
                         ShowOBMErrorTooltip(index);
                     }
                 }
@@ -381,7 +380,7 @@ namespace Ixtelin.Mouse.UI
                               .FirstOrDefault().IsEnabled = true;
                         }
 
-                        UtilityFunctions.OBMErrorsInfoList.Add(index);
+                        if (!UtilityFunctions.OBMErrorsInfoList.Contains(index)) UtilityFunctions.OBMErrorsInfoList.Add(index);
                         ShowOBMErrorTooltip(index);
                     }
                 }
@@ -422,7 +421,7 @@ namespace Ixtelin.Mouse.UI
                     }
                     else
                     {
-                        UtilityFunctions.OBMErrorsInfoList.Add(index);
+                        if (!UtilityFunctions.OBMErrorsInfoList.Contains(index)) UtilityFunctions.OBMErrorsInfoList.Add(index);
                         ShowOBMErrorTooltip(index);
                     }
                 }
@@ -434,8 +433,7 @@ namespace Ixtelin.Mouse.UI
         }
 
         /// <summary>
-        /// Rename reports no index, so its errors are tracked under 0, which is the same value used
-        /// for DPI errors.
+        /// Rename reports no index, so its errors are tracked as profile errors.
         /// </summary>
         void Dec_OnEventRenameProfileChanged(Contract.Common.Device device, Guid guid, bool success)
         {
@@ -448,7 +446,7 @@ namespace Ixtelin.Mouse.UI
                                        Environment.NewLine + "}" + Environment.NewLine +
                                        "Guid = " + guid + Environment.NewLine + "Success = " + success);
 
-                    var index = 0; // there is no index for rename profile
+                    var index = (int)OBMErrorIndex.ProfilesError; // there is no index for rename profile
                     UtilityFunctions.OBMProcessingProfilesIds.Remove(guid);
                     customizeTabBusyAnimation.Visibility = Visibility.Hidden;
 
@@ -462,17 +460,16 @@ namespace Ixtelin.Mouse.UI
                     }
                     else
                     {
-                        UtilityFunctions.OBMErrorsInfoList.Add(index);
+                        if (!UtilityFunctions.OBMErrorsInfoList.Contains(index)) UtilityFunctions.OBMErrorsInfoList.Add(index);
                         ShowOBMErrorTooltip(index);
                     }
 
-                    // The rename result is applied to the slot whose profile id matches the
+                    // A successful rename is applied to the slot whose profile id matches the
                     // callback guid. The new name and device profile are taken from the currently
-                    // selected profile, so this assumes that profile is still selected. The loop
-                    // runs whether or not the rename succeeded.
+                    // selected profile, so this assumes that profile is still selected.
                     foreach (var _mop in objMouseVM.GetMouse.MouseOnBoardMemoryList)
                     {
-                        if (guid == _mop.Profile.DeviceProfile.ProfileId)
+                        if (success && guid == _mop.Profile.DeviceProfile.ProfileId)
                         {
                             _mop.Profile.DeviceProfile.Name = ((MouseVM) DataContext).SelectedProfile.ProfileNameLocal;
                             _mop.Profile.ProfileNameLocal = ((MouseVM) DataContext).SelectedProfile.ProfileNameLocal;
@@ -492,7 +489,7 @@ namespace Ixtelin.Mouse.UI
         }
 
         /// <summary>
-        /// Profile-switch callback. Like rename, it records its errors under index 0.
+        /// Profile-switch callback. Like rename, it records its errors as profile errors.
         /// </summary>
         void Dec_OnEventSetProfileChanged(Contract.Common.Device device, Guid guid, bool success)
         {
@@ -505,7 +502,7 @@ namespace Ixtelin.Mouse.UI
                                        "}" + Environment.NewLine +
                                        "Guid = " + guid + Environment.NewLine + "Success = " + success);
 
-                    var index = 0; // there is no index for set profile
+                    var index = (int)OBMErrorIndex.ProfilesError; // there is no index for set profile
 
                     UtilityFunctions.OBMProcessingProfilesIds.Remove(guid);
                     customizeTabBusyAnimation.Visibility = Visibility.Hidden;
@@ -524,7 +521,7 @@ namespace Ixtelin.Mouse.UI
                     }
                     else
                     {
-                        UtilityFunctions.OBMErrorsInfoList.Add(index);
+                        if (!UtilityFunctions.OBMErrorsInfoList.Contains(index)) UtilityFunctions.OBMErrorsInfoList.Add(index);
                         ShowOBMErrorTooltip(index);
                     }
                 }

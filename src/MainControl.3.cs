@@ -318,11 +318,11 @@ namespace Ixtelin.Mouse.UI
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_CLICK))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_UP_DOWN);
+                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_CLICK))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_LEFT);
+                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
                     }
                 }
 

@@ -69,6 +69,12 @@ namespace Ixtelin.Mouse.UI
                         }
                     }
 
+                    // A label that is no tab header leaves the tabs as they are.
+                    if (iTabIterator == tbPluginSubMenu.Items.Count)
+                    {
+                        return;
+                    }
+
                     TabItem sti = tbPluginSubMenu.Items[iTabIterator] as TabItem;
 
                     // Clicking the tab that is already selected does nothing, and no save prompt

@@ -432,13 +432,13 @@ namespace Ixtelin.Mouse.UI
                         ((Slider)(TurboModeControl.FindName("singleTickSlider"))).ValueChanged += MainControl_ValueChanged;
                     }
                     // A temporary model is used only to look up the function by name, ignoring
-                    // case. Find returns null when no name matches.
+                    // case. Find returns null when no name matches, and that is not function 5.
                     MouseFunctionModel mouseModelTemp = new MouseFunctionModel();
                     if (assignment != string.Empty)
                         mouseModelTemp.SelectedFunction = mouseModelTemp.Functions.Find((a) => { return (a.Function.ToUpper() == assignment.ToUpper()); });
                     // Function Id 5 with mouse turbo on shows the invalid message.
                     // MainControl_Checked applies the same rule when turbo is toggled.
-                    if (mouseModelTemp.SelectedFunction.Id == 5)
+                    if (mouseModelTemp.SelectedFunction?.Id == 5)
                     {
                         if (buttonModel.TurboModeMouse.IsEnabled)
                         {

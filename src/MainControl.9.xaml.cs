@@ -70,9 +70,8 @@ namespace Ixtelin.Mouse.UI
                 }
                 else if (getSetObjIBaseModel.GetType() == typeof(LaunchProgramsModel))
                 {
-                    // One value cannot equal both a program path and a site address unless the two
-                    // are equal, so this is true in almost every case.
-                    if (objButton.AssignmentValue != ((LaunchProgramsModel)getSetObjIBaseModel).ProgramPath ||
+                    // Changed when the value is neither the program path nor the site address.
+                    if (objButton.AssignmentValue != ((LaunchProgramsModel)getSetObjIBaseModel).ProgramPath &&
                         objButton.AssignmentValue != ((LaunchProgramsModel)getSetObjIBaseModel).SiteAddress)
                         rtn = true;
                 }

@@ -248,9 +248,8 @@ namespace Ixtelin.Mouse.UI
 
         private void UtilityFunctions_LanguageChanged()
         {
-            // UpdateTranslations on oldButtonActionBaseModel assumes it is set whenever
-            // GetSetObjIBaseModel is. If the current model is a DefaultModel but the old one is
-            // not, the "as" cast gives null.
+            // The old model is translated only when it is set, and as a DefaultModel only when it
+            // is one.
             LoadKeysStatus(objMouseVM.GetMouse.SelectedProfile.IsDualMode);
             objMouseTopViewControl.AssignmentBinding();
 
@@ -259,13 +258,13 @@ namespace Ixtelin.Mouse.UI
                 if (GetSetObjIBaseModel.GetType() != typeof(DefaultModel))
                 {
                     GetSetObjIBaseModel.UpdateTranslations();
-                    oldButtonActionBaseModel.UpdateTranslations();
+                    oldButtonActionBaseModel?.UpdateTranslations();
                 }
                 else if (GetSetObjIBaseModel is DefaultModel)
                 {
                     String buttonAssignmentName = ((MouseVM)this.DataContext).GetMouse.ButtonActionName;
                     (GetSetObjIBaseModel as DefaultModel).UpdateTranslations(buttonAssignmentName);
-                    (oldButtonActionBaseModel as DefaultModel).UpdateTranslations(buttonAssignmentName);
+                    (oldButtonActionBaseModel as DefaultModel)?.UpdateTranslations(buttonAssignmentName);
                 }
             }
             objMouseVM.AddDragHereText();
