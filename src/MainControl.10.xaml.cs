@@ -787,8 +787,8 @@ namespace Ixtelin.Mouse.UI
                                                 {
                                                     // A deleted macro no longer resolves and leaves the
                                                     // name empty.
-                                                    Macro mp = objMacroClient.Get(mapping.MacroGroup.Id);
-                                                    buttonModel.AssignmentValue = mp?.Name ?? string.Empty;
+                                                    Macro macro = objMacroClient.Get(mapping.MacroGroup.Id);
+                                                    buttonModel.AssignmentValue = macro?.Name ?? string.Empty;
                                                     foreach (AssignmentFunctions fun in buttonModel.FunctionList)
                                                     {
                                                         fun.IsSelected = fun.FunctionKey.Equals("MACRO");
@@ -826,7 +826,7 @@ namespace Ixtelin.Mouse.UI
                                                     // IsValid. Only when the macro passes is the mapping
                                                     // checked with IsValidExtension. This overwrites the
                                                     // value computed at 125.
-                                                    buttonModel.IsInvalidForOBM = !UtilityFunctions.IsValid(mp);
+                                                    buttonModel.IsInvalidForOBM = !UtilityFunctions.IsValid(macro);
                                                     if (!buttonModel.IsInvalidForOBM)
                                                         buttonModel.IsInvalidForOBM = !UtilityFunctions.IsValidExtension(mapping);
                                                     buttonModel.ButtonAssignmentModel = macroModel;
@@ -1046,12 +1046,12 @@ namespace Ixtelin.Mouse.UI
                         // Only the selected function's key is carried over, matched by
                         // FunctionKey. If the last button had nothing selected, the selection set
                         // by the mapping loop stays.
-                        AssignmentFunctions focusButtonModel = lastSelectedButtonModel.FunctionList.FirstOrDefault(item => item.IsSelected == true);
-                        if (focusButtonModel != null)
+                        AssignmentFunctions selectedFunction = lastSelectedButtonModel.FunctionList.FirstOrDefault(item => item.IsSelected == true);
+                        if (selectedFunction != null)
                         {
                             foreach (AssignmentFunctions fun in btnModel.FunctionList)
                             {
-                                fun.IsSelected = fun.FunctionKey == focusButtonModel.FunctionKey;
+                                fun.IsSelected = fun.FunctionKey == selectedFunction.FunctionKey;
                             }
                         }
                     }
