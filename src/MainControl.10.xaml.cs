@@ -367,7 +367,6 @@ namespace Ixtelin.Mouse.UI
                                         mapping.IsDefault = true;
                                         buttonModel.IsMapped = false;
                                         mapping.MappingGroup = MappingGroup.Mouse;
-                                        mapping.IsDefault = true;
                                     }
                                 }
                             }
@@ -709,8 +708,8 @@ namespace Ixtelin.Mouse.UI
                                         // The stored text is shown as it stands. No title-casing
                                         // is applied, since this path is never IsDefault.
                                         buttonModel.AssignmentValue = mapping.TextBlockGroup.Text;
-                                        buttonModel.ButtonAssignmentModel = new TextFunctionModel();
-                                        buttonModel.Assignment = UtilityFunctions.GetStringValue(AssignmentType.TextMode); ;
+                                        buttonModel.ButtonAssignmentModel = functionModel;
+                                        buttonModel.Assignment = UtilityFunctions.GetStringValue(AssignmentType.TextMode);
                                     }
                                     else
                                         if (mapping.MappingGroup == MappingGroup.ProfileNavigation || mapping.MappingGroup == MappingGroup.SwitchProfile || mapping.MappingGroup == MappingGroup.UpDown_SwitchProfile)
@@ -817,8 +816,7 @@ namespace Ixtelin.Mouse.UI
                                                             macroModel.SelectedPlybackOption.Option = UtilityFunctions.GetStringValue(PlayBackOptionsEnum.RepeatUntilStop);
                                                             break;
                                                     }
-                                                    var applicationSettingInstance = ApplicationSetting.GetApplicationSettingInstance();
-                                                    UtilityFunctions.ConvertDevice(applicationSettingInstance.CurrentDevice);
+                                                    UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
                                                     // This is the only place IsMacro becomes true, after
                                                     // the reset at 124.
                                                     buttonModel.IsMacro = true;
@@ -956,8 +954,7 @@ namespace Ixtelin.Mouse.UI
                                                                 // was.
                                                                 if (mapping.LaunchGroup.Path != "")
                                                                 {
-                                                                    var strPath = mapping.LaunchGroup.Path.Split('\\')[mapping.LaunchGroup.Path.Split('\\').Length - 1];
-                                                                    buttonModel.AssignmentValue = strPath;
+                                                                    buttonModel.AssignmentValue = mapping.LaunchGroup.Path.Split('\\')[mapping.LaunchGroup.Path.Split('\\').Length - 1];
                                                                     functionModel.SelectedProgram = true;
                                                                 }
                                                                 else if (mapping.LaunchGroup.Url != "")
