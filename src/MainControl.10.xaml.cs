@@ -140,7 +140,7 @@ namespace Ixtelin.Mouse.UI
                     if (buttonModel != null)
                     {
                         // This resets the flag on every matched button, so a macro flag from an
-                        // earlier load is cleared. Only the Macro branch at 646 sets it back to
+                        // earlier load is cleared. Only the Macro branch below sets it back to
                         // true.
                         buttonModel.IsMacro = false;
                         // This is computed from the mapping alone for every matched button. The
@@ -149,9 +149,9 @@ namespace Ixtelin.Mouse.UI
                         buttonModel.IsInvalidForOBM = !UtilityFunctions.IsValidExtension(mapping);
 
                         // This is looked up for every matched button, but only the default mouse
-                        // path at 185 selects it. When the button has no DEFAULT function, 131
-                        // skips the whole default block. The button then keeps its previous label,
-                        // model and selection, and 797 only re-cases the old label.
+                        // path below selects it. When the button has no DEFAULT function, the
+                        // whole default block is skipped. The button then keeps its previous label,
+                        // model and selection, and the closing ToTitleCase only re-cases the old label.
                         AssignmentFunctions defaultAssignmentFunction = buttonModel.FunctionList.FirstOrDefault(fun => fun.FunctionKey.Equals("DEFAULT"));
 
                         // Default mappings are split three ways: Sensitivity, Multimedia, and
@@ -163,7 +163,7 @@ namespace Ixtelin.Mouse.UI
                             {
                                 // A default sensitivity mapping shows only a label. Its model is
                                 // DefaultModel, so no X/Y stage is loaded, unlike the non-default
-                                // path at 274. If the assignment is none of the six values,
+                                // sensitivity path. If the assignment is none of the six values,
                                 // AssignmentValue keeps its previous text.
                                 if (mapping.MappingGroup == MappingGroup.Sensitivity)
                                 {
@@ -210,8 +210,8 @@ namespace Ixtelin.Mouse.UI
                                 {
                                     // Only PrevTrack and NextTrack get a label on this path. Any
                                     // other multimedia value keeps the previous text. The
-                                    // Assignment here is Default, not the MultiMedia type used at
-                                    // 695.
+                                    // Assignment here is Default, not the MultiMedia type used on
+                                    // the non-default path.
                                     if (mapping.MultimediaGroup.MultimediaAssignment == MultimediaAssignment.PrevTrack)
                                     {
                                         buttonModel.AssignmentValue = UtilityFunctions.GetLocalizedValue(MultimediaAssignmentType.PreviousTrack);
@@ -229,7 +229,7 @@ namespace Ixtelin.Mouse.UI
                                 }
                                 else
                                 {
-                                    // The plain ifs at 186 and 188 and the else-if chain from 191
+                                    // The two plain ifs and the else-if chain that follows them
                                     // test different MouseAssignment values. For any one
                                     // assignment, at most one of them sets the label. A value
                                     // matching none of them leaves the previous text.
@@ -267,7 +267,7 @@ namespace Ixtelin.Mouse.UI
                                     // side input the mapping came from. LFED_RFED shows BackButton
                                     // only for DKM Btn_5, and ForwardButton otherwise. RFED_LFED
                                     // shows ForwardButton only for DKM Btn_4, and BackButton
-                                    // otherwise. The non-default path at 344 shows fixed labels
+                                    // otherwise. The non-default mouse path shows fixed labels
                                     // without looking at DKMInput.
                                     if (mapping.MouseGroup.MouseAssignment == MouseAssignment.LFED_RFED)
                                     {
@@ -345,8 +345,8 @@ namespace Ixtelin.Mouse.UI
                                 else
                                 {
                                     // In dual mode, every sensitivity assignment except CycleUp is
-                                    // loaded exactly as at 274. CycleUp is turned into a default
-                                    // mouse mapping at 301.
+                                    // loaded exactly as above. CycleUp is turned into a default
+                                    // mouse mapping in the else branch.
                                     if (mapping.SensitivityGroup.SensitivityAssignment != SensitivityAssignment.CycleUp)
                                     {
                                         foreach (AssignmentFunctions fun in buttonModel.FunctionList)
@@ -643,7 +643,7 @@ namespace Ixtelin.Mouse.UI
                                             // NextKeyMapping and SwitchKeyMapping both build a
                                             // Keymapping carrying only the Id, and show "Switch
                                             // Keymap " plus the stored name, with the pack name
-                                            // appended as at 447. NextKeyMap, PreviousKeyMapping,
+                                            // appended as for SwitchProfile. NextKeyMap, PreviousKeyMapping,
                                             // CycleDown and CycleUp only set a navigation action
                                             // and its localized label.
                                             switch (mapping.InterDeviceGroup.KeymapGroup.KeymapAssignmentType)
@@ -818,12 +818,12 @@ namespace Ixtelin.Mouse.UI
                                                     }
                                                     UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
                                                     // This is the only place IsMacro becomes true, after
-                                                    // the reset at 124.
+                                                    // the reset before the mapping branches.
                                                     buttonModel.IsMacro = true;
                                                     // The button is invalid for OBM if the macro fails
                                                     // IsValid. Only when the macro passes is the mapping
                                                     // checked with IsValidExtension. This overwrites the
-                                                    // value computed at 125.
+                                                    // value computed before the mapping branches.
                                                     buttonModel.IsInvalidForOBM = !UtilityFunctions.IsValid(macro);
                                                     if (!buttonModel.IsInvalidForOBM)
                                                         buttonModel.IsInvalidForOBM = !UtilityFunctions.IsValidExtension(mapping);
@@ -921,7 +921,7 @@ namespace Ixtelin.Mouse.UI
                                                         buttonModel.ButtonAssignmentModel = new KeyboardFunctionModel();
                                                         buttonModel.Assignment = UtilityFunctions.GetStringValue(AssignmentType.KeyboardFunction);
 
-                                                        // As with mouse turbo at 353, the speed is copied
+                                                        // As with mouse turbo, the speed is copied
                                                         // only when turbo is on. Otherwise the earlier speed
                                                         // stays on the button.
                                                         buttonModel.TurboModeKeyboard.IsEnabled = mapping.KeyGroup != null && mapping.KeyGroup.TurboMode.IsTurbo;
@@ -997,8 +997,8 @@ namespace Ixtelin.Mouse.UI
                                                                 }
                                 if (mapping.MappingGroup != MappingGroup.Default)
                                 {
-                                    // IsMapped is only raised here. It is lowered only at 302 and
-                                    // 793. A mapping in the Default group, and every IsDefault
+                                    // IsMapped is only raised here. It is lowered only for dual-mode
+                                    // CycleUp. A mapping in the Default group, and every IsDefault
                                     // mapping, leaves it at the value it had before this call.
                                     buttonModel.IsMapped = true;
                                 }
@@ -1011,7 +1011,7 @@ namespace Ixtelin.Mouse.UI
                                     }
                                 }
                         }
-                        // This runs for every IsDefault mapping, including one rewritten at 301.
+                        // This runs for every IsDefault mapping, including a rewritten CycleUp one.
                         // AssignmentValue must not be null here, or ToLower throws. Lower-casing
                         // first matters because TextInfo.ToTitleCase leaves words that are wholly
                         // upper case untouched. For example, "VOLUME UP" stays "VOLUME UP", while
