@@ -43,7 +43,7 @@ namespace Ixtelin.Mouse.UI
                 return;
             }
 
-            string ButtonKey = string.Empty;
+            string hardwareKey = string.Empty;
             // Spaces are stripped from the displayed button name before it is compared with the
             // ButtonKeyType strings.
             string pressedKey = obj.ButtonKey.Replace(" ", "");
@@ -55,82 +55,82 @@ namespace Ixtelin.Mouse.UI
             {
                 if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_CLICK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_CLICK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_SIDE_BACK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_BACK);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_BACK);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_SIDE_FORWARD))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_FORWARD);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_FORWARD);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_SIDE_FORWARD))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_FORWARD);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_FORWARD);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_SIDE_BACK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_BACK);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_BACK);
                 }
             }
             else
             {
                 if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_CLICK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_CLICK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_SIDE_BACK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_BACK);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_BACK);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_SIDE_FORWARD))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_FORWARD);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT_SIDE_FORWARD);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_SIDE_FORWARD))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_FORWARD);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_FORWARD);
                 }
                 else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_SIDE_BACK))
                 {
-                    ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_BACK);
+                    hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT_SIDE_BACK);
                 }
             }
 
             // These keys map the same way in either hand orientation, so they are checked after
-            // the handed block. If pressedKey matches nothing in either block, ButtonKey stays
+            // the handed block. If pressedKey matches nothing in either block, hardwareKey stays
             // string.Empty.
             if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.MIDDLE_CLICK))
             {
-                ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_MIDDLE);
+                hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_MIDDLE);
             }
             else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.SCROLL_UP))
             {
-                ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_UP);
+                hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_UP);
             }
             else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.SCROLL_DOWN))
             {
-                ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_DOWN);
+                hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_DOWN);
             }
             else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.DPI_CYCLING))
             {
-                ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_DPI_CYCLING);
+                hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_DPI_CYCLING);
             }
             else if (pressedKey == UtilityFunctions.GetStringValue(ButtonKeyType.SENSITIVITY_CLUTCH))
             {
-                ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN__SENSITIVITY);
+                hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN__SENSITIVITY);
             }
 
-            var objKeyMappingOBM = objKeyMappingList.MappingList.Where(p => (p.MouseInput.ToString().Equals(ButtonKey) || p.DKMInput.ToString().Equals(ButtonKey)));
+            var objKeyMappingOBM = objKeyMappingList.MappingList.Where(p => (p.MouseInput.ToString().Equals(hardwareKey) || p.DKMInput.ToString().Equals(hardwareKey)));
 
             // In dual mode the HyperShift-layer entry is preferred. If the button has none, every
             // match is kept, so a normal-layer entry can still be chosen.
@@ -143,9 +143,9 @@ namespace Ixtelin.Mouse.UI
                 }
             }
 
-            Mappings mappingss = new Mappings();
-            mappingss.Device = UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
-            mappingss.Profile = objMouseVM.GetMouse.SelectedProfile.DeviceProfile;
+            Mappings mappings = new Mappings();
+            mappings.Device = UtilityFunctions.ConvertDevice(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice);
+            mappings.Profile = objMouseVM.GetMouse.SelectedProfile.DeviceProfile;
             // The new mapping is built from the first matching mapping. Each branch below changes
             // only the groups and flags it needs.
             Mapping objMapping = new Mapping(objKeyMappingOBM.FirstOrDefault());
@@ -229,9 +229,9 @@ namespace Ixtelin.Mouse.UI
 
                     // The Guid is taken from the target device's active profile. It is left
                     // unchanged when that device has no active profile.
-                    Profile device = objProfileControllerClient.GetActiveProfileByDeviceHandle(((Synapse3.Model.InterdeviceModel)getSetObjIBaseModel).SelectedDevice.Device.Handle);
-                    if(device != null)
-                        objMapping.InterDeviceGroup.Guid = device.ProfileId;
+                    Profile activeProfile = objProfileControllerClient.GetActiveProfileByDeviceHandle(((Synapse3.Model.InterdeviceModel)getSetObjIBaseModel).SelectedDevice.Device.Handle);
+                    if(activeProfile != null)
+                        objMapping.InterDeviceGroup.Guid = activeProfile.ProfileId;
 
                     switch (((Synapse3.Model.InterdeviceModel)getSetObjIBaseModel).SelectedProfileAction)
                     {
@@ -570,32 +570,32 @@ namespace Ixtelin.Mouse.UI
             }
             else if (getSetObjIBaseModel.GetType() == typeof(Synapse3.Model.MacrosConfigrationModel))
             {
-                Synapse3.Model.MacrosConfigrationModel objMacrosConfigrationModel = getSetObjIBaseModel as Synapse3.Model.MacrosConfigrationModel;
+                Synapse3.Model.MacrosConfigrationModel objMacrosConfigurationModel = getSetObjIBaseModel as Synapse3.Model.MacrosConfigrationModel;
 
                 objMapping.IsDefault = false;
                 objMapping.MappingGroup = MappingGroup.Macro;
                 objMapping.MacroGroup = new MacroGroup();
-                objMapping.MacroGroup.Id = objMacrosConfigrationModel.SelectedMacro.Guid;
-                objMapping.MacroGroup.RepeatCount = objMacrosConfigrationModel.RepeatCount;
+                objMapping.MacroGroup.Id = objMacrosConfigurationModel.SelectedMacro.Guid;
+                objMapping.MacroGroup.RepeatCount = objMacrosConfigurationModel.RepeatCount;
                 // A playback option that matches none of these names leaves MacroPlaybackOption at
                 // the MacroGroup default.
-                if (objMacrosConfigrationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.StopMacro.GetLocalizedValue().ToUpper())
+                if (objMacrosConfigurationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.StopMacro.GetLocalizedValue().ToUpper())
                 {
                     objMapping.MacroGroup.MacroPlaybackOption = MacroPlaybackOption.StopMacro;
                 }
-                else if (objMacrosConfigrationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.RepeatUntilKeyUp.GetLocalizedValue().ToUpper())
+                else if (objMacrosConfigurationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.RepeatUntilKeyUp.GetLocalizedValue().ToUpper())
                 {
                     objMapping.MacroGroup.MacroPlaybackOption = MacroPlaybackOption.RepeatUntilKeyUp;
                 }
-                else if (objMacrosConfigrationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.ToggleRepeat.GetLocalizedValue().ToUpper())
+                else if (objMacrosConfigurationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.ToggleRepeat.GetLocalizedValue().ToUpper())
                 {
                     objMapping.MacroGroup.MacroPlaybackOption = MacroPlaybackOption.ToggleRepeat;
                 }
-                else if (objMacrosConfigrationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.ToggleMouseLock.GetLocalizedValue().ToUpper())
+                else if (objMacrosConfigurationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.ToggleMouseLock.GetLocalizedValue().ToUpper())
                 {
                     objMapping.MacroGroup.MacroPlaybackOption = MacroPlaybackOption.ToggleMouseLock;
                 }
-                else if (objMacrosConfigrationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.RepeatWhileHeld.GetLocalizedValue().ToUpper())
+                else if (objMacrosConfigurationModel.SelectedPlybackOption.Option.ToUpper() == PlayBackOptionsEnum.RepeatWhileHeld.GetLocalizedValue().ToUpper())
                 {
                     objMapping.MacroGroup.MacroPlaybackOption = MacroPlaybackOption.RepeatWhileHeld;
                 }
@@ -943,10 +943,10 @@ namespace Ixtelin.Mouse.UI
                 objMapping.IsHyperShift = false;
             }
 
-            // mappingss carries just this one mapping for the current device and profile.
-            mappingss.MappingList.Add(objMapping);
+            // mappings carries just this one mapping for the current device and profile.
+            mappings.MappingList.Add(objMapping);
             
-            objMappingClient.Set(mappingss);
+            objMappingClient.Set(mappings);
                        
             // Fetched again so the HyperShift steps below work on the stored state, including the
             // mapping just set.
@@ -958,7 +958,7 @@ namespace Ixtelin.Mouse.UI
                 {
                     if (obj.ButtonAssignmentModel.GetType() == typeof(Synapse3.Model.HypershiftModel))
                     {
-                        var objMappinglocal = objKeyMappingList.MappingList.Where(p => (p.MouseInput.ToString().Equals(ButtonKey) || p.DKMInput.ToString().Equals(ButtonKey)) && p.IsHyperShift);
+                        var objMappinglocal = objKeyMappingList.MappingList.Where(p => (p.MouseInput.ToString().Equals(hardwareKey) || p.DKMInput.ToString().Equals(hardwareKey)) && p.IsHyperShift);
                         var objDefMapping = _defaultMappings.MappingList.FirstOrDefault(p => p.IsSameKey(objMappinglocal.FirstOrDefault()));
 
                         // This runs when the button's ButtonAssignmentModel is a HypershiftModel
@@ -989,11 +989,11 @@ namespace Ixtelin.Mouse.UI
 
             if (!objMouseVM.GetMouse.SelectedProfile.IsDualMode && objMapping.MappingGroup == MappingGroup.HyperShift)
             {
-                var objMappinglocal = objKeyMappingList.MappingList.Where(p => (p.MouseInput.ToString().Equals(ButtonKey) || p.DKMInput.ToString().Equals(ButtonKey)) && p.IsHyperShift);
+                var objMappinglocal = objKeyMappingList.MappingList.Where(p => (p.MouseInput.ToString().Equals(hardwareKey) || p.DKMInput.ToString().Equals(hardwareKey)) && p.IsHyperShift);
                 if (objMappinglocal.Count() == 0)
                 {
                     objMapping.IsHyperShift = true;
-                    objMappingClient.Set(mappingss);
+                    objMappingClient.Set(mappings);
                 }
                 else
                 {
