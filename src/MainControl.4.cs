@@ -930,7 +930,7 @@ namespace Ixtelin.Mouse.UI
                 popButtonAssignmentDirtyChanges.IsOpen = false;
 
             if (getSetObjIBaseModel.GetType() != typeof(Synapse3.Model.KeyboardFunctionModel) && getSetObjIBaseModel.GetType() != typeof(Synapse3.Model.MouseFunctionModel))
-                oldButtonActionBaseModel = getSetObjIBaseModel.Copy() as Synapse3.Model.IBaseModel;
+                oldButtonActionBaseModel = getSetObjIBaseModel.Copy();
 
             // The top view is disabled before the mappings are written.
             objMouseTopViewControl.SetDisabledState();
