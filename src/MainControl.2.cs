@@ -719,100 +719,100 @@ namespace Ixtelin.Mouse.UI
             //// To load model of Windows Shortcuts function and call its propert chages
             else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_WINDOWS_SHORTCUTS").ToString().ToUpper()))
             {
-                Synapse3.Model.WindowsShortcutsModel objWindowsShortcutsionModel = new Synapse3.Model.WindowsShortcutsModel();
+                Synapse3.Model.WindowsShortcutsModel objWindowsShortcutsModel = new Synapse3.Model.WindowsShortcutsModel();
                 if (assignment != string.Empty)
                 {
-                    objWindowsShortcutsionModel.SelectedShortcut = objWindowsShortcutsionModel.ShortcutsList.Find(a => a.Shourtcut.ToUpper() == assignment.ToUpper());
+                    objWindowsShortcutsModel.SelectedShortcut = objWindowsShortcutsModel.ShortcutsList.Find(a => a.Shourtcut.ToUpper() == assignment.ToUpper());
                 }
 
-                this.GetSetObjIBaseModel = objWindowsShortcutsionModel;
-                this.oldButtonActionBaseModel = objWindowsShortcutsionModel.Copy();
+                this.GetSetObjIBaseModel = objWindowsShortcutsModel;
+                this.oldButtonActionBaseModel = objWindowsShortcutsModel.Copy();
                 this.GetSetObjIBaseModel.PropertyChanged += this.WindowShortcutsModel_PropertyChanged;
                 Mapping mapping = new Mapping { MappingGroup = MappingGroup.WindowsShortcut };
                 // Shortcut Ids 1 to 14 and 19 to 25 are mapped, and the branches are not in
                 // numeric order.
-                if (objWindowsShortcutsionModel.SelectedShortcut.Id == 1)
+                if (objWindowsShortcutsModel.SelectedShortcut.Id == 1)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Keyboard_Emoticons;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 2)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 2)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Magnification_Doc;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 25)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 25)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Switch_Input_Method;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 24)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 24)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Utility_Manager;
                 }
 
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 23)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 23)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Ease_Of_Access_Center;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 22)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 22)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Show_Hqm;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 21)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 21)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Scroll_Lock;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 20)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 20)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Action_Center;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 19)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 19)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Narrator;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 3)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 3)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_OSK;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 4)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 4)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Auto_Fit;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 5)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 5)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Battery_Status;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 6)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 6)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Cycle_Next_App_With_Peek;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 7)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 7)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Cycle_Next_App_Without_Peek;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 8)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 8)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Cycle_Prev_App;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 9)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 9)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Project_Modes;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 10)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 10)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Show_Connect;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 11)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 11)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Sync_Center;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 12)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 12)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Task_Manager;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 13)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 13)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Run;
                 }
-                else if (objWindowsShortcutsionModel.SelectedShortcut.Id == 14)
+                else if (objWindowsShortcutsModel.SelectedShortcut.Id == 14)
                 {
                     mapping.WindowsShortcutGroup.WindowsShortcutAssignment = WindowsShortcutAssignment.Windows_Shortcut_Lock;
                 }
