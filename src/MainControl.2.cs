@@ -293,7 +293,7 @@ namespace Ixtelin.Mouse.UI
                     objInterdeviceModel.IsSelectedDeviceMapped = true;
 
                     // Load Selected Option in OBM device's Option ComboBox.
-                    objInterdeviceModel.SelectedOption = new Synapse3.Model.InterdeviceOptions { Option = assignmentValue[2].ToString() };
+                    objInterdeviceModel.SelectedOption = new Synapse3.Model.InterdeviceOptions { Option = assignmentValue[2] };
 
                     // Set the Loaded Value as default assignment
                     if (objInterdeviceModel.SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SENSITIVITY").ToString())
@@ -439,7 +439,7 @@ namespace Ixtelin.Mouse.UI
                 Synapse3.Model.SwitchProfileModel objSwitchProfileModel = new Synapse3.Model.SwitchProfileModel();
                 // The profile currently being edited is removed so a button cannot switch to its
                 // own profile. List.Remove uses Equals and does nothing when no element matches.
-                objSwitchProfileModel.AllProfiles = this.objProfileControllerClient.GetProfilesByDeviceHandle(((Device)Synapse3.Common.ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Handle);
+                objSwitchProfileModel.AllProfiles = this.objProfileControllerClient.GetProfilesByDeviceHandle(Synapse3.Common.ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
                 objSwitchProfileModel.AllProfiles.Remove(this.objCurrentSelectedProfile);
                 objSwitchProfileModel.SwitchLightpacsProfile = false;
                 if (objSwitchProfileModel.AllProfiles.Count > 0)
