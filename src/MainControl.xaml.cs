@@ -154,10 +154,10 @@ namespace Ixtelin.Mouse.UI
             LoadButtonGroups();
 
             //Worker Thread to load all profile macro
-            var worker = new System.ComponentModel.BackgroundWorker();
-            worker.DoWork += Worker_LoadMacroData;
-            worker.RunWorkerCompleted += Worker_MacroDataLoaded;
-            worker.RunWorkerAsync();
+            var macroWorker = new System.ComponentModel.BackgroundWorker();
+            macroWorker.DoWork += Worker_LoadMacroData;
+            macroWorker.RunWorkerCompleted += Worker_MacroDataLoaded;
+            macroWorker.RunWorkerAsync();
         }
 
         private void Worker_MacroDataLoaded(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
