@@ -52,10 +52,10 @@ namespace Ixtelin.Mouse.UI
                             // the animation again.
                             if (objMouseVM.IsProfileAdded == false)
                             {
-                                this.Dispatcher.Invoke((Action)(() =>
+                                this.Dispatcher.Invoke(() =>
                                 {
                                     this.customizeTabBusyAnimation.Visibility = Visibility.Visible;
-                                }));
+                                });
 
                                 //Add profile id in OBMAnimationProfileIds so the animation stops when synapse changes profile
                                 UtilityFunctions.OBMProcessingProfilesIds.Add(((MouseModel)sender).SelectedProfile.DeviceProfile.ProfileId);
@@ -175,7 +175,7 @@ namespace Ixtelin.Mouse.UI
                                     if (Synapse3.ButtonAssignmentFunctionHelper.ButtonAssignmentFunctionHelper.IsButtonAssignmentValueChanged(getSetObjIBaseModel, oldButtonActionBaseModel))
                                     {
                                         var remappingResult = ShowSaveRemappedWindow();
-                                        isNeedToCancel = (remappingResult == "Cancel") ? true : false;
+                                        isNeedToCancel = remappingResult == "Cancel";
                                     }
 
                                     if (isNeedToCancel)
@@ -419,8 +419,7 @@ namespace Ixtelin.Mouse.UI
             objMainWindow.Owner = Application.Current.MainWindow;
             // ShowDialog blocks until the window closes. The owner keeps the dialog above the main
             // window.
-            bool? dialogResult = objMainWindow.ShowDialog();
-            if (dialogResult == true)
+            if (objMainWindow.ShowDialog() == true)
             {
                 objSaveRemappedResult = SaveRemappedResult(objMainWindow);
             }
@@ -444,10 +443,10 @@ namespace Ixtelin.Mouse.UI
                 var currentDevice = ApplicationSetting.GetApplicationSettingInstance().CurrentDevice;
                 // The collection is bound to the UI, so it is cleared and filled only on the
                 // dispatcher. The service calls stay on the calling thread.
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     objMouseVM.GetProfileList.Clear();
-                }));
+                });
 
                 objProfileList = objProfileControllerClient.GetProfilesByDeviceHandle(currentDevice.Handle);
                 var objActiveProfile = objProfileControllerClient.GetActiveProfileByDeviceHandle(currentDevice.Handle);
@@ -457,10 +456,10 @@ namespace Ixtelin.Mouse.UI
                     //Add profile name in each profile model
                     MouseProfile objMouseProfile = new MouseProfile() { DeviceProfile = objProfile, ProfileNameLocal = objProfile.Name };
 
-                    this.Dispatcher.Invoke((Action)(() =>
+                    this.Dispatcher.Invoke(() =>
                     {
                         objMouseVM.GetMouse.GetProfileList.Add(objMouseProfile);
-                    }));
+                    });
 
                     // The active profile is selected as it is added, and both profile drop-downs
                     // are set to its name when they exist.
@@ -469,7 +468,7 @@ namespace Ixtelin.Mouse.UI
                         objCurrentSelectedProfile = objMouseProfile.DeviceProfile;
                         objMouseVM.GetMouse.SelectedProfile = objMouseProfile;
 
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             if (custProfile != null)
                             {
@@ -479,7 +478,7 @@ namespace Ixtelin.Mouse.UI
                             {
                                 profileDropdownPerformance.SetProfile(objMouseProfile.ProfileNameLocal);
                             }
-                        }));
+                        });
                     }
                 }
                 //Order by profile name
