@@ -57,7 +57,7 @@ namespace Ixtelin.Mouse.UI
                                     this.customizeTabBusyAnimation.Visibility = Visibility.Visible;
                                 });
 
-                                //Add profile id in OBMAnimationProfileIds so the animation stops when synapse changes profile
+                                //Add profile id in OBMProcessingProfilesIds so the animation stops when synapse changes profile
                                 UtilityFunctions.OBMProcessingProfilesIds.Add(((MouseModel)sender).SelectedProfile.DeviceProfile.ProfileId);
                             }
                             else
@@ -136,7 +136,6 @@ namespace Ixtelin.Mouse.UI
                                     // cover margin.
                                     if (currentTab != "tabCustomize")
                                     {
-                                        //[B2G-7725] Device icon position incorrect after profile change.
                                         UtilityFunctions.FindElementByName<Grid>(System.Windows.Application.Current.MainWindow, "bottomProductCover").Margin = new System.Windows.Thickness(0, 0, 0, 0);
                                     }
                                     else

@@ -603,9 +603,6 @@ namespace Ixtelin.Mouse.UI
 
         #region keyboard shortcut disable/enable
 
-        /// <summary>
-        /// These P/Invoke declarations are not called anywhere in the shown code.
-        /// </summary>
         [DllImport("user32.dll", ExactSpelling = true, CharSet = CharSet.Auto)]
         private static extern IntPtr GetForegroundWindow();
 
