@@ -52,12 +52,12 @@ namespace Ixtelin.Mouse.UI
                             // the animation again.
                             if (objMouseVM.IsProfileAdded == false)
                             {
-                                this.Dispatcher.Invoke((Action)(() =>
+                                this.Dispatcher.Invoke(() =>
                                 {
                                     this.customizeTabBusyAnimation.Visibility = Visibility.Visible;
-                                }));
+                                });
 
-                                //Add profile id in OBMAnimationProfileIds so the animation stops when synapse changes profile
+                                //Add profile id in OBMProcessingProfilesIds so the animation stops when synapse changes profile
                                 UtilityFunctions.OBMProcessingProfilesIds.Add(((MouseModel)sender).SelectedProfile.DeviceProfile.ProfileId);
                             }
                             else
@@ -136,7 +136,6 @@ namespace Ixtelin.Mouse.UI
                                     // cover margin.
                                     if (currentTab != "tabCustomize")
                                     {
-                                        //[B2G-7725] Device icon position incorrect after profile change.
                                         UtilityFunctions.FindElementByName<Grid>(System.Windows.Application.Current.MainWindow, "bottomProductCover").Margin = new System.Windows.Thickness(0, 0, 0, 0);
                                     }
                                     else
@@ -175,7 +174,7 @@ namespace Ixtelin.Mouse.UI
                                     if (Synapse3.ButtonAssignmentFunctionHelper.ButtonAssignmentFunctionHelper.IsButtonAssignmentValueChanged(getSetObjIBaseModel, oldButtonActionBaseModel))
                                     {
                                         var remappingResult = ShowSaveRemappedWindow();
-                                        isNeedToCancel = (remappingResult == "Cancel") ? true : false;
+                                        isNeedToCancel = remappingResult == "Cancel";
                                     }
 
                                     if (isNeedToCancel)
@@ -419,8 +418,7 @@ namespace Ixtelin.Mouse.UI
             objMainWindow.Owner = Application.Current.MainWindow;
             // ShowDialog blocks until the window closes. The owner keeps the dialog above the main
             // window.
-            bool? dialogResult = objMainWindow.ShowDialog();
-            if (dialogResult == true)
+            if (objMainWindow.ShowDialog() == true)
             {
                 objSaveRemappedResult = SaveRemappedResult(objMainWindow);
             }
@@ -444,10 +442,10 @@ namespace Ixtelin.Mouse.UI
                 var currentDevice = ApplicationSetting.GetApplicationSettingInstance().CurrentDevice;
                 // The collection is bound to the UI, so it is cleared and filled only on the
                 // dispatcher. The service calls stay on the calling thread.
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     objMouseVM.GetProfileList.Clear();
-                }));
+                });
 
                 objProfileList = objProfileControllerClient.GetProfilesByDeviceHandle(currentDevice.Handle);
                 var objActiveProfile = objProfileControllerClient.GetActiveProfileByDeviceHandle(currentDevice.Handle);
@@ -457,10 +455,10 @@ namespace Ixtelin.Mouse.UI
                     //Add profile name in each profile model
                     MouseProfile objMouseProfile = new MouseProfile() { DeviceProfile = objProfile, ProfileNameLocal = objProfile.Name };
 
-                    this.Dispatcher.Invoke((Action)(() =>
+                    this.Dispatcher.Invoke(() =>
                     {
                         objMouseVM.GetMouse.GetProfileList.Add(objMouseProfile);
-                    }));
+                    });
 
                     // The active profile is selected as it is added, and both profile drop-downs
                     // are set to its name when they exist.
@@ -469,7 +467,7 @@ namespace Ixtelin.Mouse.UI
                         objCurrentSelectedProfile = objMouseProfile.DeviceProfile;
                         objMouseVM.GetMouse.SelectedProfile = objMouseProfile;
 
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             if (custProfile != null)
                             {
@@ -479,7 +477,7 @@ namespace Ixtelin.Mouse.UI
                             {
                                 profileDropdownPerformance.SetProfile(objMouseProfile.ProfileNameLocal);
                             }
-                        }));
+                        });
                     }
                 }
                 //Order by profile name
