@@ -467,16 +467,16 @@ namespace Ixtelin.Mouse.UI
                     // A successful rename is applied to the slot whose profile id matches the
                     // callback guid. The new name and device profile are taken from the currently
                     // selected profile, so this assumes that profile is still selected.
-                    foreach (var _mop in objMouseVM.GetMouse.MouseOnBoardMemoryList)
+                    foreach (var slot in objMouseVM.GetMouse.MouseOnBoardMemoryList)
                     {
-                        if (success && guid == _mop.Profile.DeviceProfile.ProfileId)
+                        if (success && guid == slot.Profile.DeviceProfile.ProfileId)
                         {
-                            _mop.Profile.DeviceProfile.Name = ((MouseVM) DataContext).SelectedProfile.ProfileNameLocal;
-                            _mop.Profile.ProfileNameLocal = ((MouseVM) DataContext).SelectedProfile.ProfileNameLocal;
+                            slot.Profile.DeviceProfile.Name = ((MouseVM) DataContext).SelectedProfile.ProfileNameLocal;
+                            slot.Profile.ProfileNameLocal = ((MouseVM) DataContext).SelectedProfile.ProfileNameLocal;
                             // This replaces the slot's DeviceProfile with the selected profile's
                             // instance. The two names set just above then come from that same
                             // selection.
-                            _mop.Profile.DeviceProfile = ((MouseVM) DataContext).SelectedProfile.DeviceProfile;
+                            slot.Profile.DeviceProfile = ((MouseVM) DataContext).SelectedProfile.DeviceProfile;
 
                         }
                     }
@@ -547,9 +547,9 @@ namespace Ixtelin.Mouse.UI
 
                     // After a reset, the active profile is read back from the service, and the
                     // profile control is set to its name.
-                    var _profile = objProfileControllerClient.GetActiveProfileByDeviceHandle(device.Handle);
+                    var activeProfile = objProfileControllerClient.GetActiveProfileByDeviceHandle(device.Handle);
                     (DataContext as MouseVM).GetMouse.IsCallFromUI = false;
-                    custProfile.SetProfile(_profile.Name);
+                    custProfile.SetProfile(activeProfile.Name);
                     (DataContext as MouseVM).GetMouse.IsCallFromUI = true;
 
                     await objMouseVM.InitializeOBM();

@@ -164,11 +164,11 @@ namespace Ixtelin.Mouse.UI
                                             {
                                                 if (!isCancelRemap)
                                                 {
-                                                    foreach (ButtonGroup currentEnume in objMouseVM.SelectedProfile.GetSetButtonGroup)
+                                                    foreach (ButtonGroup buttonGroup in objMouseVM.SelectedProfile.GetSetButtonGroup)
                                                     {
                                                         // ToList takes a copy so that ForEach can clear
                                                         // focus on every button in the group.
-                                                        currentEnume.ButtonList.ToList().ForEach(c => c.IsFocused = false);
+                                                        buttonGroup.ButtonList.ToList().ForEach(c => c.IsFocused = false);
                                                     }
                                                 }
 
@@ -491,9 +491,9 @@ namespace Ixtelin.Mouse.UI
                     ApplicationSetting.GetApplicationSettingInstance().ButtonAction = objButtonModel.ButtonKey;
                     // Focus is cleared on every button before the clicked one is focused, so
                     // exactly one button shows focus.
-                    foreach (ButtonGroup currentEnume in objMouseVM.SelectedProfile.GetSetButtonGroup)
+                    foreach (ButtonGroup buttonGroup in objMouseVM.SelectedProfile.GetSetButtonGroup)
                     {
-                        currentEnume.ButtonList.ToList().ForEach(c => c.IsFocused = false);
+                        buttonGroup.ButtonList.ToList().ForEach(c => c.IsFocused = false);
                     }
                     objButtonModel.IsFocused = true;
                     lastSelectedButtonModel = objButtonModel;
@@ -563,50 +563,50 @@ namespace Ixtelin.Mouse.UI
                         }
                         if (objButtonModel.ButtonAssignmentModel.GetType() == typeof(SensitivityModel) && (objButtonModel.AssignmentValue.ToUpper() == (SensitivityAssignmentType.Public.GetLocalizedValue().ToUpper())))
                         {
-                            string SenstivityValue = objButtonModel.AssignmentValue;
+                            string sensitivityValue = objButtonModel.AssignmentValue;
                             // Worked example: a Public stage with X/Y enabled at 800 and 1600
                             // gives "<value>|True|800|1600". Booleans print as "True" or "False".
-                            SenstivityValue = SenstivityValue + "|" + ((SensitivityModel)objButtonModel.ButtonAssignmentModel).Stage.IsXYSensitivityEnabled.ToString();
-                            SenstivityValue = SenstivityValue + "|" + ((SensitivityModel)objButtonModel.ButtonAssignmentModel).Stage.XValue.ToString();
-                            SenstivityValue = SenstivityValue + "|" + ((SensitivityModel)objButtonModel.ButtonAssignmentModel).Stage.YValue.ToString();
-                            DisplayUI(objButtonModel.Assignment, SenstivityValue);
+                            sensitivityValue = sensitivityValue + "|" + ((SensitivityModel)objButtonModel.ButtonAssignmentModel).Stage.IsXYSensitivityEnabled.ToString();
+                            sensitivityValue = sensitivityValue + "|" + ((SensitivityModel)objButtonModel.ButtonAssignmentModel).Stage.XValue.ToString();
+                            sensitivityValue = sensitivityValue + "|" + ((SensitivityModel)objButtonModel.ButtonAssignmentModel).Stage.YValue.ToString();
+                            DisplayUI(objButtonModel.Assignment, sensitivityValue);
                         }
                         else if (objButtonModel.ButtonAssignmentModel.GetType() == typeof(MacrosConfigrationModel))
                         {
-                            string MacrosConfigrationModelValue = objButtonModel.AssignmentValue;
+                            string macroValue = objButtonModel.AssignmentValue;
                             // The empty strings add nothing. The result is "<value>|<playback
                             // id>|<playback option>|<repeat count>".
-                            MacrosConfigrationModelValue = MacrosConfigrationModelValue + "" + "|" + ((MacrosConfigrationModel)objButtonModel.ButtonAssignmentModel).SelectedPlybackOption.Id;
-                            MacrosConfigrationModelValue = MacrosConfigrationModelValue + "" + "|" + ((MacrosConfigrationModel)objButtonModel.ButtonAssignmentModel).SelectedPlybackOption.Option;
-                            MacrosConfigrationModelValue = MacrosConfigrationModelValue + "" + "|" + ((MacrosConfigrationModel)objButtonModel.ButtonAssignmentModel).RepeatCount.ToString();
-                            DisplayUI(objButtonModel.Assignment, MacrosConfigrationModelValue);
+                            macroValue = macroValue + "" + "|" + ((MacrosConfigrationModel)objButtonModel.ButtonAssignmentModel).SelectedPlybackOption.Id;
+                            macroValue = macroValue + "" + "|" + ((MacrosConfigrationModel)objButtonModel.ButtonAssignmentModel).SelectedPlybackOption.Option;
+                            macroValue = macroValue + "" + "|" + ((MacrosConfigrationModel)objButtonModel.ButtonAssignmentModel).RepeatCount.ToString();
+                            DisplayUI(objButtonModel.Assignment, macroValue);
                         }
                         else if (objButtonModel.ButtonAssignmentModel.GetType() == typeof(SwitchProfileModel))
                         {
-                            string SwitchProfileModelValue = SwitchProfileHelper.GetAssignmentFromSwitchProfileButtonModel(objButtonModel);
-                            DisplayUI(objButtonModel.Assignment, SwitchProfileModelValue);
+                            string switchProfileValue = SwitchProfileHelper.GetAssignmentFromSwitchProfileButtonModel(objButtonModel);
+                            DisplayUI(objButtonModel.Assignment, switchProfileValue);
                         }
                         else if (objButtonModel.ButtonAssignmentModel.GetType() == typeof(InterdeviceModel))
                         {
                             // The inter-device value starts as "<product id>|<edition
                             // id>|<option>", and the branches below append fields that depend on
                             // the option.
-                            string SwitchProfileModelValue = ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Product_ID.ToString();
+                            string interdeviceValue = ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Product_ID.ToString();
 
-                            SwitchProfileModelValue = SwitchProfileModelValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Edition_ID.ToString();
+                            interdeviceValue = interdeviceValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedDevice.Device.Edition_ID.ToString();
 
-                            SwitchProfileModelValue = SwitchProfileModelValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedOption.Option;
+                            interdeviceValue = interdeviceValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedOption.Option;
 
                             if (((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SENSITIVITY").ToString())
                             {
 
-                                SwitchProfileModelValue = SwitchProfileModelValue + "|" + objButtonModel.AssignmentValue;
+                                interdeviceValue = interdeviceValue + "|" + objButtonModel.AssignmentValue;
 
                                 if (objButtonModel.AssignmentValue.ToUpper() == (SensitivityAssignmentType.Public.GetLocalizedValue().ToUpper()))
                                 {
-                                    SwitchProfileModelValue = SwitchProfileModelValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.IsXYSensitivityEnabled.ToString();
-                                    SwitchProfileModelValue = SwitchProfileModelValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.XValue.ToString();
-                                    SwitchProfileModelValue = SwitchProfileModelValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.YValue.ToString();
+                                    interdeviceValue = interdeviceValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.IsXYSensitivityEnabled.ToString();
+                                    interdeviceValue = interdeviceValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.XValue.ToString();
+                                    interdeviceValue = interdeviceValue + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).ObjSensitivityModel.Stage.YValue.ToString();
                                 }
                             }
                             else if (((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SWITCHKEYMAP").ToString())
@@ -620,7 +620,7 @@ namespace Ixtelin.Mouse.UI
                                         // All four key-map navigation actions share the tag
                                         // KEYMAPNAVIGATION followed by the button's assignment
                                         // value.
-                                        SwitchProfileModelValue = SwitchProfileModelValue + "|KEYMAPNAVIGATION|" + objButtonModel.AssignmentValue;
+                                        interdeviceValue = interdeviceValue + "|KEYMAPNAVIGATION|" + objButtonModel.AssignmentValue;
                                         break;
 
                                     case InterDevice_ProfileNavigationAssignment.MAP_KEY_SWITCHKEYMAP:
@@ -630,11 +630,11 @@ namespace Ixtelin.Mouse.UI
                                         // id.
                                         if (((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac != null && ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid != Guid.Empty)
                                         {
-                                            SwitchProfileModelValue = SwitchProfileModelValue + "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid;
+                                            interdeviceValue = interdeviceValue + "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid;
                                         }
                                         else
                                         {
-                                            SwitchProfileModelValue = SwitchProfileModelValue + "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id;
+                                            interdeviceValue = interdeviceValue + "|SWITCHKEYMAP|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedKeyMappingProfile.Id;
                                         }
                                         break;
                                 }
@@ -647,7 +647,7 @@ namespace Ixtelin.Mouse.UI
                                     case InterDevice_ProfileNavigationAssignment.MAP_PROFILE_NAVIGATION_CYCLE:
                                     case InterDevice_ProfileNavigationAssignment.MAP_PROFILE_NAVIGATION_FLYOUT:
                                     case InterDevice_ProfileNavigationAssignment.MAP_PROFILE_NAVIGATION_FORWARD:
-                                        SwitchProfileModelValue = SwitchProfileModelValue + "|PROFILENAVIGATION|" + objButtonModel.AssignmentValue;
+                                        interdeviceValue = interdeviceValue + "|PROFILENAVIGATION|" + objButtonModel.AssignmentValue;
                                         break;
 
                                     case InterDevice_ProfileNavigationAssignment.MAP_PROFILE_SWITCHPROFILE:
@@ -656,17 +656,17 @@ namespace Ixtelin.Mouse.UI
                                         // only when a non-empty light pac is set.
                                         if (((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac != null && ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid != Guid.Empty)
                                         {
-                                            SwitchProfileModelValue = SwitchProfileModelValue + "|SWITCHPROFILE|" +
+                                            interdeviceValue = interdeviceValue + "|SWITCHPROFILE|" +
                                                                         ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId + "|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedLightPac.Guid;
                                         }
                                         else
                                         {
-                                            SwitchProfileModelValue = SwitchProfileModelValue + "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId;
+                                            interdeviceValue = interdeviceValue + "|SWITCHPROFILE|" + ((InterdeviceModel)(objButtonModel.ButtonAssignmentModel)).SelectedProfile.ProfileId;
                                         }
                                         break;
                                 }
                             }
-                            DisplayUI(objButtonModel.Assignment, SwitchProfileModelValue);
+                            DisplayUI(objButtonModel.Assignment, interdeviceValue);
                         }
                         else if ((objButtonModel.Assignment == AssignmentType.TURBO.GetLocalizedValue()) && !objButtonModel.IsMapped)
                         {
