@@ -225,7 +225,7 @@ namespace Ixtelin.Mouse.UI
                             // list and action panels are visible.
                             if (sti.Name != "tabCustomize")
                             {
-                                ((Grid)UtilityFunctions.FindElementByName<Grid>(Application.Current.MainWindow, "bottomProductCover")).Margin = new Thickness(0, 0, 0, 0);
+                                UtilityFunctions.FindElementByName<Grid>(Application.Current.MainWindow, "bottomProductCover").Margin = new Thickness(0, 0, 0, 0);
                             }
                             else
                             {
