@@ -420,7 +420,7 @@ namespace Ixtelin.Mouse.UI
                     Oscillations = 0,
                     Springiness = 3
                 };
-                objAnimation.Completed += this.ObjAnimation_Completed3;
+                objAnimation.Completed += this.OnBoardMemPanelSlideIn_Completed;
                 onBoardMemPanel.BeginAnimation(Grid.WidthProperty, objAnimation);
             }
             else
@@ -447,7 +447,7 @@ namespace Ixtelin.Mouse.UI
                     Oscillations = 0,
                     Springiness = 3
                 };
-                objAnimation.Completed += this.ObjAnimation_Completed2;
+                objAnimation.Completed += this.OnBoardMemPanelSlideOut_Completed;
                 onBoardMemPanel.BeginAnimation(Grid.WidthProperty, objAnimation);
             }
         }
@@ -457,7 +457,7 @@ namespace Ixtelin.Mouse.UI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void ObjAnimation_Completed2(object sender, EventArgs e)
+        void OnBoardMemPanelSlideOut_Completed(object sender, EventArgs e)
         {
             // The panel is hidden only after the width reaches 0, so it stays visible while
             // sliding out.
@@ -470,7 +470,7 @@ namespace Ixtelin.Mouse.UI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void ObjAnimation_Completed3(object sender, EventArgs e)
+        void OnBoardMemPanelSlideIn_Completed(object sender, EventArgs e)
         {
             // The first-use hint is shown only after the slide in ends, so it appears over the
             // full-width panel.
@@ -502,7 +502,7 @@ namespace Ixtelin.Mouse.UI
                 Oscillations = 0,
                 Springiness = 3
             };
-            objAnimation.Completed += this.ObjAnimation_Completed2;
+            objAnimation.Completed += this.OnBoardMemPanelSlideOut_Completed;
             onBoardMemPanel.BeginAnimation(Grid.WidthProperty, objAnimation);
         }
 
@@ -565,20 +565,20 @@ namespace Ixtelin.Mouse.UI
             macrosConfigrationModel.AvailableMacros = this.objMacroClient.GetAllNameAndIdOnly();
             if (assignment != string.Empty)
             {
-                var macroName = macrosConfigrationModel.AvailableMacros.Where(P => P.Name == assignmentMacroValue[0]);
+                var matchingMacros = macrosConfigrationModel.AvailableMacros.Where(P => P.Name == assignmentMacroValue[0]);
                 // An assignment holding the macro name alone keeps every option, so it takes the
                 // first one, as a new assignment does.
                 var playbackOptions = macrosConfigrationModel.PlaybackOptions.Where(P => assignmentMacroValue.Length < 2 || P.Id == Convert.ToInt16(assignmentMacroValue[1]));
-                macrosConfigrationModel.SelectedMacro = macroName.FirstOrDefault();
+                macrosConfigrationModel.SelectedMacro = matchingMacros.FirstOrDefault();
                 if (assignmentMacroValue.Length > 3)
                 {
                     macrosConfigrationModel.RepeatCount = Convert.ToInt16(assignmentMacroValue[3]);
                 }
 
-                this.UpdateMacroPaybackSettings(macroName.FirstOrDefault(), macrosConfigrationModel.PlaybackOptions);
+                this.UpdateMacroPaybackSettings(matchingMacros.FirstOrDefault(), macrosConfigrationModel.PlaybackOptions);
 
                 // A renamed or deleted macro matches no available one and is read as not Smart.
-                if (macroName.FirstOrDefault()?.Type != Contract.MacroLib.MacroType.Smart)
+                if (matchingMacros.FirstOrDefault()?.Type != Contract.MacroLib.MacroType.Smart)
                 {
                     macrosConfigrationModel.SelectedPlybackOption = playbackOptions.FirstOrDefault();
                 }
