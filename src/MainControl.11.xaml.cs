@@ -234,7 +234,7 @@ namespace Ixtelin.Mouse.UI
         {
             // Key mappings are reloaded from the current device handle before key status is
             // loaded, since status depends on them.
-            objKeyMappingList = objMappingClient.GetByDeviceHandle(((Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).Handle);
+            objKeyMappingList = objMappingClient.GetByDeviceHandle(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.Handle);
             if (objMouseVM.GetMouse.SelectedProfile.IsDualMode)
             {
                 // Dual mode selects which key status set is loaded.

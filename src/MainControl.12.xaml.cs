@@ -252,7 +252,7 @@ namespace Ixtelin.Mouse.UI {
                  {
                      Name = Application.Current.TryFindResource(Constants.IXTELIN_MACRO_MODULE).ToString().ToUpper(),
                      PluginCode = Constants.IXTELIN_MACRO_MODULE,
-                     Type = UtilityFunctions.pluginListDictionary.Where(p => p.Value == 21).Select(p => p.Key).FirstOrDefault()
+                     Type = UtilityFunctions.pluginListDictionary.Where(p => p.Value == (int)PluginEngine.Enums.PluginType.Macro).Select(p => p.Key).FirstOrDefault()
                  };
 
         }

@@ -118,7 +118,7 @@ namespace Ixtelin.Mouse.UI
                 // supports on-board memory, whatever that option is. Cross-device functions are
                 // never built into a mapping and checked with IsValid the way the other function
                 // types are.
-                if (DeviceHelper.GetDeviceInstance((Contract.Common.Device)ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).IsOBMSupported)
+                if (DeviceHelper.GetDeviceInstance(ApplicationSetting.GetApplicationSettingInstance().CurrentDevice).IsOBMSupported)
                 {
                     InvalidOBMFunctionMsg.Visibility = Visibility.Visible;
                 }
