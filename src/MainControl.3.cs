@@ -154,7 +154,7 @@ namespace Ixtelin.Mouse.UI
                     ((MacrosConfigrationModel)this.getSetObjIBaseModel).SelectedMacro = ((MacrosConfigrationModel)value).SelectedMacro;
                     ((MacrosConfigrationModel)this.getSetObjIBaseModel).AvailableMacros = ((MacrosConfigrationModel)value).AvailableMacros;
                     ((MacrosConfigrationModel)this.getSetObjIBaseModel).RepeatCount = ((MacrosConfigrationModel)value).RepeatCount;
-                    ((MacrosConfigrationModel)(MacrosConfigrationModel)this.getSetObjIBaseModel).PropertyChanged += MainControl_PropertyChanged1;
+                    ((MacrosConfigrationModel)(MacrosConfigrationModel)this.getSetObjIBaseModel).PropertyChanged += MacroModel_PropertyChanged;
                 }
                 else if (value.GetType() == typeof(LaunchProgramsModel))
                 {
@@ -241,7 +241,7 @@ namespace Ixtelin.Mouse.UI
         /// focused button on the device. SelectedMacro refreshes the playback settings and picks a
         /// default option.
         /// </summary>
-        private void MainControl_PropertyChanged1(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void MacroModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "NewMacro")
             {
@@ -266,7 +266,7 @@ namespace Ixtelin.Mouse.UI
                     }
                 }
 
-                string ButtonKey = string.Empty;
+                string hardwareKey = string.Empty;
                 if (selectedButton != null)
                 {
                     // Spaces are removed from the label before every comparison, so a label that
@@ -274,55 +274,55 @@ namespace Ixtelin.Mouse.UI
                     // matching branch wins.
                     if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_1))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_2))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_3))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_MIDDLE);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_MIDDLE);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_4))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_4);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_4);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_5))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_5);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_5);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_6))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_6);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_6);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_7))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_7);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_7);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_8))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_8);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_8);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_SCROLLRIGHT))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_RIGHT);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_RIGHT);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_SCROLLLEFT))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_LEFT);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_LEFT);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.BUTTON_SCROLLUPDOWN))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_UP_DOWN);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_SCROLL_UP_DOWN);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.LEFT_CLICK))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_LEFT);
                     }
                     else if (selectedButton.ButtonKey.Replace(" ", "") == UtilityFunctions.GetStringValue(ButtonKeyType.RIGHT_CLICK))
                     {
-                        ButtonKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
+                        hardwareKey = UtilityFunctions.GetStringValue(HardwareKeyType.BTN_RIGHT);
                     }
                 }
 
@@ -331,8 +331,8 @@ namespace Ixtelin.Mouse.UI
                 // button is looked up separately for its normal and HyperShift layers. When no
                 // button is focused or the label matched nothing, the key is empty and the lookup
                 // compares against it.
-                Mapping mapping = objKeyMappingList.MappingList.FirstOrDefault(p => (p.MouseInput.ToString().Equals(ButtonKey) ||
-                                                                                                 p.DKMInput.ToString().Equals(ButtonKey)) && p.IsHyperShift.Equals(btnDualModeToggle.IsChecked) );
+                Mapping mapping = objKeyMappingList.MappingList.FirstOrDefault(p => (p.MouseInput.ToString().Equals(hardwareKey) ||
+                                                                                                 p.DKMInput.ToString().Equals(hardwareKey)) && p.IsHyperShift.Equals(btnDualModeToggle.IsChecked) );
                 if (mapping != null)
                 {
                     mapping.IsDefault = false;
@@ -406,35 +406,35 @@ namespace Ixtelin.Mouse.UI
                 this.oldButtonActionBaseModel = null;
                 this.lastSelectedButtonModel = null;
 
-                Ixtelin.Synapse3.Model.ButtonModel sh = null;
+                Ixtelin.Synapse3.Model.ButtonModel focusedButton = null;
                 foreach (Ixtelin.Synapse3.Model.ButtonGroup objGroup in objMouseVM.SelectedProfile.GetSetButtonGroup)
                 {
-                    sh = objGroup.ButtonList.Where(obj => obj.IsFocused == true).FirstOrDefault();
-                    if (sh != null)
+                    focusedButton = objGroup.ButtonList.Where(obj => obj.IsFocused == true).FirstOrDefault();
+                    if (focusedButton != null)
                     {
                         break;
                     }
                 }
 
 
-                if (sh != null)
+                if (focusedButton != null)
                 {
                     // Both turbo models are created when missing, so the binding refreshed below
                     // always has them.
-                    if (sh.TurboModeKeyboard == null)
+                    if (focusedButton.TurboModeKeyboard == null)
                     {
-                        sh.TurboModeKeyboard = new TurboModeModel();
+                        focusedButton.TurboModeKeyboard = new TurboModeModel();
                     }
-                    if (sh.TurboModeMouse == null)
+                    if (focusedButton.TurboModeMouse == null)
                     {
-                        sh.TurboModeMouse = new TurboModeModel();
+                        focusedButton.TurboModeMouse = new TurboModeModel();
                     }
 
                     // The button is unfocused before the z-order is reset and its binding
                     // refreshed, so no button remains marked as focused after the panel closes.
-                    sh.IsFocused = false;
+                    focusedButton.IsFocused = false;
                     this.objMouseTopViewControl.UpdateZIndex(null);
-                    this.UpdateAssignmentBinding(sh);
+                    this.UpdateAssignmentBinding(focusedButton);
 
                 }
                 // A cancelled remap forces the close even when the action panel flag is already

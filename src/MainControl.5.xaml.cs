@@ -131,9 +131,9 @@ namespace Ixtelin.Mouse.UI
                 // This relies on the containers of every group and button already being generated.
                 // Every button assigned to keyboard is focused, so when there are several, the
                 // last one visited keeps focus.
-                foreach (ButtonGroup buttonGroups in ButtonAssignmentList.Items)
+                foreach (ButtonGroup buttonGroup in ButtonAssignmentList.Items)
                 {
-                    ListBox listbox = Common.UtilityFunctions.FindVisualChild<ListBox>(ButtonAssignmentList.ItemContainerGenerator.ContainerFromItem(buttonGroups) as ListBoxItem);
+                    ListBox listbox = Common.UtilityFunctions.FindVisualChild<ListBox>(ButtonAssignmentList.ItemContainerGenerator.ContainerFromItem(buttonGroup) as ListBoxItem);
                     foreach (ButtonModel button in listbox.Items)
                     {
                         ListBoxItem item = listbox.ItemContainerGenerator.ContainerFromItem(button) as ListBoxItem;
@@ -213,12 +213,12 @@ namespace Ixtelin.Mouse.UI
                 // site address switch the buttons on or off.
                 if (assignment == string.Empty)
                 {
-                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(MainControl_PropertyChanged);
+                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(LaunchProgram_PropertyChanged);
                     DisableCancelSaveButton();
                 }
                 else
                 {
-                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(MainControl_PropertyChanged);
+                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(LaunchProgram_PropertyChanged);
                     EnableCancelSaveButton();
                 }
             }
@@ -267,7 +267,7 @@ namespace Ixtelin.Mouse.UI
             }
         }
 
-        void MainControl_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        void LaunchProgram_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Valid means a program path with SelectedProgram set, or a site address with
             // SelectedWebsite set.
