@@ -154,7 +154,7 @@ namespace Ixtelin.Mouse.UI
                     ((MacrosConfigrationModel)this.getSetObjIBaseModel).SelectedMacro = ((MacrosConfigrationModel)value).SelectedMacro;
                     ((MacrosConfigrationModel)this.getSetObjIBaseModel).AvailableMacros = ((MacrosConfigrationModel)value).AvailableMacros;
                     ((MacrosConfigrationModel)this.getSetObjIBaseModel).RepeatCount = ((MacrosConfigrationModel)value).RepeatCount;
-                    ((MacrosConfigrationModel)(MacrosConfigrationModel)this.getSetObjIBaseModel).PropertyChanged += MacroModel_PropertyChanged;
+                    ((MacrosConfigrationModel)this.getSetObjIBaseModel).PropertyChanged += MacroModel_PropertyChanged;
                 }
                 else if (value.GetType() == typeof(LaunchProgramsModel))
                 {
@@ -443,7 +443,7 @@ namespace Ixtelin.Mouse.UI
                 {
                     this.isCancelRemap = false;
                     ((Ixtelin.Synapse3.Advanced.ViewModel.MouseVM)this.DataContext).GetMouse.IsButtonActionVisible = false;
-                    UtilityFunctions.ShowHideButtonMapping(this.pnlButtonAssignments, false, ((Ixtelin.Synapse3.Advanced.ViewModel.MouseVM)this.DataContext).GetMouse.IsButtonListVisible, ((Ixtelin.Synapse3.Advanced.ViewModel.MouseVM)this.DataContext).GetMouse.IsButtonActionVisible, (Rectangle)null, 227);
+                    UtilityFunctions.ShowHideButtonMapping(this.pnlButtonAssignments, false, ((Ixtelin.Synapse3.Advanced.ViewModel.MouseVM)this.DataContext).GetMouse.IsButtonListVisible, ((Ixtelin.Synapse3.Advanced.ViewModel.MouseVM)this.DataContext).GetMouse.IsButtonActionVisible, null, 227);
                 }
             }
         }

@@ -36,9 +36,7 @@ namespace Ixtelin.Mouse.UI
 
             if (ButtonAssignmentFunctionHelper.IsButtonAssignmentValueChanged(getSetObjIBaseModel, oldButtonActionBaseModel))
             {
-                var result = ShowSaveRemappedWindow();
-
-                if (result == "Cancel")
+                if (ShowSaveRemappedWindow() == "Cancel")
                 {
                     CancelProfileControllerCall = true;
                 }

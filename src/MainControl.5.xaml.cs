@@ -125,8 +125,8 @@ namespace Ixtelin.Mouse.UI
                 Keyboard.Focus((ButtonAssignment.KeyboardFunction)ButtonAssignmentContent.Content);
                 ((ButtonAssignment.KeyboardFunction)ButtonAssignmentContent.Content).SetFocus();
                 Keyboard.Focus(GetKeyCodeControl());
-                FocusManager.SetFocusedElement(((StackPanel)(((ButtonAssignment.KeyboardFunction)((ContentPresenter)
-                    Common.UtilityFunctions.FindVisualChild<ContentPresenter>(ButtonAssignmentContent)).Content).Content)),
+                FocusManager.SetFocusedElement(((StackPanel)(((ButtonAssignment.KeyboardFunction)
+                    Common.UtilityFunctions.FindVisualChild<ContentPresenter>(ButtonAssignmentContent).Content).Content)),
                     GetKeyCodeControl());
                 // This relies on the containers of every group and button already being generated.
                 // Every button assigned to keyboard is focused, so when there are several, the
@@ -168,7 +168,7 @@ namespace Ixtelin.Mouse.UI
                 {
                     // Either an empty profile list or a selected action of -1 keeps the buttons
                     // off.
-                    if (((SwitchProfileModel)GetSetObjIBaseModel).AllProfiles.Count == 0 || (int)((SwitchProfileModel)GetSetObjIBaseModel).SelectedProfileAction == -1)
+                    if (((SwitchProfileModel)GetSetObjIBaseModel).AllProfiles.Count == 0 || ((SwitchProfileModel)GetSetObjIBaseModel).SelectedProfileAction == InterDevice_ProfileNavigationAssignment.Minimum_Invalid_Value)
                         DisableCancelSaveButton();
                     else
                         EnableCancelSaveButton();
@@ -197,7 +197,7 @@ namespace Ixtelin.Mouse.UI
             {
                 if (assignment == string.Empty)
                 {
-                    if (((InterdeviceModel)GetSetObjIBaseModel).ConnectedDevices.Count == 0 || (int)((InterdeviceModel)GetSetObjIBaseModel).SelectedProfileAction == -1)
+                    if (((InterdeviceModel)GetSetObjIBaseModel).ConnectedDevices.Count == 0 || ((InterdeviceModel)GetSetObjIBaseModel).SelectedProfileAction == InterDevice_ProfileNavigationAssignment.Minimum_Invalid_Value)
                         DisableCancelSaveButton();
                     else
                         EnableCancelSaveButton();
@@ -213,12 +213,12 @@ namespace Ixtelin.Mouse.UI
                 // site address switch the buttons on or off.
                 if (assignment == string.Empty)
                 {
-                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(LaunchProgram_PropertyChanged);
+                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += LaunchProgram_PropertyChanged;
                     DisableCancelSaveButton();
                 }
                 else
                 {
-                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(LaunchProgram_PropertyChanged);
+                    ((LaunchProgramsModel)(GetSetObjIBaseModel)).PropertyChanged += LaunchProgram_PropertyChanged;
                     EnableCancelSaveButton();
                 }
             }
@@ -226,12 +226,12 @@ namespace Ixtelin.Mouse.UI
             {
                 if (assignment == string.Empty)
                 {
-                    ((TextFunctionModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(TextFunction_PropertyChanged);
+                    ((TextFunctionModel)(GetSetObjIBaseModel)).PropertyChanged += TextFunction_PropertyChanged;
                     DisableCancelSaveButton();
                 }
                 else
                 {
-                    ((TextFunctionModel)(GetSetObjIBaseModel)).PropertyChanged += new PropertyChangedEventHandler(TextFunction_PropertyChanged);
+                    ((TextFunctionModel)(GetSetObjIBaseModel)).PropertyChanged += TextFunction_PropertyChanged;
                     EnableCancelSaveButton();
                 }
             }
