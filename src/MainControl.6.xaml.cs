@@ -32,13 +32,13 @@ namespace Ixtelin.Mouse.UI
             // Events that only remove items do nothing, including the IsSelected sync below.
             if (e.AddedItems.Count > 0)
             {
-                AssignmentFunctions functionList = e.AddedItems[0] as AssignmentFunctions;
+                AssignmentFunctions selectedFunction = e.AddedItems[0] as AssignmentFunctions;
                 // Hidden on every selection. Only a press-and-hold sensitivity assignment makes it
                 // visible again.
                 onthefly.Visibility = Visibility.Hidden;
                 // The Default entry is recognized by the upper-cased localized resource text, so
                 // its FunctionName must be stored in upper case to match.
-                if (functionList.FunctionName == Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper())
+                if (selectedFunction.FunctionName == Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper())
                 {
                     foreach (ButtonGroup objButtonGroup in (this.DataContext as MouseVM).GetMouse.SelectedProfile.GetSetButtonGroup)
                     {
@@ -51,7 +51,7 @@ namespace Ixtelin.Mouse.UI
                             lastSelectedButtonModel = _item.FirstOrDefault();
                             // Default shows the button's factory DefaultValue, not its current
                             // assignment.
-                            this.DisplayUI(functionList.FunctionName, _item.FirstOrDefault().DefaultValue);
+                            this.DisplayUI(selectedFunction.FunctionName, _item.FirstOrDefault().DefaultValue);
                             break;
                         }
                     }
@@ -66,7 +66,7 @@ namespace Ixtelin.Mouse.UI
                             lastSelectedButtonModel = _item.FirstOrDefault();
                             // The function name and the saved assignment are compared ignoring
                             // case.
-                            if (functionList.FunctionName.ToLower() == _item.FirstOrDefault().Assignment.ToLower())
+                            if (selectedFunction.FunctionName.ToLower() == _item.FirstOrDefault().Assignment.ToLower())
                             {
                                 if (_item.FirstOrDefault().ButtonAssignmentModel != null)
                                 {
@@ -90,7 +90,7 @@ namespace Ixtelin.Mouse.UI
                                         sensitivityAssignmentValue += "|" + (_item.FirstOrDefault().ButtonAssignmentModel as SensitivityModel).Stage.IsXYSensitivityEnabled.ToString();
                                         sensitivityAssignmentValue += "|" + (_item.FirstOrDefault().ButtonAssignmentModel as SensitivityModel).Stage.XValue.ToString();
                                         sensitivityAssignmentValue += "|" + (_item.FirstOrDefault().ButtonAssignmentModel as SensitivityModel).Stage.YValue.ToString();
-                                        this.DisplayUI(functionList.FunctionName, sensitivityAssignmentValue);
+                                        this.DisplayUI(selectedFunction.FunctionName, sensitivityAssignmentValue);
                                         break;
                                     }
 
@@ -101,7 +101,7 @@ namespace Ixtelin.Mouse.UI
                                         param += "|" + (_item.FirstOrDefault().ButtonAssignmentModel as MacrosConfigrationModel).SelectedPlybackOption.Option;
                                         param += "|" + (_item.FirstOrDefault().ButtonAssignmentModel as MacrosConfigrationModel).RepeatCount.ToString();
                                         // Passes the button's stored Assignment rather than
-                                        // functionList.FunctionName. They only match ignoring
+                                        // selectedFunction.FunctionName. They only match ignoring
                                         // case, so the stored casing is what DisplayUI receives.
                                         // Param is "<AssignmentValue>|<playback Id>|<playback
                                         // Option>|<RepeatCount>".
@@ -213,12 +213,12 @@ namespace Ixtelin.Mouse.UI
                                     }
                                     // Any other assignment model type passes its AssignmentValue
                                     // unchanged.
-                                    this.DisplayUI(functionList.FunctionName, _item.FirstOrDefault().AssignmentValue);
+                                    this.DisplayUI(selectedFunction.FunctionName, _item.FirstOrDefault().AssignmentValue);
                                     break;
                                 }
                                 else
                                 {
-                                    this.DisplayUI(functionList.FunctionName, _item.FirstOrDefault().AssignmentValue);
+                                    this.DisplayUI(selectedFunction.FunctionName, _item.FirstOrDefault().AssignmentValue);
                                     break;
                                 }
 
@@ -228,7 +228,7 @@ namespace Ixtelin.Mouse.UI
                             {
                                 // The chosen function differs from the button's current
                                 // assignment, so the editor opens with no saved values.
-                                this.DisplayUI(functionList.FunctionName, string.Empty);
+                                this.DisplayUI(selectedFunction.FunctionName, string.Empty);
                                 break;
                             }
                         }
@@ -238,7 +238,7 @@ namespace Ixtelin.Mouse.UI
                 // case-sensitive FunctionName, so entries that share a name are all marked.
                 foreach (AssignmentFunctions cItem in (sender as ListBox).Items)
                 {
-                    if (cItem.FunctionName == functionList.FunctionName)
+                    if (cItem.FunctionName == selectedFunction.FunctionName)
                     {
                         cItem.IsSelected = true;
                     }
