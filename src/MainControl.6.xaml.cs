@@ -207,8 +207,7 @@ namespace Ixtelin.Mouse.UI
                                     {
                                         // The switch-profile param is built entirely by
                                         // SwitchProfileHelper from the focused button.
-                                        string param = SwitchProfileHelper.GetAssignmentFromSwitchProfileButtonModel(_item.FirstOrDefault());
-                                        this.DisplayUI(_item.FirstOrDefault().Assignment, param);
+                                        this.DisplayUI(_item.FirstOrDefault().Assignment, SwitchProfileHelper.GetAssignmentFromSwitchProfileButtonModel(_item.FirstOrDefault()));
                                         break;
                                     }
                                     // Any other assignment model type passes its AssignmentValue

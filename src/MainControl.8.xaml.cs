@@ -30,7 +30,7 @@ namespace Ixtelin.Mouse.UI
             // group that has one.
             foreach (ButtonGroup buttonGroup in objMouseVM.SelectedProfile.GetSetButtonGroup)
             {
-                buttonModel = buttonGroup.ButtonList.Where<ButtonModel>((Func<ButtonModel, bool>)(obj => obj.IsFocused)).FirstOrDefault<ButtonModel>();
+                buttonModel = buttonGroup.ButtonList.Where(obj => obj.IsFocused).FirstOrDefault();
                 if (buttonModel != null)
                     break;
             }
@@ -44,27 +44,27 @@ namespace Ixtelin.Mouse.UI
             if (buttonModel.TurboModeMouse == null)
                 buttonModel.TurboModeMouse = new TurboModeModel();
             ButtonAssignmentFunctions.ItemsSource = buttonModel.FunctionList;
-            foreach (AssignmentFunctions assignmentFunctions in (IEnumerable)ButtonAssignmentFunctions.Items)
+            foreach (AssignmentFunctions assignmentFunctions in ButtonAssignmentFunctions.Items)
             {
                 // && binds tighter than ||, so a match is either a case-insensitive name match or
                 // a button of the mouse assignment type meeting the DEFAULT entry, which is
                 // compared ignoring spaces. If several entries match, the last one stays as
                 // SelectedItem.
-                if (assignmentFunctions.FunctionName.ToUpper() == buttonModel.Assignment.ToUpper() || buttonModel.Assignment.ToUpper() == Application.Current.TryFindResource((object)"assignmentTypeMouse").ToString().ToUpper() && assignmentFunctions.FunctionName.Replace(" ", "").ToUpper() == Application.Current.TryFindResource((object)"DEFAULT").ToString().Replace(" ", "").ToUpper())
+                if (assignmentFunctions.FunctionName.ToUpper() == buttonModel.Assignment.ToUpper() || buttonModel.Assignment.ToUpper() == Application.Current.TryFindResource("assignmentTypeMouse").ToString().ToUpper() && assignmentFunctions.FunctionName.Replace(" ", "").ToUpper() == Application.Current.TryFindResource("DEFAULT").ToString().Replace(" ", "").ToUpper())
                 {
                     assignmentFunctions.IsSelected = true;
-                    ButtonAssignmentFunctions.SelectedItem = (object)assignmentFunctions;
+                    ButtonAssignmentFunctions.SelectedItem = assignmentFunctions;
                 }
                 else
                     assignmentFunctions.IsSelected = false;
             }
             // Mouse-type buttons, and Default buttons that are not mapped, are looked up under the
             // upper-cased Function_DEFAULT name. Every other button keeps its own assignment name.
-            string Assignment = buttonModel.Assignment == Application.Current.TryFindResource((object)"assignmentTypeMouse").ToString().ToUpper() || buttonModel.Assignment == UtilityFunctions.GetLocalizedValue((Enum)AssignmentType.Default) && !buttonModel.IsMapped ? Application.Current.TryFindResource((object)"Function_DEFAULT").ToString().ToUpper() : buttonModel.Assignment;
+            string Assignment = buttonModel.Assignment == Application.Current.TryFindResource("assignmentTypeMouse").ToString().ToUpper() || buttonModel.Assignment == UtilityFunctions.GetLocalizedValue(AssignmentType.Default) && !buttonModel.IsMapped ? Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper() : buttonModel.Assignment;
             // ItemsSource is this same list, so this exact, case-sensitive pass runs last and its
             // IsSelected flags replace those from the loop above. SelectedItem is not changed
             // here.
-            foreach (AssignmentFunctions assignmentFunctions in (IEnumerable)buttonModel.FunctionList)
+            foreach (AssignmentFunctions assignmentFunctions in buttonModel.FunctionList)
             {
                 if (assignmentFunctions.FunctionName == Assignment)
                     assignmentFunctions.IsSelected = true;
@@ -75,8 +75,8 @@ namespace Ixtelin.Mouse.UI
             {
                 // Visible only for a SensitivityModel whose value is Toggle. GetType() matches the
                 // exact type, so subclasses are not counted.
-                onthefly.Visibility = !(buttonModel.ButtonAssignmentModel.GetType() == typeof(SensitivityModel)) || !(buttonModel.AssignmentValue == UtilityFunctions.GetLocalizedValue((Enum)SensitivityAssignmentType.Toggle)) ? Visibility.Collapsed : Visibility.Visible;
-                if (buttonModel.ButtonAssignmentModel.GetType() == typeof(SensitivityModel) && buttonModel.AssignmentValue.ToUpper() == UtilityFunctions.GetLocalizedValue((Enum)SensitivityAssignmentType.Default).ToUpper())
+                onthefly.Visibility = !(buttonModel.ButtonAssignmentModel.GetType() == typeof(SensitivityModel)) || !(buttonModel.AssignmentValue == UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.Toggle)) ? Visibility.Collapsed : Visibility.Visible;
+                if (buttonModel.ButtonAssignmentModel.GetType() == typeof(SensitivityModel) && buttonModel.AssignmentValue.ToUpper() == UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.Default).ToUpper())
                 {
                     // Value, XY flag, X and Y, for example AssignmentValue + "|True|800|1600".
                     string DisplayText = buttonModel.AssignmentValue + "|" + ((SensitivityModel)buttonModel.ButtonAssignmentModel).Stage.IsXYSensitivityEnabled.ToString() + "|" + ((SensitivityModel)buttonModel.ButtonAssignmentModel).Stage.XValue.ToString() + "|" + ((SensitivityModel)buttonModel.ButtonAssignmentModel).Stage.YValue.ToString();
@@ -86,7 +86,7 @@ namespace Ixtelin.Mouse.UI
                 {
                     // Value, playback option Id, option text and repeat count, for example
                     // AssignmentValue + "|2|" + option + "|3".
-                    string DisplayText = buttonModel.AssignmentValue + "|" + (object)((MacrosConfigrationModel)buttonModel.ButtonAssignmentModel).SelectedPlybackOption.Id + "|" + ((MacrosConfigrationModel)buttonModel.ButtonAssignmentModel).SelectedPlybackOption.Option + "|" + ((MacrosConfigrationModel)buttonModel.ButtonAssignmentModel).RepeatCount.ToString();
+                    string DisplayText = buttonModel.AssignmentValue + "|" + ((MacrosConfigrationModel)buttonModel.ButtonAssignmentModel).SelectedPlybackOption.Id + "|" + ((MacrosConfigrationModel)buttonModel.ButtonAssignmentModel).SelectedPlybackOption.Option + "|" + ((MacrosConfigrationModel)buttonModel.ButtonAssignmentModel).RepeatCount.ToString();
                     DisplayUI(buttonModel.Assignment, DisplayText);
                 }
                 else if (buttonModel.ButtonAssignmentModel.GetType() == typeof(InterdeviceModel))
@@ -94,16 +94,16 @@ namespace Ixtelin.Mouse.UI
                     // Pipe-separated, starting with product Id, edition Id and option. The
                     // branches below append fields for that option.
                     string DisplayText = ((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedDevice.Device.Product_ID.ToString() + "|" + ((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedDevice.Device.Edition_ID.ToString() + "|" + ((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedOption.Option;
-                    if (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedOption.Option == Application.Current.TryFindResource((object)"INTERDEVICE_OPTION_SENSITIVITY").ToString())
+                    if (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SENSITIVITY").ToString())
                     {
                         DisplayText = DisplayText + "|" + buttonModel.AssignmentValue;
                         // X/Y stage fields are added only for the Default sensitivity value.
-                        if (buttonModel.AssignmentValue.ToUpper() == UtilityFunctions.GetLocalizedValue((Enum)SensitivityAssignmentType.Default).ToUpper())
+                        if (buttonModel.AssignmentValue.ToUpper() == UtilityFunctions.GetLocalizedValue(SensitivityAssignmentType.Default).ToUpper())
                         {
                             DisplayText = DisplayText + "|" + ((InterdeviceModel)buttonModel.ButtonAssignmentModel).ObjSensitivityModel.Stage.IsXYSensitivityEnabled.ToString() + "|" + ((InterdeviceModel)buttonModel.ButtonAssignmentModel).ObjSensitivityModel.Stage.XValue.ToString() + "|" + ((InterdeviceModel)buttonModel.ButtonAssignmentModel).ObjSensitivityModel.Stage.YValue.ToString();
                         }
                     }
-                    else if (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedOption.Option == Application.Current.TryFindResource((object)"INTERDEVICE_OPTION_SWITCHKEYMAP").ToString())
+                    else if (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SWITCHKEYMAP").ToString())
                     {
                         // Actions not listed here leave the text at its three device fields.
                         switch (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedProfileAction)
@@ -121,7 +121,7 @@ namespace Ixtelin.Mouse.UI
                                 break;
                         }
                     }
-                    else if (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedOption.Option == Application.Current.TryFindResource((object)"INTERDEVICE_OPTION_SWITCHPROFILE").ToString())
+                    else if (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedOption.Option == Application.Current.TryFindResource("INTERDEVICE_OPTION_SWITCHPROFILE").ToString())
                     {
                         switch (((InterdeviceModel)buttonModel.ButtonAssignmentModel).SelectedProfileAction)
                         {
@@ -142,11 +142,10 @@ namespace Ixtelin.Mouse.UI
                 }
                 else if (buttonModel.ButtonAssignmentModel.GetType() == typeof(SwitchProfileModel))
                 {
-                    string DisplayText = SwitchProfileHelper.GetAssignmentFromSwitchProfileButtonModel(buttonModel);
-                    DisplayUI(buttonModel.Assignment, DisplayText);
+                    DisplayUI(buttonModel.Assignment, SwitchProfileHelper.GetAssignmentFromSwitchProfileButtonModel(buttonModel));
                 }
-                else if (buttonModel.Assignment == UtilityFunctions.GetLocalizedValue((Enum)AssignmentType.Default) && !buttonModel.IsMapped)
-                    DisplayUI(Application.Current.TryFindResource((object)"assignmentTypeMouse").ToString().ToUpper(), buttonModel.AssignmentValue);
+                else if (buttonModel.Assignment == UtilityFunctions.GetLocalizedValue(AssignmentType.Default) && !buttonModel.IsMapped)
+                    DisplayUI(Application.Current.TryFindResource("assignmentTypeMouse").ToString().ToUpper(), buttonModel.AssignmentValue);
                 else
                     DisplayUI(buttonModel.Assignment, buttonModel.AssignmentValue);
             }
