@@ -60,13 +60,13 @@ namespace Ixtelin.Mouse.UI
             }
             // Mouse-type buttons, and Default buttons that are not mapped, are looked up under the
             // upper-cased Function_DEFAULT name. Every other button keeps its own assignment name.
-            string Assignment = buttonModel.Assignment == Application.Current.TryFindResource("assignmentTypeMouse").ToString().ToUpper() || buttonModel.Assignment == UtilityFunctions.GetLocalizedValue(AssignmentType.Default) && !buttonModel.IsMapped ? Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper() : buttonModel.Assignment;
+            string functionNameToSelect = buttonModel.Assignment == Application.Current.TryFindResource("assignmentTypeMouse").ToString().ToUpper() || buttonModel.Assignment == UtilityFunctions.GetLocalizedValue(AssignmentType.Default) && !buttonModel.IsMapped ? Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper() : buttonModel.Assignment;
             // ItemsSource is this same list, so this exact, case-sensitive pass runs last and its
             // IsSelected flags replace those from the loop above. SelectedItem is not changed
             // here.
             foreach (AssignmentFunctions assignmentFunctions in buttonModel.FunctionList)
             {
-                if (assignmentFunctions.FunctionName == Assignment)
+                if (assignmentFunctions.FunctionName == functionNameToSelect)
                     assignmentFunctions.IsSelected = true;
                 else
                     assignmentFunctions.IsSelected = false;
