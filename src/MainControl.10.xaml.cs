@@ -35,7 +35,7 @@ namespace Ixtelin.Mouse.UI
             // This runs before the mapping loop. The loop only writes to buttons that some
             // mapping of this layer reaches. Every other button keeps the state this call and
             // earlier loads left on it.
-            RefresButtonGroup(isHyperShift);
+            RefreshButtonGroup(isHyperShift);
             // Only the mappings of the other layer are left out; default and saved Mouse mappings
             // reach the mouse branches below.
             foreach (Mapping mapping in objKeyMappingList.MappingList.Where(item => item.IsHyperShift == isHyperShift))

@@ -73,7 +73,7 @@ namespace Ixtelin.Mouse.UI
         /// <summary>
         /// Refresh Button Group List
         /// </summary>
-        private void RefresButtonGroup(bool isHyperShift)
+        private void RefreshButtonGroup(bool isHyperShift)
         {
             if (btnGroupListJson != null)
             {
@@ -279,7 +279,7 @@ namespace Ixtelin.Mouse.UI
             objMouseVM.GetMouse.SelectedProfile.GetSetButtonGroup[0].GroupImage = MainControl.topViewImage;
         }
 
-        private void helpbtn_Click(object sender, RoutedEventArgs e)
+        private void helpBtn_Click(object sender, RoutedEventArgs e)
         {
         }
 
@@ -380,22 +380,22 @@ namespace Ixtelin.Mouse.UI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Canvas_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void memoryHandle_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // A click during a slide is ignored, so two animations never race on the panel width;
             // the completion handlers clear this flag.
-            if (IsAnimationOnGoing)
+            if (isAnimationOnGoing)
             {
                 return;
             }
 
-            IsAnimationOnGoing = true;
+            isAnimationOnGoing = true;
 
-            if (popUpHybirdStorage.Visibility == Visibility.Visible)
+            if (popUpHybridStorage.Visibility == Visibility.Visible)
             {
                 // The hybrid storage hint is shown once; dismissing it saves the setting so it
                 // does not return.
-                popUpHybirdStorage.Visibility = Visibility.Collapsed;
+                popUpHybridStorage.Visibility = Visibility.Collapsed;
                 animationHybridStorage.Visibility = Visibility.Collapsed;
 
                 //update the storage hint variable to false
@@ -462,7 +462,7 @@ namespace Ixtelin.Mouse.UI
             // The panel is hidden only after the width reaches 0, so it stays visible while
             // sliding out.
             onBoardMemPanel.Visibility = Visibility.Collapsed;
-            IsAnimationOnGoing = false;
+            isAnimationOnGoing = false;
         }
 
         /// <summary>
@@ -479,7 +479,7 @@ namespace Ixtelin.Mouse.UI
                 popUpFirstLoad.Visibility = Visibility.Visible;
                 animationOnBoard.Visibility = Visibility.Visible;
             }
-            IsAnimationOnGoing = false;
+            isAnimationOnGoing = false;
         }
 
         /// <summary>
@@ -487,9 +487,9 @@ namespace Ixtelin.Mouse.UI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Button_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void onBoardMemHide_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // This path does not check or set IsAnimationOnGoing, yet its completion handler
+            // This path does not check or set isAnimationOnGoing, yet its completion handler
             // clears it.
             DoubleAnimation objAnimation = new DoubleAnimation();
             objAnimation.BeginTime = TimeSpan.FromSeconds(0);
@@ -575,7 +575,7 @@ namespace Ixtelin.Mouse.UI
                     macrosConfigrationModel.RepeatCount = Convert.ToInt16(assignmentMacroValue[3]);
                 }
 
-                this.UpdateMacroPaybackSettings(matchingMacros.FirstOrDefault(), macrosConfigrationModel.PlaybackOptions);
+                this.UpdateMacroPlaybackSettings(matchingMacros.FirstOrDefault(), macrosConfigrationModel.PlaybackOptions);
 
                 // A renamed or deleted macro matches no available one and is read as not Smart.
                 if (matchingMacros.FirstOrDefault()?.Type != Contract.MacroLib.MacroType.Smart)
@@ -592,7 +592,7 @@ namespace Ixtelin.Mouse.UI
             else if (macrosConfigrationModel.AvailableMacros.Count > 0)
             {
                 macrosConfigrationModel.SelectedMacro = macrosConfigrationModel.AvailableMacros.FirstOrDefault();
-                this.UpdateMacroPaybackSettings(macrosConfigrationModel.SelectedMacro, macrosConfigrationModel.PlaybackOptions);
+                this.UpdateMacroPlaybackSettings(macrosConfigrationModel.SelectedMacro, macrosConfigrationModel.PlaybackOptions);
                 if (macrosConfigrationModel.SelectedMacro.Type == Contract.MacroLib.MacroType.Smart)
                 {
                     // A new Smart assignment gets the option with id 4, matching the branch above

@@ -29,7 +29,7 @@ namespace Ixtelin.Mouse.UI {
         /// Adds or removes the sequence playback option to match the macro type; the options
         /// collection is changed in place.
         /// </summary>
-        private void UpdateMacroPaybackSettings(Macro objMacro, ObservableCollection<PlaybackOption> options)
+        private void UpdateMacroPlaybackSettings(Macro objMacro, ObservableCollection<PlaybackOption> options)
         {
             if (objMacro != null)
             {
@@ -125,9 +125,9 @@ namespace Ixtelin.Mouse.UI {
         /// Dismissing a first-use hint hides it and its animation and saves the flag, so the hint
         /// is not shown again on the next load.
         /// </summary>
-        private void popUpHybirdStorage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void popUpHybridStorage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            popUpHybirdStorage.Visibility = Visibility.Hidden;
+            popUpHybridStorage.Visibility = Visibility.Hidden;
             animationHybridStorage.Visibility = Visibility.Hidden;
             ApplicationSetting.GetApplicationSettingInstance().IsHybridStorageFirstLoad = false;
             UtilityFunctions.UpdateSetting();

@@ -19,9 +19,9 @@ namespace Ixtelin.Mouse.UI
         /// <summary>
         /// To load basemodel for the choosen function and assigns old basemodel when user presseses cancel
         /// </summary>
-        /// <param name="cChoice">Choosen Function</param>
+        /// <param name="functionName">Chosen function</param>
         /// <param name="assignment"> Varaible holds Assignment value</param>
-        public void UpdateAssignmentUI(string cChoice, string assignment)
+        public void UpdateAssignmentUI(string functionName, string assignment)
         {
             // Every branch starts from this reset state: the tag allows switching, the profile
             // message is cleared, and the warning is hidden. Each choice is matched
@@ -33,7 +33,7 @@ namespace Ixtelin.Mouse.UI
             // flag from the previous choice from carrying over.
             this.InvalidOBMFunctionMsg.Visibility = Visibility.Collapsed;
             //// To load model of default function an call its propert chages
-            if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper()))
+            if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_DEFAULT").ToString().ToUpper()))
             {
                 Synapse3.Model.DefaultModel objDefaultModel = new Synapse3.Model.DefaultModel();
                 // An empty assignment means nothing is saved for this button yet, and the model
@@ -50,7 +50,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of Mouse function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_MOUSE_FUNCTION").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_MOUSE_FUNCTION").ToString().ToUpper()))
             {
                 Synapse3.Model.MouseFunctionModel objMouseFunctionModel = new Synapse3.Model.MouseFunctionModel();
                 if (assignment != string.Empty)
@@ -123,7 +123,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of keyboard function an call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_KEYBOARD_FUNCTION").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_KEYBOARD_FUNCTION").ToString().ToUpper()))
             {
                 Synapse3.Model.KeyboardFunctionModel objKeyboardFunctionModel = new Synapse3.Model.KeyboardFunctionModel();
 
@@ -137,7 +137,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of Text function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_Text").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_Text").ToString().ToUpper()))
             {
                 var objTextModel = new Synapse3.Model.TextFunctionModel();
                 if (assignment != string.Empty)
@@ -153,7 +153,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load Model of Sensitivity Function and calls its propert changes
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_SENSITIVITY").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_SENSITIVITY").ToString().ToUpper()))
             {
                 Synapse3.Model.SensitivityModel objSensitivityModel = new Synapse3.Model.SensitivityModel(false);
                 // In dual mode, the type with TypeId 3 (mapped below to SwitchState) is removed
@@ -193,7 +193,7 @@ namespace Ixtelin.Mouse.UI
 
                 this.GetSetObjIBaseModel = objSensitivityModel;
                 this.oldButtonActionBaseModel = objSensitivityModel.Copy();
-                this.GetSetObjIBaseModel.PropertyChanged += this.ObjSensitivityModel_PropertyChanged;
+                this.GetSetObjIBaseModel.PropertyChanged += this.SensitivityModel_PropertyChanged;
 
                 // TypeId to assignment: 0 Default, 1 Minimum, 2 Maximum, 3 SwitchState, 4 Clutch,
                 // 5 CycleState.
@@ -233,7 +233,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load Model of Interdevice Function and calls its propert changes
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_INTERDEVICE").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_INTERDEVICE").ToString().ToUpper()))
             {
                 var objInterdeviceModel = new Synapse3.Model.InterdeviceModel(this.objMouseVM.GetMouse.SelectedProfile.IsDualMode);
                 objInterdeviceModel.ConnectedDevices = Synapse3.InterdeviceControl.InterdeviceHelper.GetConnectedDevices(false);
@@ -426,7 +426,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load Model of Macro Function and calls its propert changes
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_MACRO").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_MACRO").ToString().ToUpper()))
             {
                // Macro loading is delegated, but the reset at the top of the method still applies
                // to it.
@@ -434,7 +434,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load Model of Switch Profile Function and calls its propert changes
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_SWITCH_PROFILE").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_SWITCH_PROFILE").ToString().ToUpper()))
             {
                 Synapse3.Model.SwitchProfileModel objSwitchProfileModel = new Synapse3.Model.SwitchProfileModel();
                 // The profile currently being edited is removed so a button cannot switch to its
@@ -502,7 +502,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// Load alll of the current lightpacs and hook up to the propertychanged event.
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_Switch").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_Switch").ToString().ToUpper()))
             {
                 Synapse3.Model.SwitchLightingModel objSwitchModel = new Synapse3.Model.SwitchLightingModel();
                 // The model shares the control's lightpac list instead of building its own.
@@ -545,7 +545,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of Launch program function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_LAUNCH_PROGRAM").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_LAUNCH_PROGRAM").ToString().ToUpper()))
             {
                 Synapse3.Model.LaunchProgramsModel objLaunchProgramModel = new Synapse3.Model.LaunchProgramsModel();
                 if (assignment != string.Empty)
@@ -583,7 +583,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of Multimedia function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_MULTIMEDIA").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_MULTIMEDIA").ToString().ToUpper()))
             {
                 Synapse3.Model.MultimediaModel objMultimediaModel = new Synapse3.Model.MultimediaModel();
                 if (assignment != string.Empty)
@@ -644,7 +644,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of Windows8 Charms function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_WINDOWS_8_CHARMS").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_WINDOWS_8_CHARMS").ToString().ToUpper()))
             {
                 Synapse3.Model.Windows8CharmsModel objWindows8CharmsModel = new Synapse3.Model.Windows8CharmsModel();
                 if (assignment != string.Empty)
@@ -654,7 +654,7 @@ namespace Ixtelin.Mouse.UI
 
                 this.GetSetObjIBaseModel = objWindows8CharmsModel;
                 this.oldButtonActionBaseModel = objWindows8CharmsModel.Copy();
-                this.GetSetObjIBaseModel.PropertyChanged += this.Window8CharmsModel_PropertyChanged;
+                this.GetSetObjIBaseModel.PropertyChanged += this.Windows8CharmsModel_PropertyChanged;
                 Mapping mapping = new Mapping { MappingGroup = MappingGroup.Windows8CharmsGroup };
                 // Charm Ids 0 to 10, 12 and 13 are mapped.
                 if (objWindows8CharmsModel.SelectedCharm.Id == 0)
@@ -717,7 +717,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of Windows Shortcuts function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_WINDOWS_SHORTCUTS").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_WINDOWS_SHORTCUTS").ToString().ToUpper()))
             {
                 Synapse3.Model.WindowsShortcutsModel objWindowsShortcutsModel = new Synapse3.Model.WindowsShortcutsModel();
                 if (assignment != string.Empty)
@@ -727,7 +727,7 @@ namespace Ixtelin.Mouse.UI
 
                 this.GetSetObjIBaseModel = objWindowsShortcutsModel;
                 this.oldButtonActionBaseModel = objWindowsShortcutsModel.Copy();
-                this.GetSetObjIBaseModel.PropertyChanged += this.WindowShortcutsModel_PropertyChanged;
+                this.GetSetObjIBaseModel.PropertyChanged += this.WindowsShortcutsModel_PropertyChanged;
                 Mapping mapping = new Mapping { MappingGroup = MappingGroup.WindowsShortcut };
                 // Shortcut Ids 1 to 14 and 19 to 25 are mapped, and the branches are not in
                 // numeric order.
@@ -824,7 +824,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of Disable function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_DISABLE").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_DISABLE").ToString().ToUpper()))
             {
                 Synapse3.Model.DisableModel objDisableModel = new Synapse3.Model.DisableModel();
 
@@ -833,7 +833,7 @@ namespace Ixtelin.Mouse.UI
             }
 
             //// To load model of hypershift function and call its propert chages
-            else if (cChoice.ToUpper().Equals(Application.Current.TryFindResource("Function_IXTELIN_HYPERSHIFT").ToString().ToUpper()))
+            else if (functionName.ToUpper().Equals(Application.Current.TryFindResource("Function_IXTELIN_HYPERSHIFT").ToString().ToUpper()))
             {
                 Synapse3.Model.HypershiftModel objHypershiftModel = new Synapse3.Model.HypershiftModel();
                 this.GetSetObjIBaseModel = objHypershiftModel;

@@ -613,9 +613,9 @@ namespace Ixtelin.Mouse.UI
                 ApplicationSetting.GetApplicationSettingInstance().IsHypershiftFirstLoad = false;
                 UtilityFunctions.UpdateSetting();
             }
-            if (popUpHybirdStorage.Visibility == Visibility.Visible)
+            if (popUpHybridStorage.Visibility == Visibility.Visible)
             {
-                popUpHybirdStorage.Visibility = Visibility.Hidden;
+                popUpHybridStorage.Visibility = Visibility.Hidden;
                 animationHybridStorage.Visibility = Visibility.Hidden;
                 ApplicationSetting.GetApplicationSettingInstance().IsHybridStorageFirstLoad = false;
                 UtilityFunctions.UpdateSetting();
@@ -764,7 +764,7 @@ namespace Ixtelin.Mouse.UI
             TabMainGrid.Height = MainPanel.ActualHeight - 48;
             if(ApplicationSetting.GetApplicationSettingInstance().IsHybridStorageFirstLoad)
             {
-                popUpHybirdStorage.Visibility = Visibility.Visible;
+                popUpHybridStorage.Visibility = Visibility.Visible;
                 animationHybridStorage.Visibility = Visibility.Visible;
             }
             if (ApplicationSetting.GetApplicationSettingInstance().IsHypershiftFirstLoad)

@@ -29,7 +29,7 @@ namespace Ixtelin.Mouse.UI
         /// Only a change of SelectedType is handled. The mapping built here is used only to test
         /// whether the choice is a valid assignment; it is not saved.
         /// </summary>
-        private void ObjSensitivityModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void SensitivityModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
 
             if (e.PropertyName == "SelectedType")
@@ -357,7 +357,7 @@ namespace Ixtelin.Mouse.UI
 
                 // Playback settings are updated for the new macro before the default option is
                 // chosen below. SelectedMacro must be non-null here.
-                UpdateMacroPaybackSettings(((MacrosConfigrationModel)sender).SelectedMacro, ((MacrosConfigrationModel)sender).PlaybackOptions);
+                UpdateMacroPlaybackSettings(((MacrosConfigrationModel)sender).SelectedMacro, ((MacrosConfigrationModel)sender).PlaybackOptions);
                 // Dynamic macros get the option with Id 4; if the list holds no such option the
                 // selection becomes null. All other macros get the first option, which needs a
                 // non-empty list.

@@ -90,7 +90,7 @@ namespace Ixtelin.Mouse.UI
                         string remap = string.Empty;
                         // Ask to save only when both the old and the current assignment exist, the
                         // click did not come from the remap flow, and the two assignments differ.
-                        if (oldButtonActionBaseModel != null && GetSetObjIBaseModel != null && !IsFromRemap && !GetSetObjIBaseModel.Compare(oldButtonActionBaseModel))
+                        if (oldButtonActionBaseModel != null && GetSetObjIBaseModel != null && !isFromRemap && !GetSetObjIBaseModel.Compare(oldButtonActionBaseModel))
                         {
                             remap = ShowSaveRemappedWindow();
                             // On Cancel the tab must not change. isCancelRemap keeps button focus
@@ -109,7 +109,7 @@ namespace Ixtelin.Mouse.UI
                         }
 
                         // Reset here so the next tab click checks for unsaved changes again.
-                        IsFromRemap = false;
+                        isFromRemap = false;
                         // These steps run only when no press begun in TabItem_MouseLeftButtonDown
                         // is pending.
                         if (!IsMouseDown)

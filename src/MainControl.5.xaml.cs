@@ -394,14 +394,14 @@ namespace Ixtelin.Mouse.UI
                     ((KeyboardFunctionModel)GetSetObjIBaseModel).TurboMode.TurboSpeed = objLocalKeyboardModel.TurboSpeed;
                     ((KeyboardFunctionModel)oldButtonActionBaseModel).TurboMode = objLocalKeyboardModel;
                     // The turbo checkbox, speed box and slider all feed the same check in
-                    // MainControl_Checked.
+                    // chkEnableTurbo_CheckedChanged.
                     if (ButtonAssignmentContent.Content.GetType() == typeof(ButtonAssignment.KeyboardFunction))
                     {
-                        GetKeyCodeControl().KeyUp += MainControl_KeyUp;
-                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Checked += MainControl_Checked;
-                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Unchecked += MainControl_Checked;
-                        ((TextBox)(TurboModeControl.FindName("txtTurboSpeed"))).TextChanged += MainControl_TextChanged;
-                        ((Slider)(TurboModeControl.FindName("singleTickSlider"))).ValueChanged += MainControl_ValueChanged;
+                        GetKeyCodeControl().KeyUp += txtKeyCode_KeyUp;
+                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Checked += chkEnableTurbo_CheckedChanged;
+                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Unchecked += chkEnableTurbo_CheckedChanged;
+                        ((TextBox)(TurboModeControl.FindName("txtTurboSpeed"))).TextChanged += txtTurboSpeed_TextChanged;
+                        ((Slider)(TurboModeControl.FindName("singleTickSlider"))).ValueChanged += singleTickSlider_ValueChanged;
                     }
 
                 }
@@ -426,10 +426,10 @@ namespace Ixtelin.Mouse.UI
                     ((MouseFunctionModel)oldButtonActionBaseModel).TurboMode = objLocalMouseModel;
                     if (ButtonAssignmentContent.Content.GetType() == typeof(ButtonAssignment.MouseFunction))
                     {
-                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Checked += MainControl_Checked;
-                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Unchecked += MainControl_Checked;
-                        ((TextBox)(TurboModeControl.FindName("txtTurboSpeed"))).TextChanged += MainControl_TextChanged;
-                        ((Slider)(TurboModeControl.FindName("singleTickSlider"))).ValueChanged += MainControl_ValueChanged;
+                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Checked += chkEnableTurbo_CheckedChanged;
+                        ((CheckBox)(TurboModeControl.FindName("chkEnableTurbo"))).Unchecked += chkEnableTurbo_CheckedChanged;
+                        ((TextBox)(TurboModeControl.FindName("txtTurboSpeed"))).TextChanged += txtTurboSpeed_TextChanged;
+                        ((Slider)(TurboModeControl.FindName("singleTickSlider"))).ValueChanged += singleTickSlider_ValueChanged;
                     }
                     // A temporary model is used only to look up the function by name, ignoring
                     // case. Find returns null when no name matches, and that is not function 5.
@@ -437,7 +437,7 @@ namespace Ixtelin.Mouse.UI
                     if (assignment != string.Empty)
                         mouseModelTemp.SelectedFunction = mouseModelTemp.Functions.Find((a) => { return (a.Function.ToUpper() == assignment.ToUpper()); });
                     // Function Id 5 with mouse turbo on shows the invalid message.
-                    // MainControl_Checked applies the same rule when turbo is toggled.
+                    // chkEnableTurbo_CheckedChanged applies the same rule when turbo is toggled.
                     if (mouseModelTemp.SelectedFunction?.Id == 5)
                     {
                         if (buttonModel.TurboModeMouse.IsEnabled)
@@ -511,15 +511,15 @@ namespace Ixtelin.Mouse.UI
         /// Slider, text and key-up changes all rerun the same check. Callers pass null for sender
         /// and args, and the check does not use them.
         /// </summary>
-        private void MainControl_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void singleTickSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            MainControl_Checked(null, null);
+            chkEnableTurbo_CheckedChanged(null, null);
         }
-        private void MainControl_TextChanged(object sender, TextChangedEventArgs e)
+        private void txtTurboSpeed_TextChanged(object sender, TextChangedEventArgs e)
         {
-            MainControl_Checked(null, null);
+            chkEnableTurbo_CheckedChanged(null, null);
         }
-        void MainControl_Checked(object sender, RoutedEventArgs e)
+        void chkEnableTurbo_CheckedChanged(object sender, RoutedEventArgs e)
         {
             if (ButtonAssignmentContent.Content != null)
             {
@@ -552,9 +552,9 @@ namespace Ixtelin.Mouse.UI
                 }
             }
         }
-        void MainControl_KeyUp(object sender, KeyEventArgs e)
+        void txtKeyCode_KeyUp(object sender, KeyEventArgs e)
         {
-            MainControl_Checked(null, null);
+            chkEnableTurbo_CheckedChanged(null, null);
         }
     }
 }

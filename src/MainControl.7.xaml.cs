@@ -288,7 +288,7 @@ namespace Ixtelin.Mouse.UI
             }
         }
 
-        private void WindowShortcutsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void WindowsShortcutsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "SelectedShortcut")
             {
@@ -385,7 +385,7 @@ namespace Ixtelin.Mouse.UI
             }
         }
 
-        private void Window8CharmsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void Windows8CharmsModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "SelectedCharm")
             {

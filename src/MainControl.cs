@@ -633,9 +633,9 @@ namespace Ixtelin.Mouse.UI
                 ApplicationSetting.GetApplicationSettingInstance().IsHypershiftFirstLoad = false;
                 UtilityFunctions.UpdateSetting();
             }
-            if (this.popUpHybirdStorage.Visibility == System.Windows.Visibility.Visible)
+            if (this.popUpHybridStorage.Visibility == System.Windows.Visibility.Visible)
             {
-                this.popUpHybirdStorage.Visibility = System.Windows.Visibility.Hidden;
+                this.popUpHybridStorage.Visibility = System.Windows.Visibility.Hidden;
                 this.animationHybridStorage.Visibility = System.Windows.Visibility.Hidden;
                 ApplicationSetting.GetApplicationSettingInstance().IsHybridStorageFirstLoad = false;
                 UtilityFunctions.UpdateSetting();

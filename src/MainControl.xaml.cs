@@ -46,10 +46,10 @@ namespace Ixtelin.Mouse.UI
         private ExtendedKey extendedKey;
         private Modifier modifier;
         private string originalCombination;
-        private bool IsFromRemap;
+        private bool isFromRemap;
         private bool isCancelRemap;
         private bool selectedTabIndexInitialized;
-        private bool IsAnimationOnGoing;
+        private bool isAnimationOnGoing;
         private UnityContainer container;
         private ContainerLoader containerLoader;
         private bool bCustomizeTab = false;
@@ -333,7 +333,7 @@ namespace Ixtelin.Mouse.UI
 
             objMacroClient = new MacroClient();
             
-            this.IsFromRemap = false;
+            this.isFromRemap = false;
             objLocalMouseModel = new TurboModeModel();
             objLocalKeyboardModel = new TurboModeModel();
             objOnBoardMemClient = new OnBoardMemClient();
