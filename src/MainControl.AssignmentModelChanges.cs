@@ -46,9 +46,9 @@ namespace Ixtelin.Mouse.UI
                 || e.PropertyName == "SelectedProfileAction")
             {
                 // The selected action is read for both SelectedOption and SelectedProfileAction
-                // changes. If its integer value is -1, both buttons are disabled; any other value
-                // enables them.
-                if ((int)(sender as InterdeviceModel).SelectedProfileAction != -1)
+                // changes. If it is Minimum_Invalid_Value (-1), both buttons are disabled; any other
+                // value enables them.
+                if ((sender as InterdeviceModel).SelectedProfileAction != InterDevice_ProfileNavigationAssignment.Minimum_Invalid_Value)
                 {
                     this.EnableCancelSaveButton();
                 }
@@ -277,7 +277,7 @@ namespace Ixtelin.Mouse.UI
                 // Called for every action change, including -1, before the buttons are updated.
                 this.ShowOnBoardMemoryProfileMessage((sender as SwitchProfileModel).SelectedProfileAction);
                 // A value of -1 disables both buttons; any other action enables them.
-                if ((int)(sender as SwitchProfileModel).SelectedProfileAction != -1)
+                if ((sender as SwitchProfileModel).SelectedProfileAction != InterDevice_ProfileNavigationAssignment.Minimum_Invalid_Value)
                 {
                     this.EnableCancelSaveButton();
                 }

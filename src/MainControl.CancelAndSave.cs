@@ -3,7 +3,6 @@ using Ixtelin.Synapse3.Common;
 using Ixtelin.Synapse3.Model;
 using Ixtelin.Synapse3.SwitchProfile;
 using System;
-using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
